@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour at all, so it stays an empty component.
+/// </summary>
+public class CharaManager : MonoBehaviour {
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour at all, so it stays an empty component.
+/// </summary>
+public class Chara_Action : MonoBehaviour {
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// シリアライズ可能なフィールドマネージャクラス
+/// フィールド情報などを保持
+/// </summary>
+public class FieldManagerData
+{
+	// グリッド情報（フィールドタイプ）
+	public  Field_Define.FIELD_TYPE[ , ] fieldTypeList = new Field_Define.FIELD_TYPE[ 12 , 4 ];
+
+	// グリッド情報（FarmObject情報）
+	public BaseFarmObject[ , ] baseFarmObjectList = new BaseFarmObject[ 12 , 4 ];
+
+
+	// 時計座標
+	public int timerPositionX = -1;
+	/// <summary>
+	/// -1 in both coordinates means no timer position is set yet.
+	/// </summary>
+	public int timerPositionY = -1;
+}

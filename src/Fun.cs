@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no fields or methods.
+/// </summary>
+public class Fun : MonoBehaviour {
+
+}

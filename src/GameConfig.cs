@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty type with no members.
+/// </summary>
+public class GameConfig {
+
+}

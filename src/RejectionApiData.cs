@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Friend request call with action id "7", sending the target user's code.
+/// </summary>
+public class RejectionApiData : APIData {
+    override protected string actionId() {
+        return "7";
+    }
+
+    // リクエストデータのset
+    public void setUserCode(string userCode) {
+        SetRequest("friend_user_code", userCode);
+    }
+
+    [Serializable]
+    public class Response : BaseResponse {
+
+    }
+
+    [Serializable]
+    public class RetData {
+
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using GameDefine;
+
+/// <summary>
+/// Empty behaviour; it does nothing each frame.
+/// </summary>
+public class Test : MonoBehaviour {
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+
+
+
+/// <summary>
+/// Empty component whose Start does nothing.
+/// </summary>
+public class test : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+}
