@@ -126,3 +126,14 @@ public class AudioDefine : MonoBehaviour
         {Scene_Define.SCENE_NAME.ACTION_RESULT, BGM_KIND.ACTION_BATTLE},
 	};
 }
+
+/// <summary>
+/// 音の定数
+/// </summary>
+public static class ConstDefine
+{
+    /// <summary>
+    /// フェード秒数
+    /// </summary>
+    public const float AUDIO_FADE_TIME = 1.0f;
+}

@@ -208,3 +208,12 @@ public class Beans_Define {
 	};
 	#endregion
 }
+
+/// <summary>
+/// 豆のアイテムID
+/// </summary>
+public enum eBEANS_ID {
+	IBE00001,
+	IBE00002,
+	IBE00003,
+}

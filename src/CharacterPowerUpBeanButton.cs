@@ -42,6 +42,7 @@ public class CharacterPowerUpBeanButton : EventBase
     public enum BeanType
     {
         NONE = 0,
+        DEFAULT = NONE,
         DAIZU = 1,
         AZUKI = 2,
         COFFEE = 3

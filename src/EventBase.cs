@@ -23,4 +23,11 @@ public class EventBase : MonoBehaviour {
 	public virtual void TapEvent(){
 	}
 
+	//押下・離したときのイベント関数（シーンのEventTriggerから呼ばれる）
+	public virtual void pointerDown(){
+	}
+
+	public virtual void pointerUp(){
+	}
+
 }

@@ -29,7 +29,7 @@ public class FarmAPIManager : MonoBehaviour
     public void LoginAPICommunication()
     {
         LoginAPIData loginAPIData = new LoginAPIData();
-        GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<SceneCommon>().PostWebRequest(loginAPIData, LoginCallback);
+        GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<SceneCommon>().PostWebRequest<LoginAPIData.Response>(loginAPIData, LoginCallback);
     }
 
     /// <summary>

@@ -1122,3 +1122,11 @@ public class FieldManager : MonoBehaviour {
 	  Debug.Log("精霊効果で成熟までの時間が"+second+"秒早まった");
   }
 }
+
+/// <summary>
+/// 畑のマス数（ライン×列）
+/// </summary>
+public static class FieldManagerGlobalConst {
+	public const int Line = Field_Define.FIELD_MAX_X;
+	public const int Row = Field_Define.FIELD_MAX_Y;
+}

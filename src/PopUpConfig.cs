@@ -43,7 +43,7 @@ public class PopUpConfig
     /// <summary>
     /// The panel takes the place of the message, and message stays empty.
     /// </summary>
-    public PopUpConfig( GameObject in_panel, UnityAction in_callback )
+    public PopUpConfig( GameObject in_panel, UnityAction in_callback = null )
     {
         panel = in_panel;
         closeCallback = in_callback;

@@ -32,7 +32,7 @@ public class SEManager : MonoBehaviour
 	/// Loads each id in order; a repeated id makes the inner Add throw, so later ids in the array
 	/// are not loaded.
 	/// </summary>
-	public void LoadSE(GameObject target, string[] seIdList) {
+	public void LoadSE(GameObject target, params string[] seIdList) {
 		foreach(var id in seIdList) {
 			this.LoadSE(target, id);
 		}

@@ -5,6 +5,8 @@ using UnityEngine.Events;
 
 public class SceneCommon : CommonBehaviour, IEventReciever_PopupButton
 {
+    public class SceneState : global::SceneState { }
+
     /// <summary>
     /// Default text; a maintenance response from the server replaces it.
     /// </summary>
@@ -418,4 +420,14 @@ public class SceneCommon : CommonBehaviour, IEventReciever_PopupButton
     {
         seManager.Stop(seId);
     }
+}
+
+/// <summary>
+/// GetSceneState() と比べるシーン進行中（演出なし）の状態名
+/// </summary>
+public class SceneState
+{
+    public const Scene_Define.SCENE_CHANGE_STATE NONE = Scene_Define.SCENE_CHANGE_STATE.NONE;
+    public const Scene_Define.SCENE_CHANGE_STATE STATE_MAIN = NONE;
+    public const Scene_Define.SCENE_CHANGE_STATE Pingpong = NONE;
 }

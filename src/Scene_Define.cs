@@ -29,6 +29,12 @@ public class Scene_Define {
 	}
 
 	/// <summary>
+	/// GetSceneState() と比べるシーン進行中（演出なし）の状態名
+	/// </summary>
+	public static class SCENE_PROC { public const SCENE_CHANGE_STATE MAIN = SCENE_CHANGE_STATE.NONE; }
+	public static class SCENE_STATE { public const SCENE_CHANGE_STATE IDLING = SCENE_CHANGE_STATE.NONE; }
+
+	/// <summary>
 	/// シーン演出エフェクト種類
 	/// </summary>
 	public enum SCENE_CHANGE_EFFECT {
@@ -121,3 +127,5 @@ public class Scene_Define {
 	/// </summary>
 	public const float SCENE_LOAD_TIME		= 0.1f;
 }
+
+namespace GameDefine { }

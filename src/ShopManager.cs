@@ -110,7 +110,7 @@ public class ShopManager : SceneCommon
             Debug.Log ("GodPhase.Ended");
             move = 0;
             Vector3 effect = GodTouch.GetSwipeVector ();
-            Vector3 hold = GodTouch.GetLongPress ();
+            bool hold = GodTouch.GetLongPress ();
             if (effect != Vector3.zero) {
                 // A swipe to the left (x = -1) moves to the next page and a swipe to the right
                 // moves back.

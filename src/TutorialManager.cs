@@ -319,7 +319,7 @@ public class TutorialManager : MonoBehaviour {
             return tutorialStep;
         }
     }
-    public static void NextStep(bool isSave)
+    public static void NextStep(bool isSave = true)
     {
         TutorialStep step = GetTutorialStep();
 
@@ -403,7 +403,7 @@ public class TutorialManager : MonoBehaviour {
     /// Only one finger exists at a time. While one is shown, this returns null and creates nothing,
     /// so DestroyFinger must come first.
     /// </summary>
-    public static GameObject ShowFinger(Vector3 pos, FingerDirection direction,bool isUI)
+    public static GameObject ShowFinger(Vector3 pos, FingerDirection direction,bool isUI = false)
     {
         if (finger != null)
         {

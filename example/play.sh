@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Starts the game server stand-in on 127.0.0.1, then the player; player arguments pass through ([SCENE] [--frames N]),
+# and player commands are read from standard input.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+port=${PORT:-8642}
+dotnet build example/Player.csproj -v q -nologo >/dev/null
+dotnet build stubs/GameServer/GameServer.csproj -v q -nologo >/dev/null
+dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "$port" >/dev/null &
+server=$!
+trap 'kill $server 2>/dev/null' EXIT
+sleep 1
+GAME_SERVER_URL="http://127.0.0.1:$port/" dotnet example/bin/Debug/net10.0/Player.dll "$@"
