@@ -33,6 +33,33 @@ public static class PlayerHost
 		{ "Open", "OpenEndCallback" },
 	};
 
+	/// <summary>Objects that the scripts instantiate and rename; no scene holds them.</summary>
+	public static readonly string[] RuntimeNames = { "DontDestroyManager", "Header", "Footer", "ChangeCanvas", "SNSConnector", "MessagePopUpView",
+		"MessageDetailPopUpView", "FirstLoginTermsPopUpView", "PresentPopUpViewPopUpView", "MessageTermsPopUpView" };
+
+	/// <summary>The serialized data of the scenes that jobs need (scenes are engine assets; this stands in for them).</summary>
+	static void SceneData(string scene, GameObject managers)
+	{
+		if (scene == "OPENING")
+		{
+			var opening = managers.GetComponent<OpeningManager>();
+			for (int i = 0; i < 3; i++) opening.imageList.Add(new GameObject("OpeningImage" + i).AddComponent<CanvasGroup>());
+		}
+	}
+
+	/// <summary>The serialized data of the prefabs that jobs need, where a placeholder's would differ.</summary>
+	static void PrefabData(string path, GameObject prefab)
+	{
+		if (path == "Common/Prefab/DontDestroyManager")
+		{
+			// the header and footer are made at run time; the prefab holds no reference to them
+			var manager = prefab.AddComponent<DontDestroyManager>();
+			UnityEngine.Object.DestroyImmediate(manager.HeaderObject);
+			UnityEngine.Object.DestroyImmediate(manager.FooterObject);
+			manager.HeaderObject = manager.FooterObject = null;
+		}
+	}
+
 	/// <summary>Settings: data folders under dataDir, the server stand-in's address (null: none).</summary>
 	public static void Setup(string dataDir, string serverUrl)
 	{
@@ -46,5 +73,8 @@ public static class PlayerHost
 		foreach (var s in Scenes) EngineHost.Scenes[s.Key] = s.Value;
 		EngineHost.AnimationEvents.Clear();
 		foreach (var a in AnimationEvents) EngineHost.AnimationEvents[a.Key] = a.Value;
+		EngineHost.RuntimeNames.UnionWith(RuntimeNames);
+		EngineHost.SceneBuilt = SceneData;
+		EngineHost.PrefabLoaded = PrefabData;
 	}
 }

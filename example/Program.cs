@@ -16,7 +16,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string scene = "OPENING";
-		int frames = 600;
+		int frames = 2000;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--frames") frames = int.Parse(args[++i]);

@@ -245,7 +245,8 @@ namespace UnityEngine
 			if (parts.Length == 0) return null;
 			var all = objects.Where(g => !g.destroyed && g.name == parts[parts.Length - 1] && PathMatches(g, parts, rooted)).ToList();
 			var found = all.FirstOrDefault(g => g.activeInHierarchy);
-			if (found != null || all.Count > 0 || !EngineHost.PlaceholderScene || parts[parts.Length - 1].EndsWith("(Clone)")) return found;
+			if (found != null || all.Count > 0 || !EngineHost.PlaceholderScene || parts[parts.Length - 1].EndsWith("(Clone)")
+				|| EngineHost.RuntimeNames.Contains(parts[parts.Length - 1])) return found;
 			// a path that exists nowhere in a placeholder scene: create it as a placeholder
 			var root = objects.FirstOrDefault(g => !g.destroyed && g.transform.parent == null && g.name == parts[0]) ?? NewPlaceholder(parts[0], false);
 			var cur = root.transform;
@@ -329,7 +330,6 @@ namespace UnityEngine
 			else if (parent != null && worldStays) { root.transform.position = src.transform.position; }
 			bool asset = parent != null && parent.gameObject.isAsset;
 			if (asset) SetAsset(root, true);
-			foreach (var kv in map) if (kv.Value is Component c && c.go.placeholder && !(c is Transform)) FillPlaceholderFields(c, 1);
 			if (root.activeInHierarchy) ActivationChanged(root, false);
 			return original is GameObject ? (Object)root : map[original];
 		}

@@ -25,6 +25,8 @@ namespace UnityEngine
 		public static bool IsEditor;
 		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool PlaceholderScene = true;
+		/// <summary>Names that no scene holds: only Instantiate makes them (as with "(Clone)"), so Find gives null while absent.</summary>
+		public static readonly HashSet<string> RuntimeNames = new HashSet<string>();
 		/// <summary>Scene name -> the components on SceneObjects/Managers/SceneManager (the scene's controller first).</summary>
 		public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>();
 		/// <summary>Animator/Animation state name -> message sent to the object when that state ends (animation events are asset data).</summary>
@@ -34,6 +36,12 @@ namespace UnityEngine
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static bool QuitRequested;
 		public static bool LogToConsole = true;
+		/// <summary>Print the log even where the scripts turn Debug.logger off (setting PLAYER_LOG=all).</summary>
+		public static bool LogAlways = Environment.GetEnvironmentVariable("PLAYER_LOG") == "all";
+		/// <summary>Called when a scene has been built (name, the SceneManager object): the scene's serialized data.</summary>
+		public static Action<string, GameObject> SceneBuilt;
+		/// <summary>Called when a prefab path with no file gives a placeholder (path, prefab): the prefab's serialized data.</summary>
+		public static Action<string, GameObject> PrefabLoaded;
 		/// <summary>Address prefix that the scripts name -> the address its requests go to (the server stand-in).</summary>
 		public static readonly Dictionary<string, string> Redirects = new Dictionary<string, string>();
 		public static int Frame => Engine.frame;
@@ -208,7 +216,7 @@ namespace UnityEngine
 		public static bool isDebugBuild => false;
 		static void Write(string kind, object message)
 		{
-			if (!logger.logEnabled) return;
+			if (!logger.logEnabled && !EngineHost.LogAlways) return;
 			if (EngineHost.LogToConsole) Console.WriteLine(kind + message);
 		}
 		public static void Log(object message) { Write("", message); }
@@ -368,7 +376,12 @@ namespace UnityEngine
 			if (type == typeof(TextAsset)) return null;
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
-				var prefab = (GameObject)Load(path, typeof(GameObject)) ?? Engine.NewPlaceholder(last, true);
+				if (!cache.TryGetValue((path, typeof(GameObject)), out var p) || p == null)
+				{
+					cache[(path, typeof(GameObject))] = p = Engine.NewPlaceholder(last, true);
+					EngineHost.PrefabLoaded?.Invoke(path, (GameObject)p);
+				}
+				var prefab = (GameObject)p;
 				if (type == typeof(GameObject)) return prefab;
 				return prefab.GetComponent(type);
 			}
@@ -473,6 +486,7 @@ namespace UnityEngine.SceneManagement
 			cam.AddComponent<Camera>();
 			var mgr = Engine.FindPath("SceneObjects/Managers/SceneManager");
 			foreach (var t in types) mgr.AddComponent(t);
+			EngineHost.SceneBuilt?.Invoke(name, mgr);
 		}
 	}
 }
