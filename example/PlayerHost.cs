@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public static class PlayerHost
@@ -40,11 +41,43 @@ public static class PlayerHost
 	/// <summary>The serialized data of the scenes that jobs need (scenes are engine assets; this stands in for them).</summary>
 	static void SceneData(string scene, GameObject managers)
 	{
+		if (scene == "TITLE")
+		{
+			var title = managers.GetComponent<TitleManager>();
+			title.m_editNameObject.name = "EditPopup";
+			Wire("Canvas/LoginButton", title.OnClickLoginButton);
+			Wire("Canvas/MailButton", title.OnClickMailButton);
+			Wire("Canvas/ConfigButton", title.OnClickConfigButton);
+		}
 		if (scene == "OPENING")
 		{
 			var opening = managers.GetComponent<OpeningManager>();
 			for (int i = 0; i < 3; i++) opening.imageList.Add(new GameObject("OpeningImage" + i).AddComponent<CanvasGroup>());
 		}
+	}
+
+	/// <summary>A scene button whose click the scene wires to a handler.</summary>
+	static void Wire(string path, UnityEngine.Events.UnityAction handler)
+	{
+		GameObject.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(handler);
+	}
+
+	/// <summary>Presses the object at the path (as GameObject.Find names it) or, failing that, the button whose label
+	/// shows that text, as a finger on the phone would. False when nothing there takes the press.</summary>
+	public static bool Click(string pathOrLabel)
+	{
+		var go = EngineHost.Find(pathOrLabel);
+		if (go == null)
+		{
+			foreach (var g in EngineHost.Objects)
+			{
+				if (!g.activeInHierarchy || g.GetComponents<UnityEngine.UI.Text>().FirstOrDefault()?.text != pathOrLabel) continue;
+				for (var t = g.transform; t != null && go == null; t = t.parent)
+					if (t.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>().Length > 0) go = t.gameObject;
+				if (go != null) break;
+			}
+		}
+		return go != null && EngineHost.Click(go);
 	}
 
 	/// <summary>The serialized data of the prefabs that jobs need, where a placeholder's would differ.</summary>

@@ -1,6 +1,6 @@
 // The start: plays the Unity player's part on an Android phone. Loads OPENING (or the scene named on the command line)
 // and steps frames until Application.Quit or the frame limit. Between frames it reads lines from standard input:
-//   click PATH      press the Button or pointer handler on that object
+//   click PATH      press the Button or pointer handler on that object (or the button labelled PATH)
 //   tap X Y         a touch at screen pixel X, Y
 //   type PATH TEXT  fill the InputField on that object
 //   wait N          step N frames
@@ -34,13 +34,13 @@ public static class Program
 			switch (parts[0])
 			{
 				case "click":
-					var go = EngineHost.Find(parts[1]);
-					Console.WriteLine(go != null && EngineHost.Click(go) ? "> clicked " + parts[1] : "> nothing to click at " + parts[1]);
+					var target = line.Trim().Substring(6);
+					Console.WriteLine(PlayerHost.Click(target) ? "> clicked " + target : "> nothing to click at " + target);
 					EngineHost.Step();
 					break;
 				case "tap": EngineHost.Tap(float.Parse(parts[1]), float.Parse(parts[2])); break;
 				case "type":
-					var field = EngineHost.Find(parts[1])?.GetComponent<InputField>();
+					var field = GameObject.Find(parts[1])?.GetComponent<InputField>();
 					if (field != null) { field.text = parts.Length > 2 ? parts[2] : ""; field.onEndEdit.Invoke(field.text); }
 					Console.WriteLine(field != null ? "> typed" : "> no input field at " + parts[1]);
 					EngineHost.Step();
@@ -59,7 +59,7 @@ public static class Program
 	static void PrintScreen()
 	{
 		Console.WriteLine("> scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-		foreach (var g in EngineHost.Objects.Where(g => g.activeInHierarchy && g.name.IndexOf("popup", StringComparison.OrdinalIgnoreCase) >= 0))
+		foreach (var g in EngineHost.Objects.Where(g => g.activeInHierarchy && g.transform.parent == null && g.name.IndexOf("popup", StringComparison.OrdinalIgnoreCase) >= 0))
 			Console.WriteLine("> popup: " + PathOf(g.transform));
 		foreach (var g in EngineHost.Objects.Where(g => g.activeInHierarchy))
 		{

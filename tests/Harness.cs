@@ -1,6 +1,8 @@
 // Test helpers: the player's host setup (PlayerHost) on a fresh engine, data folder and server stand-in.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +26,7 @@ public static class Harness
 		}
 		LocalSaveManager.Reset();
 		LocalSaveManager.Load();
+		SceneCommon.isMaintenance = false;
 		server?.Stop();
 		server = null;
 		if (withServer)
@@ -33,6 +36,28 @@ public static class Harness
 			EngineHost.Redirects[PlayerHost.GameServerAddress] = server.BaseUrl;
 		}
 		return server;
+	}
+
+	/// <summary>A user registered on the server stand-in (action 1) and a default save logged in as that user.</summary>
+	public static Newtonsoft.Json.Linq.JObject NewUser(string name)
+	{
+		var user = Post(new Dictionary<string, string> { ["action_id"] = "1", ["user_name"] = name });
+		DefaulSaveDataGenerator.GenerateSaveData();
+		var save = LocalSaveManager.GetData<LocalSaveUser>();
+		save.UserName = name;
+		save.UserId = (long)user["user_id"];
+		save.UserCode = (string)user["user_code"];
+		save.AuthCode = (string)user["auth_code"];
+		LocalSaveManager.Save();
+		return user;
+	}
+
+	/// <summary>A form POST to the server stand-in, as another phone would send it.</summary>
+	public static Newtonsoft.Json.Linq.JObject Post(Dictionary<string, string> form)
+	{
+		using var client = new HttpClient();
+		var body = client.PostAsync(server.BaseUrl, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+		return Newtonsoft.Json.Linq.JObject.Parse(body);
 	}
 
 	/// <summary>Loads a scene as the player does and steps a number of frames.</summary>

@@ -2,7 +2,7 @@
 // MonoBehaviour (messages found by reflection), Transform, coroutines and Invoke.
 // Placeholder rules (scene objects and prefabs are engine assets and are not written; placeholders stand in for them):
 // - Find/FindChild of a missing path on a placeholder creates that child as a placeholder;
-// - GetComponent<T> of a concrete T that a placeholder lacks adds T;
+// - GetComponent<T> (and GetComponentInChildren<T>) of a concrete T that a placeholder lacks adds T to it;
 // - when a component is added to a placeholder, its null serialized fields of engine-object types are filled with
 //   placeholders before Awake (a game script type is first looked up in the scene); arrays stay empty.
 using System;
@@ -136,8 +136,9 @@ namespace UnityEngine
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
 		public Component[] GetComponents(Type t) => components.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-		public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-		public Component GetComponentInChildren(Type t) => GetComponentsInChildren(t, false).FirstOrDefault();
+		public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+		public Component GetComponentInChildren(Type t, bool includeInactive = false) =>
+			GetComponentsInChildren(t, includeInactive).FirstOrDefault() ?? (placeholder && Engine.CanAutoAdd(t) ? AddComponent(t) : null);
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false)

@@ -238,22 +238,28 @@ namespace UnityEngine
 			return !rooted || t == null;
 		}
 
+		static List<GameObject> Matches(string[] parts, bool rooted) =>
+			objects.Where(g => !g.destroyed && g.name == parts[parts.Length - 1] && PathMatches(g, parts, rooted)).ToList();
+
 		internal static GameObject FindPath(string path)
 		{
 			bool rooted = path.StartsWith("/");
 			var parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
 			if (parts.Length == 0) return null;
-			var all = objects.Where(g => !g.destroyed && g.name == parts[parts.Length - 1] && PathMatches(g, parts, rooted)).ToList();
+			var all = Matches(parts, rooted);
 			var found = all.FirstOrDefault(g => g.activeInHierarchy);
-			if (found != null || all.Count > 0 || !EngineHost.PlaceholderScene || parts[parts.Length - 1].EndsWith("(Clone)")
-				|| EngineHost.RuntimeNames.Contains(parts[parts.Length - 1])) return found;
-			// a path that exists nowhere in a placeholder scene: create it as a placeholder
-			var root = objects.FirstOrDefault(g => !g.destroyed && g.transform.parent == null && g.name == parts[0]) ?? NewPlaceholder(parts[0], false);
-			var cur = root.transform;
-			for (int i = 1; i < parts.Length; i++)
+			if (found != null || all.Count > 0 || !EngineHost.PlaceholderScene) return found;
+			// a path that exists nowhere in a placeholder scene: its missing part is created as a placeholder
+			int k = parts.Length - 1;
+			GameObject at = null;
+			for (; k > 0 && at == null; k--) at = Matches(parts.Take(k).ToArray(), rooted).FirstOrDefault();
+			if (at != null) k++;
+			for (int i = k; i < parts.Length; i++) if (parts[i].EndsWith("(Clone)") || EngineHost.RuntimeNames.Contains(parts[i])) return null;
+			var cur = at?.transform;
+			for (int i = k; i < parts.Length; i++)
 			{
-				var next = cur.children.FirstOrDefault(c => !c.destroyed && c.gameObject.name == parts[i]);
-				if (next == null) { next = NewPlaceholder(parts[i], false).transform; next.SetParent(cur, false); }
+				var next = NewPlaceholder(parts[i], false).transform;
+				if (cur != null) next.SetParent(cur, false);
 				cur = next;
 			}
 			return cur.gameObject.activeInHierarchy ? cur.gameObject : null;
