@@ -48,6 +48,16 @@ public static class PlayerHost
 			Wire("Canvas/LoginButton", title.OnClickLoginButton);
 			Wire("Canvas/MailButton", title.OnClickMailButton);
 			Wire("Canvas/ConfigButton", title.OnClickConfigButton);
+			// the debug tools of the title scene
+			Wire("Canvas/Debug/NewAccount", title.DebugNewAccount);
+			for (int mode = 1; mode <= 5; mode++) { int m = mode; Wire("Canvas/Debug/Release" + m, () => title.DebugAllReleaseAccount(m)); }
+			var debug = GameObject.Find("Canvas/Debug");
+			foreach (var t in new[] { typeof(DebugButton), typeof(UserSaveTest), typeof(ItemTest), typeof(ConfigTest), typeof(CharacterDataTest), typeof(TitleTest) }) debug.AddComponent(t);
+			Wire("Canvas/Debug/Config", debug.GetComponent<ConfigTest>().OnClickDebugConfigButton);
+			Wire("Canvas/Debug/ToTitle", debug.GetComponent<DebugButton>().toTitle);
+			Wire("Canvas/Debug/TutorialPopUp", debug.GetComponent<DebugButton>().TutorialPopUp);
+			var spirits = GameObject.Find("Canvas/Debug/SpiritChange");
+			Wire("Canvas/Debug/SpiritChange", spirits.AddComponent<Debug_SpiritChangeButton>().OnclickSpiritChangeButton);
 		}
 		if (scene == "OPENING")
 		{

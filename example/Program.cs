@@ -4,6 +4,7 @@
 //   tap X Y         a touch at screen pixel X, Y
 //   type PATH TEXT  fill the InputField on that object
 //   wait N          step N frames
+//   key K           press the key K (a KeyCode name) for a few frames
 //   screen          print the active scene, the open popups and the texts shown
 using System;
 using System.IO;
@@ -46,6 +47,7 @@ public static class Program
 					EngineHost.Step();
 					break;
 				case "wait": EngineHost.Step(int.Parse(parts[1])); break;
+				case "key": EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), parts[1])); EngineHost.Step(5); break;
 				case "screen": PrintScreen(); break;
 				default: Console.WriteLine("> unknown command: " + parts[0]); break;
 			}

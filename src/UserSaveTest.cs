@@ -165,11 +165,11 @@ public class UserSaveTest : MonoBehaviour
 			LocalSaveManager.GetData<LocalSaveStage> ().ScoreData ["AST02007"] = 1;
 
 			LocalSaveManager.Save ();
-		} else if (Input.GetKey (KeyCode.B)) {
+		} else if (Input.GetKeyDown (KeyCode.B)) {
 			Debug.Log ("B");    
 
 
-			// Dictionary.Add throws on a duplicate key, so a second frame of B, or a save that
+			// Dictionary.Add throws on a duplicate key, so a second press of B, or a save that
 			// already holds these IDs, raises an exception before Save is reached.
 			LocalSaveManager.GetData<LocalSaveGift> ().GiftList.Add ("0123456789", new DateTime (1991, 4, 19));
 			LocalSaveManager.GetData<LocalSaveGift> ().GiftList.Add ("0123456790", new DateTime (1991, 4, 19));

@@ -26,7 +26,9 @@ public static class Harness
 		}
 		LocalSaveManager.Reset();
 		LocalSaveManager.Load();
+		// a new start of the app: the game's static state begins anew
 		SceneCommon.isMaintenance = false;
+		typeof(TutorialManager).GetField("tutorialStep", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, TutorialStep.None);
 		server?.Stop();
 		server = null;
 		if (withServer)

@@ -89,7 +89,8 @@ namespace UnityEngine
 			for (int i = 1; i <= steps; i++) { var p = Vector2.Lerp(from, to, i / (float)steps); Touch(p.x, p.y, TouchPhase.Moved); Step(); }
 			Touch(to.x, to.y, TouchPhase.Ended); Step();
 		}
-		public static void Key(KeyCode key) { Input.QueueKey(key); }
+		/// <summary>A key pressed for the next frames (a press lasts a few frames), then released.</summary>
+		public static void Key(KeyCode key, int frames = 3) { Input.QueueKey(key, frames); }
 		/// <summary>The live objects of the scene (and those kept across scenes).</summary>
 		public static IEnumerable<GameObject> Objects => Engine.objects.Where(g => !g.destroyed).ToArray();
 		/// <summary>GameObject.Find without creating placeholders.</summary>
@@ -150,7 +151,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly List<Touch> queued = new List<Touch>();
-		static readonly List<KeyCode> queuedKeys = new List<KeyCode>();
+		static readonly Dictionary<KeyCode, int> queuedKeys = new Dictionary<KeyCode, int>();
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 		static Touch[] current = new Touch[0];
 		static readonly Dictionary<int, Vector2> last = new Dictionary<int, Vector2>();
@@ -172,15 +173,17 @@ namespace UnityEngine
 		public static Vector3 acceleration => Vector3.zero;
 
 		internal static void Queue(Touch t) { queued.Add(t); }
-		internal static void QueueKey(KeyCode k) { queuedKeys.Add(k); }
+		internal static void QueueKey(KeyCode k, int frames) { queuedKeys[k] = frames; }
 		internal static void Reset() { queued.Clear(); queuedKeys.Clear(); keysDown.Clear(); keysHeld.Clear(); keysUp.Clear(); current = new Touch[0]; last.Clear(); mouseHeld = mouseDown = mouseUp = false; simulateMouseWithTouches = true; }
 
 		internal static void BeginFrame()
 		{
-			keysUp.Clear(); foreach (var k in keysDown) keysUp.Add(k);
-			keysHeld.Clear(); keysDown.Clear();
-			foreach (var k in queuedKeys) { keysDown.Add(k); keysHeld.Add(k); }
-			queuedKeys.Clear();
+			keysUp.Clear(); keysDown.Clear();
+			foreach (var k in queuedKeys.Keys.ToArray())
+			{
+				if (!keysHeld.Contains(k)) { keysDown.Add(k); keysHeld.Add(k); }
+				if (--queuedKeys[k] < 0) { queuedKeys.Remove(k); keysHeld.Remove(k); keysUp.Add(k); }
+			}
 			var list = new List<Touch>();
 			foreach (var q in queued)
 			{
