@@ -34,9 +34,9 @@ public static class PlayerHost
 		{ "Open", "OpenEndCallback" },
 	};
 
-	/// <summary>Objects that the scripts instantiate and rename; no scene holds them.</summary>
+	/// <summary>Objects that no scene holds (the scripts instantiate and rename most of them).</summary>
 	public static readonly string[] RuntimeNames = { "DontDestroyManager", "Header", "Footer", "ChangeCanvas", "SNSConnector", "MessagePopUpView",
-		"MessageDetailPopUpView", "FirstLoginTermsPopUpView", "PresentPopUpViewPopUpView", "MessageTermsPopUpView" };
+		"MessageDetailPopUpView", "FirstLoginTermsPopUpView", "PresentPopUpViewPopUpView", "MessageTermsPopUpView", "MenuPopup", "UserInfoBoard" };
 
 	/// <summary>The serialized data of the scenes that jobs need (scenes are engine assets; this stands in for them).</summary>
 	static void SceneData(string scene, GameObject managers)
@@ -93,6 +93,8 @@ public static class PlayerHost
 	/// <summary>The serialized data of the prefabs that jobs need, where a placeholder's would differ.</summary>
 	static void PrefabData(string path, GameObject prefab)
 	{
+		if (path == "Common/Popup/Button/RedButton" || path == "Common/Popup/Button/BlueButton")
+			prefab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(prefab.AddComponent<PopupButton>().TapButton);
 		if (path == "Common/Prefab/DontDestroyManager")
 		{
 			// the header and footer are made at run time; the prefab holds no reference to them

@@ -45,6 +45,7 @@ public class PopupManager : MonoBehaviour {
         //ベースとなるポップアップの読み込み
         RectTransform tfPopupResource = LoadPopupBase(popupStatus.popupSize);
         if (null == tfPopupResource) { Debug.LogError("ポップアップのベース読み込みに失敗!終了します!"); yield break; }
+        displayPopupFlg = true;
         tfPopup = (RectTransform)Instantiate(tfPopupResource);
         // worldPositionStays false keeps the prefab's own local layout under this canvas object.
         tfPopup.SetParent(transform, false);
@@ -67,6 +68,7 @@ public class PopupManager : MonoBehaviour {
 
         //ポップアップの消去
         if (tfPopup != null) { Destroy(tfPopup.gameObject); }
+        displayPopupFlg = false;
 
         //指定したオブジェクトに，ポップアップの結果を返す
         if (popupStatus.returnObject != null && popupStatus.sendMessageText != string.Empty) {

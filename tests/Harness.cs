@@ -62,6 +62,13 @@ public static class Harness
 		return Newtonsoft.Json.Linq.JObject.Parse(body);
 	}
 
+	/// <summary>Steps frames until done (at most maxFrames), letting real time pass for what waits on the real clock.</summary>
+	public static bool StepUntil(Func<bool> done, int maxFrames = 300, int sleepMs = 0)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++) { EngineHost.Step(); if (sleepMs > 0) System.Threading.Thread.Sleep(sleepMs); }
+		return done();
+	}
+
 	/// <summary>Loads a scene as the player does and steps a number of frames.</summary>
 	public static void Load(string scene, int frames = 5)
 	{

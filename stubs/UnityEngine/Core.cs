@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's object model: Object (Unity's null rules), GameObject, Component, Behaviour,
 // MonoBehaviour (messages found by reflection), Transform, coroutines and Invoke.
 // Placeholder rules (scene objects and prefabs are engine assets and are not written; placeholders stand in for them):
-// - Find/FindChild of a missing path on a placeholder creates that child as a placeholder;
+// - Find/FindChild of a missing path on a placeholder creates that child as a placeholder (not a "(Clone)" name, nor
+//   a sought EngineHost.RuntimeNames name: only Instantiate makes those);
 // - GetComponent<T> (and GetComponentInChildren<T>) of a concrete T that a placeholder lacks adds T to it;
 // - when a component is added to a placeholder, its null serialized fields of engine-object types are filled with
 //   placeholders before Awake (a game script type is first looked up in the scene); arrays stay empty.
@@ -413,7 +414,7 @@ namespace UnityEngine
 				var next = t.children.FirstOrDefault(c => !c.destroyed && c.go.name == part);
 				if (next == null)
 				{
-					if (!t.go.placeholder) return null;
+					if (!t.go.placeholder || part.EndsWith("(Clone)") || (part == path.Split('/').Last() && EngineHost.RuntimeNames.Contains(part))) return null;
 					next = Engine.NewPlaceholder(part, t.go.isAsset).transform;
 					next.SetParent(t, false);
 				}

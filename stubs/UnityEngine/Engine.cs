@@ -1,6 +1,7 @@
 // Stand-in for the Unity player loop (not Unity API): objects in the scene, lifecycle messages by reflection
 // (private ones and those of base classes included, the most derived one called once), coroutines, Invoke,
-// Destroy at the end of the frame, Instantiate as a deep copy with references inside the copy remapped, and scene loads.
+// Destroy at the end of the frame, Instantiate as a deep copy with references inside the copy remapped (event calls
+// bound to objects inside the copy are rebound, as persistent calls are), and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -254,7 +255,8 @@ namespace UnityEngine
 			GameObject at = null;
 			for (; k > 0 && at == null; k--) at = Matches(parts.Take(k).ToArray(), rooted).FirstOrDefault();
 			if (at != null) k++;
-			for (int i = k; i < parts.Length; i++) if (parts[i].EndsWith("(Clone)") || EngineHost.RuntimeNames.Contains(parts[i])) return null;
+			if (EngineHost.RuntimeNames.Contains(parts[parts.Length - 1])) return null;
+			for (int i = k; i < parts.Length; i++) if (parts[i].EndsWith("(Clone)")) return null;
 			var cur = at?.transform;
 			for (int i = k; i < parts.Length; i++)
 			{
@@ -378,6 +380,7 @@ namespace UnityEngine
 		{
 			if (v == null) return null;
 			if (v is Object o) return map.TryGetValue(o, out var n) ? n : o;
+			if (v is Events.UnityEventBase ev) return ev.CopyFor(x => x is Object xo && map.TryGetValue(xo, out var xn) ? xn : null);
 			var t = v.GetType();
 			if (t.IsArray)
 			{
@@ -391,7 +394,7 @@ namespace UnityEngine
 				foreach (var x in (IList)v) l.Add(CopyValue(x, map, depth + 1));
 				return l;
 			}
-			if (depth < 4 && t.IsClass && !IsEngineType(t) && t.Assembly != typeof(object).Assembly && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
+			if (depth < 4 && t.IsClass && t.Assembly != typeof(object).Assembly && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
 			{
 				var c = Activator.CreateInstance(t);
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

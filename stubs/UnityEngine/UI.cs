@@ -13,7 +13,17 @@ namespace UnityEngine.Events
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-	public abstract class UnityEventBase { }
+	public abstract class UnityEventBase
+	{
+		/// <summary>Instantiate's copy: calls bound to objects inside the copied hierarchy (as the asset's persistent calls) are
+		/// rebound to their copies; the rest are left behind.</summary>
+		internal abstract UnityEventBase CopyFor(Func<object, object> remap);
+		internal static T Rebind<T, D>(T copy, List<D> from, List<D> to, Func<object, object> remap) where D : Delegate
+		{
+			foreach (var c in from) { var t = remap(c.Target); if (t != null) to.Add((D)Delegate.CreateDelegate(typeof(D), t, c.Method)); }
+			return copy;
+		}
+	}
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
@@ -24,6 +34,7 @@ namespace UnityEngine.Events
 		public int GetPersistentEventCount() => 0;
 		public int ListenerCount => calls.Count;
 		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+		internal override UnityEventBase CopyFor(Func<object, object> remap) { var e = (UnityEvent)Activator.CreateInstance(GetType(), true); return Rebind(e, calls, e.calls, remap); }
 	}
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
@@ -33,6 +44,7 @@ namespace UnityEngine.Events
 		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
 		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke(T0 arg) { foreach (var c in calls.ToArray()) c(arg); }
+		internal override UnityEventBase CopyFor(Func<object, object> remap) { var e = (UnityEvent<T0>)Activator.CreateInstance(GetType(), true); return Rebind(e, calls, e.calls, remap); }
 	}
 }
 

@@ -1,0 +1,59 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LegacyTests
+{
+	static SceneCommon Scene() => GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<SceneCommon>();
+
+	[Fact]
+	public void J35_OldMenuOpensClosesAndOpensItsItemPopups()
+	{
+		Harness.Fresh();
+		Harness.Load("TITLE");
+		var menu = GameObject.Find("Canvas/Header/MenuManager").AddComponent<MenuManager>();
+		EngineHost.Step(2);
+		Assert.True(PlayerHost.Click("Canvas/Header/MenuButton"));
+		Assert.NotNull(menu.transform.Find("MenuPopup"));
+		Assert.True(Scene().GetSubWindowActiveFlag());
+		Assert.True(PlayerHost.Click("Canvas/Header/MenuButton"));
+		EngineHost.Step();
+		Assert.Null(menu.transform.Find("MenuPopup"));
+		Assert.False(Scene().GetSubWindowActiveFlag());
+
+		PlayerHost.Click("Canvas/Header/MenuButton");
+		var item = menu.transform.Find("MenuPopup/Help").gameObject.AddComponent<MenuPopupButton>();
+		item.item = MenuPopupButton.MenuItems.Help;
+		EngineHost.Step(2);
+		Assert.True(PlayerHost.Click("MenuPopup/Help"));
+		EngineHost.Step();
+		Assert.Null(menu.transform.Find("MenuPopup"));
+		Assert.NotNull(GameObject.Find("Canvas/UIManager/PopupManager/Help"));
+		Assert.True(Scene().GetSubWindowActiveFlag());
+	}
+
+	[Fact]
+	public void J35_OldPopupFrameworkShowsOnePopupAtATimeAndReturnsTheButton()
+	{
+		Harness.Fresh();
+		Harness.Load("TITLE");
+		var button = GameObject.Find("Canvas/OldButton").AddComponent<Event_CreatePopup>();
+		button.popKind = PopupDefine.POPUP_KIND.SUCCESS_BUY;
+		button.recieveObj = Scene().gameObject;
+		Scene().SetSubWindowActiveFlag(true);
+		EngineHost.Step(2);
+		Assert.True(PlayerHost.Click("Canvas/OldButton"));
+		new CreatePopup().CreatePopupEvent(null, PopupDefine.POPUP_KIND.SHORTAGE_KOBAN);
+		EngineHost.Step(30);
+		var popups = Object.FindObjectsOfType<Popup>();
+		Assert.Single(popups);
+		Assert.Equal("購入に成功しました。", popups[0].transform.Find("Board/PopupText").GetComponent<Text>().text);
+		// the board zooms in over 0.2 s of real time; a press counts once it is open
+		Assert.True(Harness.StepUntil(() => popups[0].transform.Find("Board").localScale == Vector3.one, 200, 5));
+		EngineHost.Step(2);
+		Assert.True(PlayerHost.Click("OK"));
+		Assert.True(Harness.StepUntil(() => Object.FindObjectsOfType<Popup>().Length == 0, 200, 5), string.Join("\n", EngineHost.Errors));
+		Assert.False(Scene().GetSubWindowActiveFlag());
+	}
+}
