@@ -119,6 +119,8 @@ public static class PlayerHost
 		EngineHost.AnimationEvents.Clear();
 		foreach (var a in AnimationEvents) EngineHost.AnimationEvents[a.Key] = a.Value;
 		EngineHost.RuntimeNames.UnionWith(RuntimeNames);
+		EngineHost.UserLayers.Clear();
+		EngineHost.UserLayers.AddRange(new[] { "ParentCard", "ChildCard", "PartitionL", "PartitionR", "StageCard", "RegionCard" });
 		EngineHost.SceneBuilt = SceneData;
 		EngineHost.PrefabLoaded = PrefabData;
 	}

@@ -8,7 +8,7 @@ public class Swipe : MonoBehaviour {
     GameObject axisGameObject;
     Transform axisTransform;
 
-    Fun axisScript;
+    NewFun axisScript;
 
     float angle;
 
@@ -35,7 +35,7 @@ public class Swipe : MonoBehaviour {
     void Start()
     {
         axisTransform = axisGameObject.transform;
-        axisScript = axisGameObject.GetComponent<Fun>();
+        axisScript = axisGameObject.GetComponent<NewFun>();
 
 
         RectTransform rt = GetComponent<RectTransform>();
@@ -94,6 +94,7 @@ public class Swipe : MonoBehaviour {
                 // Rotation in degrees since the last frame about the axis, from the difference of
                 // the two angles.
                 angle = ((Mathf.Atan2(beforePos.y, beforePos.x) - Mathf.Atan2(newPos.y, newPos.x)) * Mathf.Rad2Deg); 
+                axisScript.AxisRotate(new Vector3(0, 0, -angle));
 
                 beforePos = newPos;
                 break;
@@ -127,6 +128,7 @@ public class Swipe : MonoBehaviour {
                     // Each idle frame shrinks the angle by resistance until it falls to
                     // autoStopThreshold or below, then stops.
                     angle *= resistance;
+                    axisScript.AxisRotate(new Vector3(0, 0, -angle));
                     if (Mathf.Abs(angle) <= autoStopThreshold)
                     {
                         angle = 0;

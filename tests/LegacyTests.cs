@@ -57,3 +57,29 @@ public class LegacyTests
 		Assert.False(Scene().GetSubWindowActiveFlag());
 	}
 }
+
+public class PrototypeStageSelectTests
+{
+	static void Set(object o, string field, object value) =>
+		o.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(o, value);
+
+	[Fact]
+	public void J35_SwipingTheAreaTurnsTheRing()
+	{
+		Harness.Fresh();
+		Harness.Load("TITLE");
+		var ring = GameObject.Find("StageSelect/Ring");
+		var fun = ring.AddComponent<NewFun>();
+		Set(fun, "angle", 20f);
+		ring.transform.Find("parentPrefab").localPosition = new Vector3(0, 5, 0);
+		var swipe = GameObject.Find("StageSelect/SwipeArea").AddComponent<Swipe>();
+		Set(swipe, "axisGameObject", ring);
+		EngineHost.Step(2);
+		Assert.Equal(4, ring.transform.Find("axisMain").childCount);
+
+		swipe.Enter();
+		var c = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		EngineHost.Drag(c + new Vector2(0, 300), c + new Vector2(-150, 260), 6);
+		Assert.InRange(ring.transform.eulerAngles.z, 25f, 35f);
+	}
+}

@@ -25,6 +25,8 @@ namespace UnityEngine
 		public static bool IsEditor;
 		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool PlaceholderScene = true;
+		/// <summary>The project's own layers (its settings), from layer 8 on.</summary>
+		public static readonly List<string> UserLayers = new List<string>();
 		/// <summary>Names that no scene holds: only Instantiate makes them (as with "(Clone)"), so Find gives null while absent.</summary>
 		public static readonly HashSet<string> RuntimeNames = new HashSet<string>();
 		/// <summary>Scene name -> the components on SceneObjects/Managers/SceneManager (the scene's controller first).</summary>
@@ -427,9 +429,10 @@ namespace UnityEngine
 		public int value;
 		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public static int NameToLayer(string name) => Array.IndexOf(names, name);
-		public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
+		static readonly string[] builtin = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
+		static string Name(int layer) => layer < 8 ? builtin[layer] : layer - 8 < EngineHost.UserLayers.Count ? EngineHost.UserLayers[layer - 8] : "";
+		public static int NameToLayer(string name) { for (int i = 0; i < 32; i++) if (name != "" && Name(i) == name) return i; return -1; }
+		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? Name(layer) : "";
 		public static int GetMask(params string[] layers) => layers.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | (1 << i));
 	}
 
