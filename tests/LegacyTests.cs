@@ -83,3 +83,61 @@ public class PrototypeStageSelectTests
 		Assert.InRange(ring.transform.eulerAngles.z, 25f, 35f);
 	}
 }
+
+public class LegacyPopupTests
+{
+	static string TextAt(GameObject root, string path) => root.transform.Find(path).GetComponent<Text>().text;
+
+	[Fact]
+	public void J35_LegacyRankingAndProfileScreensShowTheirData()
+	{
+		Harness.Fresh();
+		Harness.Load("PROFILE");
+		var profile = Object.FindObjectOfType<ProfileManager>();
+		var fields = typeof(ProfileManager).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Text Field(string n) => (Text)fields.First(f => f.Name == n).GetValue(profile);
+		Assert.Equal("豆田丸", Field("userName").text);
+		Assert.Equal("友達拒否", Field("friendState").text);
+		Assert.Equal("最終ログイン:3時間前", Field("lastLogin").text);
+		EngineHost.Click(((Button)fields.First(f => f.Name == "FriendButton").GetValue(profile)).gameObject);
+		Assert.Equal("フレンド申請", Field("friendState").text);
+
+		var popup = Object.Instantiate(Resources.Load<GameObject>("Scenes/Menu/Prefabs/RankingPopup"));
+		var ranking = popup.AddComponent<RankingManager>();
+		EngineHost.Step(2);
+		var rows = ranking.GetComponentsInChildren<Event_ChangeState>();
+		Assert.Equal(20, rows.Length);
+		Assert.Equal("384位", TextAt(rows[0].transform.parent.gameObject, "Rank"));
+		Assert.True(PlayerHost.Click(popup.name + "/RewardButton"));
+		Assert.NotNull(GameObject.Find("Canvas/UIManager/PopupManager/RewardPopup(Clone)"));
+		Assert.True(PlayerHost.Click(popup.name + "/OutsidePanel"));
+		EngineHost.Step();
+		Assert.True(popup == null);
+	}
+
+	[Fact]
+	public void J35_LegacyFriendPopupsListRequestsShowProfilesAndApprove()
+	{
+		Harness.Fresh(withServer: true);
+		var other = Harness.Post(new System.Collections.Generic.Dictionary<string, string> { ["action_id"] = "1", ["user_name"] = "はなこ" });
+		Harness.NewUser("たろう");
+		Harness.Post(new System.Collections.Generic.Dictionary<string, string> { ["action_id"] = "5", ["user_id"] = other["user_id"].ToString(), ["auth_code"] = (string)other["auth_code"], ["friend_user_code"] = LocalSaveManager.GetData<LocalSaveUser>().UserCode });
+		Harness.Load("FARM", 30);
+		var request = new UserClassAPIData { user_code = (string)other["user_code"], user_name = "はなこ", last_login_datetime = "2026-12-14 10:00:00" };
+
+		FriendRequestPopUp.ShowPopUp(new[] { request });
+		EngineHost.Step(2);
+		var panel = Object.FindObjectOfType<FriendRequestPanel>();
+		Assert.Equal("はなこ", panel.userName.text);
+
+		FriendRequestDataPopUp.ShowPopUp(request, FriendRequestPopUpView.FRIEND_TAB_KIND.FRIEND_NOTICE_TAB, 0);
+		EngineHost.Step(2);
+		Assert.Equal((string)other["user_code"], TextAt(FriendRequestDataPopUp.view, "Mask/ContentPanel/Panel/ID/Text"));
+		Assert.False(FriendRequestDataPopUp.view.transform.Find("Mask/ContentPanel/RequestCancelButton").gameObject.activeSelf);
+
+		panel.approval();
+		EngineHost.Step(2);
+		var profile = Harness.Post(new System.Collections.Generic.Dictionary<string, string> { ["action_id"] = "3", ["user_id"] = other["user_id"].ToString(), ["auth_code"] = (string)other["auth_code"], ["friend_user_code"] = LocalSaveManager.GetData<LocalSaveUser>().UserCode });
+		Assert.Equal(1, (int)profile["friend_kind"]);
+	}
+}
