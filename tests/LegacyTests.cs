@@ -141,3 +141,73 @@ public class LegacyPopupTests
 		Assert.Equal(1, (int)profile["friend_kind"]);
 	}
 }
+
+public class LegacyPartsTests
+{
+	[Fact]
+	public void J35_EventComponentsMotionsAndAudioReachTheirResults()
+	{
+		Harness.Fresh();
+		Harness.Load("TITLE");
+		var scene = GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<SceneCommon>();
+		var toggle = GameObject.Find("Canvas/Old/Toggle").AddComponent<Event_SetVisible>();
+		toggle.childName = "Panel";
+		var closer = GameObject.Find("Canvas/Old/Closer").AddComponent<Event_DestroyObject>();
+		var cut = GameObject.Find("Canvas/Old/Cutin").AddComponent<cutin>();
+		var shaken = GameObject.Find("Canvas/Old/Shaken");
+		shaken.transform.position = new Vector3(1, 2, 0);
+		var shake = shaken.AddComponent<ShakeMotion>();
+		var bob = GameObject.Find("Canvas/Old/Bob").AddComponent<InstantAnimation>();
+		var air = GameObject.Find("Canvas/Old/Air");
+		air.transform.position = new Vector3(0, 0, 0);
+		air.AddComponent<Camera_KuukiEnkin>();
+		var audio = GameObject.Find("PreCommon/Managers/SoundManager").AddComponent<AudioManager>();
+		EngineHost.Step(2);
+
+		PlayerHost.Click("Canvas/Old/Toggle");
+		Assert.False(toggle.transform.Find("Panel").gameObject.activeSelf);
+		PlayerHost.Click("Canvas/Old/Toggle");
+		Assert.True(toggle.transform.Find("Panel").gameObject.activeSelf);
+		scene.SetSubWindowActiveFlag(true);
+		PlayerHost.Click("Canvas/Old/Closer");
+		Assert.False(scene.GetSubWindowActiveFlag());
+		shake.StartShake(shaken, 0.5f, 1f);
+		EngineHost.Step(5);
+		Assert.NotEqual(new Vector3(1, 2, 0), shaken.transform.position);
+		EngineHost.Step(15);
+		Assert.True(closer == null);
+		Assert.Equal(new Vector3(1, 2, 0), shaken.transform.position);
+		Assert.InRange(cut.GetComponent<CanvasGroup>().alpha, 0.5f, 1f);
+		Assert.NotEqual(0f, bob.transform.position.y);
+		Assert.Equal(0.7f, air.GetComponent<SpriteRenderer>().color.a, 3);
+
+		audio.SetBGM(Scene_Define.SCENE_NAME.FARM);
+		Assert.True(audio.transform.Find("BGMManager").GetComponent<BGMManager>().audioSource.isPlaying);
+		audio.StopBGM(AudioDefine.AUDIO_STOP_KIND.SUDDEN);
+		Assert.False(audio.isPlayingBGM);
+
+		var change = scene.gameObject.AddComponent<SceneChangeManager>();
+		change.StartChangeScene(Scene_Define.SCENE_NAME.TITLE, Scene_Define.SCENE_NAME.SHOP);
+		Assert.True(scene.m_playingData.cantTapButton);
+		Assert.Equal(Scene_Define.SCENE_CHANGE_STATE.WHILE_END, scene.GetSceneState());
+		scene.SetSceneState(Scene_Define.SCENE_CHANGE_STATE.FINISH_END);
+		EngineHost.Step(3);
+		Assert.Equal("SHOP", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void J35_OldFarmCameraFollowsADragWithinItsLimits()
+	{
+		Harness.Fresh();
+		Harness.Load("TITLE");
+		GameObject.Find("CameraSpaceMax").transform.position = new Vector3(10, 0, 0);
+		GameObject.Find("CameraSpaceMin").transform.position = new Vector3(-10, 0, 0);
+		var cam = Camera.main.gameObject.AddComponent<CamController>();
+		EngineHost.Step(2);
+		var c = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		EngineHost.Drag(c, c + new Vector2(-200, 0), 5);
+		Assert.True(cam.transform.position.x > 0.5f, "x " + cam.transform.position.x + string.Join("\n", EngineHost.Errors));
+		EngineHost.Drag(c, c + new Vector2(3000, 0), 5);
+		Assert.True(cam.transform.position.x > -10f);
+	}
+}

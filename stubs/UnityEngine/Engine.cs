@@ -422,7 +422,7 @@ namespace UnityEngine
 
 		internal static void StopCoroutines(Func<Coroutine, bool> pred)
 		{
-			foreach (var c in coroutines) if (pred(c)) c.done = true;
+			foreach (var c in coroutines.ToArray()) if (pred(c)) c.done = true;
 		}
 
 		static void Advance(Coroutine c)

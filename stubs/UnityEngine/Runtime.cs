@@ -488,7 +488,8 @@ namespace UnityEngine.SceneManagement
 			foreach (var go in Engine.objects.ToArray()) if (!go.destroyed && go.transform.parent == null && !go.dontDestroy) Engine.DestroyNow(go);
 			active = new Scene(name);
 			Time.levelLoadTime = Time.time;
-			var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+			var cam = Engine.NewPlaceholder("Main Camera", false);
+			cam.tag = "MainCamera";
 			cam.AddComponent<Camera>();
 			var mgr = Engine.FindPath("SceneObjects/Managers/SceneManager");
 			foreach (var t in types) mgr.AddComponent(t);
