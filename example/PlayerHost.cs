@@ -54,12 +54,72 @@ public static class PlayerHost
 			var opening = managers.GetComponent<OpeningManager>();
 			for (int i = 0; i < 3; i++) opening.imageList.Add(new GameObject("OpeningImage" + i).AddComponent<CanvasGroup>());
 		}
+		if (scene == "CHARACTERS")
+		{
+			// the bean buttons: their kind and the EventTrigger that feeds while a finger is held on them
+			string[] beans = { "Daizu", "Azuki", "Coffee" };
+			for (int i = 0; i < 3; i++)
+			{
+				var bean = GameObject.Find("Canvas/PowerUp/BeanButtons/" + beans[i] + "Button").AddComponent<CharacterPowerUpBeanButton>();
+				bean.type = (CharacterPowerUpBeanButton.BeanType)(i + 1);
+				Trigger(bean.gameObject, UnityEngine.EventSystems.EventTriggerType.PointerDown, bean.pointerDown);
+				Trigger(bean.gameObject, UnityEngine.EventSystems.EventTriggerType.PointerUp, bean.pointerUp);
+			}
+		}
+		if (scene == "RECIPE")
+		{
+			// mode pictures tapped in world space, the recipe carousel (items 1.8 apart, 1.85 above the list) and below it
+			// the team list (teams 5 apart, 4 slots 1.2 apart); the panels of the modes start hidden
+			Box("SceneObjects/RecipeMain/Select/SelectPowerUp", -1.5f, -1f, 2.5f, 2.5f).AddComponent<RecipeSelectPowerUp>();
+			Box("SceneObjects/RecipeMain/Select/SelectTeamEdit", 1.5f, -1f, 2.5f, 2.5f).AddComponent<RecipeSelectTeamEdit>();
+			Box("SceneObjects/RecipeMain/RecipeList", 0, 0, 9f, 2f).GetComponent<BoxCollider2D>().offset = new Vector2(0, 1.85f);
+			Box("SceneObjects/TeamEdit/TeamList", 0, -3f, 7.5f, 1.6f);
+			for (int t = 1; t <= 5; t++)
+			{
+				GameObject.Find("SceneObjects/TeamEdit/TeamList/Teams/Team" + t).transform.localPosition = new Vector3(5f * (t - 1), 0);
+				for (int r = 1; r <= 4; r++) Box("SceneObjects/TeamEdit/TeamList/Teams/Team" + t + "/recipe" + r, 1.2f * r - 3f, 0, 1.1f, 1.1f);
+			}
+			GameObject.Find("Canvas/PowerUp/CancellButton").AddComponent<RecipePowerUpCancelButton>();
+			GameObject.Find("Canvas/PowerUp/ChangeTeamEdit").AddComponent<RecipeChangeTeamEdit>();
+			GameObject.Find("Canvas/TeamEdit/ChangePowerUp").AddComponent<RecipeChangePowerUp>();
+			string[] beans = { "Gold", "Silver", "Bronze" };
+			for (int i = 0; i < 3; i++)
+				GameObject.Find("Canvas/PowerUp/BeanButtons/Panel/" + beans[i] + "Button/" + beans[i] + "Button").AddComponent<RecipePowerUpBeanButton>().type = (RecipeManager.BeanType)(i + 1);
+			foreach (var hidden in new[] { "SceneObjects/TeamEdit", "Canvas/TeamEdit", "Canvas/PowerUp", "Canvas/Description", "Canvas/EffectPanel" })
+				GameObject.Find(hidden).SetActive(false);
+		}
 	}
 
 	/// <summary>A scene button whose click the scene wires to a handler.</summary>
 	static void Wire(string path, UnityEngine.Events.UnityAction handler)
 	{
 		GameObject.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(handler);
+	}
+
+	/// <summary>A scene object at a local position with a box collider of that size (a tap target in world space).</summary>
+	static GameObject Box(string path, float x, float y, float w, float h)
+	{
+		var go = GameObject.Find(path);
+		go.transform.localPosition = new Vector3(x, y);
+		go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
+		return go;
+	}
+
+	/// <summary>An EventTrigger entry of the scene: that pointer event on the object calls the handler.</summary>
+	static void Trigger(GameObject go, UnityEngine.EventSystems.EventTriggerType type, UnityEngine.Events.UnityAction handler)
+	{
+		var entry = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = type };
+		entry.callback.AddListener(d => handler());
+		go.GetComponent<UnityEngine.EventSystems.EventTrigger>().triggers.Add(entry);
+	}
+
+	/// <summary>Puts a finger down on the object at the path (down) or lifts it (up): its pointer-down or pointer-up handlers.</summary>
+	public static bool Press(string path, bool down)
+	{
+		var go = EngineHost.Find(path);
+		var d = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerPress = go };
+		return go != null && (down ? UnityEngine.EventSystems.ExecuteEvents.Execute(go, d, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler)
+			: UnityEngine.EventSystems.ExecuteEvents.Execute(go, d, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler));
 	}
 
 	/// <summary>Presses the object at the path (as GameObject.Find names it) or, failing that, the button whose label

@@ -3,6 +3,8 @@
 //   click PATH      press the Button or pointer handler on that object (or the button labelled PATH)
 //   tap X Y         a touch at screen pixel X, Y
 //   type PATH TEXT  fill the InputField on that object
+//   hold PATH N     a finger held on that object for N frames (its pointer-down, then pointer-up handlers)
+//   drag X1 Y1 X2 Y2 [STEPS]  a finger drawn across the screen in STEPS frames (default 10)
 //   wait N          step N frames
 //   screen          print the active scene, the open popups and the texts shown
 using System;
@@ -44,6 +46,16 @@ public static class Program
 					if (field != null) { field.text = parts.Length > 2 ? parts[2] : ""; field.onEndEdit.Invoke(field.text); }
 					Console.WriteLine(field != null ? "> typed" : "> no input field at " + parts[1]);
 					EngineHost.Step();
+					break;
+				case "hold":
+					Console.WriteLine(PlayerHost.Press(parts[1], true) ? "> holding " + parts[1] : "> nothing to hold at " + parts[1]);
+					EngineHost.Step(parts.Length > 2 ? int.Parse(parts[2]) : 30);
+					PlayerHost.Press(parts[1], false);
+					EngineHost.Step();
+					break;
+				case "drag":
+					var n = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(float.Parse).ToArray();
+					EngineHost.Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3]), n.Length > 4 ? (int)n[4] : 10);
 					break;
 				case "wait": EngineHost.Step(int.Parse(parts[1])); break;
 				case "screen": PrintScreen(); break;

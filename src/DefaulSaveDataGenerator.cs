@@ -74,11 +74,10 @@ public class DefaulSaveDataGenerator : MonoBehaviour
         }
 
         // レシピセーブデータ生成
-        LocalSaveRecipe.RecipeStatus recipe = new LocalSaveRecipe.RecipeStatus(1,0);
         LocalSaveManager.GetData<LocalSaveRecipe>().ResipeStatusList = new System.Collections.Generic.Dictionary<string, LocalSaveRecipe.RecipeStatus>();
-        LocalSaveManager.GetData<LocalSaveRecipe>().ResipeStatusList.Add("CFR00101", recipe);
-        LocalSaveManager.GetData<LocalSaveRecipe>().ResipeStatusList.Add("CFR00201", recipe);
-        LocalSaveManager.GetData<LocalSaveRecipe>().ResipeStatusList.Add("CFR00301", recipe);
+        LocalSaveManager.GetData<LocalSaveRecipe>().ResipeStatusList.Add("CFR00101", new LocalSaveRecipe.RecipeStatus(1,0));
+        LocalSaveManager.GetData<LocalSaveRecipe>().ResipeStatusList.Add("CFR00201", new LocalSaveRecipe.RecipeStatus(1,0));
+        LocalSaveManager.GetData<LocalSaveRecipe>().ResipeStatusList.Add("CFR00301", new LocalSaveRecipe.RecipeStatus(1,0));
 
         // チュートリアル系セーブデータ生成
         TutorialManager.ChangeTutorialStep(TutorialStep.Farm_Explain_Opening);
