@@ -127,4 +127,19 @@ public class RecipeTests
 		Assert.Equal((10, 350), (Saved("CFR00101").RecipeLevel, Saved("CFR00101").RecipeExp));
 		Assert.Equal((1, 1), (Saved("CFR00201").RecipeLevel, Saved("CFR00301").RecipeLevel));
 	}
+
+	[Fact]
+	public void SavedTeamsComeBackAndARecipeIsInATeamOnce()
+	{
+		Open(0, 0, 0, () => LocalSaveManager.GetData<LocalSaveTeam>().TeamList[1].RecipeIDList = new[] { "CFR00301", "CFR09999", null, null });
+		Tap(1.5f, -1f);
+		Assert.Equal("編成", Text("Canvas/Title/Text"));
+		Assert.Equal("0", Text("Canvas/TeamEdit/TotalBeans/DaizuValue"));
+		Drag(2f, -2f, -3f);
+		Assert.Equal(("5", "10"), (Text("Canvas/TeamEdit/TotalBeans/DaizuValue"), Text("Canvas/TeamEdit/TotalBeans/CoffeeValue")));
+		Tap(0, 1.85f);
+		Tap(0, 1.85f);
+		Assert.Equal(("15", "15"), (Text("Canvas/TeamEdit/TotalBeans/DaizuValue"), Text("Canvas/TeamEdit/TotalBeans/CoffeeValue")));
+		Assert.Equal(new[] { "CFR00301", "CFR00101", null, null }, LocalSaveManager.GetData<LocalSaveTeam>().TeamList[1].RecipeIDList);
+	}
 }
