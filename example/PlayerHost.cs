@@ -54,6 +54,16 @@ public static class PlayerHost
 			var opening = managers.GetComponent<OpeningManager>();
 			for (int i = 0; i < 3; i++) opening.imageList.Add(new GameObject("OpeningImage" + i).AddComponent<CanvasGroup>());
 		}
+		// the opening and the title show no header or footer
+		if (scene == "OPENING" || scene == "TITLE") managers.GetComponent<SceneCommon>().UIHiddenFlag = true;
+		if (scene == "SHOP")
+		{
+			// a shop page holds two shelves; an item shows its name on its button
+			var page = managers.GetComponent<ShopManager>().CategoryObjectPrefab.AddComponent<ShopCategoryGroup>();
+			page.tanaObjects = new[] { page.transform.Find("Tana0").gameObject, page.transform.Find("Tana1").gameObject };
+			var item = page.itemPrefab.AddComponent<ShopItem>();
+			item.itemName.transform.SetParent(item.itemButton.transform, false);
+		}
 	}
 
 	/// <summary>A scene button whose click the scene wires to a handler.</summary>
@@ -90,6 +100,29 @@ public static class PlayerHost
 			UnityEngine.Object.DestroyImmediate(manager.HeaderObject);
 			UnityEngine.Object.DestroyImmediate(manager.FooterObject);
 			manager.HeaderObject = manager.FooterObject = null;
+		}
+		if (path == "Common/Prefab/Header")
+		{
+			var header = prefab.AddComponent<HeaderController>();
+			prefab.transform.Find("KobanPlusButton").gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(header.OnClickPlusButton);
+		}
+		if (path == "Scenes/Shop/NewPurchaseShopPopUpView")
+		{
+			// a row per product of action 12; a row's Button takes taps through its collider, placed at screen pixels
+			var popup = prefab.AddComponent<NewPurchaseShopPopUp>();
+			popup.buttons = new GameObject[6];
+			popup.amountTexts = new GameObject[6];
+			for (int i = 0; i < 6; i++)
+			{
+				var row = prefab.transform.Find("Product" + i);
+				row.localPosition = new Vector3(375, 1000 - 120 * i, 0);
+				row.gameObject.AddComponent<PurchaseButton>();
+				row.Find("Button").gameObject.AddComponent<BoxCollider2D>().size = new Vector2(500, 100);
+				popup.buttons[i] = row.gameObject;
+				popup.amountTexts[i] = row.Find("Price").gameObject;
+			}
+			prefab.transform.Find("BlackBoard").gameObject.SetActive(false);
+			prefab.transform.Find("CloseButton").gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(popup.OnClickCloseButton);
 		}
 	}
 

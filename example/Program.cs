@@ -2,6 +2,7 @@
 // and steps frames until Application.Quit or the frame limit. Between frames it reads lines from standard input:
 //   click PATH      press the Button or pointer handler on that object (or the button labelled PATH)
 //   tap X Y         a touch at screen pixel X, Y
+//   drag X1 Y1 X2 Y2  a finger moved from one screen pixel to another
 //   type PATH TEXT  fill the InputField on that object
 //   wait N          step N frames
 //   screen          print the active scene, the open popups and the texts shown
@@ -39,6 +40,10 @@ public static class Program
 					EngineHost.Step();
 					break;
 				case "tap": EngineHost.Tap(float.Parse(parts[1]), float.Parse(parts[2])); break;
+				case "drag":
+					var d = line.Trim().Split(' ').Skip(1).Select(float.Parse).ToArray();
+					EngineHost.Drag(new Vector2(d[0], d[1]), new Vector2(d[2], d[3]));
+					break;
 				case "type":
 					var field = GameObject.Find(parts[1])?.GetComponent<InputField>();
 					if (field != null) { field.text = parts.Length > 2 ? parts[2] : ""; field.onEndEdit.Invoke(field.text); }

@@ -243,6 +243,12 @@ public class ShopManager : SceneCommon
                         BelongPopupView.ShowPopUp                ();}));
                     PopUpMenu.ShowPopUp (conf4);
                 }
+                else
+                {
+                    PopUpConfig conf5 = new PopUpConfig ("購入に失敗しました。" ,()=>{ ResetCantTapSubWindow(); } );
+                    conf5.addButton (new PopupButtonConfig("閉じる",()=>{ ResetCantTapSubWindow(); }));
+                    PopUpMenu.ShowPopUp (conf5);
+                }
             });
         },ButtonSeKind.Yes));
         conf.addButton (new PopupButtonConfig("いいえ",()=>{ ResetCantTapSubWindow();}, ButtonSeKind.No ));

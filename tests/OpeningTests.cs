@@ -28,8 +28,8 @@ public class OpeningTests
 		Assert.Equal("TITLE", SceneManager.GetActiveScene().name);
 		Assert.True(frames > 900, "the story plays before the title: " + frames);
 		EngineHost.Step(5);
-		Assert.Same(header, GameObject.Find("Header"));
-		Assert.Same(kept.FooterObject, GameObject.Find("Footer"));
+		Assert.False(header == null || kept.FooterObject == null);
+		Assert.Same(header, GameObject.Find("DontDestroyManager").GetComponent<DontDestroyManager>().HeaderObject);
 		var managers = GameObject.Find("SceneObjects/Managers/SceneManager");
 		Assert.NotNull(managers.GetComponent<TitleManager>());
 		Assert.NotEmpty(managers.GetComponents<NotificationController>());

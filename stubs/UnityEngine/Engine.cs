@@ -391,6 +391,7 @@ namespace UnityEngine
 				foreach (var x in (IList)v) l.Add(CopyValue(x, map, depth + 1));
 				return l;
 			}
+			if (v is Events.UnityEventBase) return CopyEvent(v, map);
 			if (depth < 4 && t.IsClass && !IsEngineType(t) && t.Assembly != typeof(object).Assembly && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
 			{
 				var c = Activator.CreateInstance(t);
@@ -399,6 +400,17 @@ namespace UnityEngine
 				return c;
 			}
 			return v;
+		}
+
+		// A copied UnityEvent is the copy's own; its listeners (the calls that scene or prefab data wires) target the copy's objects.
+		static object CopyEvent(object v, Dictionary<Object, Object> map)
+		{
+			var e = Activator.CreateInstance(v.GetType(), true);
+			for (var t = v.GetType(); t != typeof(Events.UnityEventBase); t = t.BaseType)
+				foreach (var f in t.GetFields(Declared))
+					if (f.GetValue(v) is IList from && f.GetValue(e) is IList to)
+						foreach (Delegate d in from) to.Add(d.Target is Object o && map.TryGetValue(o, out var n) ? Delegate.CreateDelegate(d.GetType(), n, d.Method) : d);
+			return e;
 		}
 
 		// ---- coroutines ----
