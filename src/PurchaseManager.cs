@@ -122,11 +122,7 @@ public class PurchaseManager: PurchaseBase {
 			foreach (string productId in productIds) {
 				Debug.Log("有効な商品ID:" + productId);
 			}
-			if (Application.platform == RuntimePlatform.IPhonePlayer) {
-				// The purchase starts here only on iPhone; on other platforms nothing further
-				// happens in this method.
-				StartPurchaseProduct (productIds[0]);
-			}
+			StartPurchaseProduct (productIds[0]);
 		}
 	}
 
@@ -162,6 +158,35 @@ public class PurchaseManager: PurchaseBase {
 	{
 		Debug.Log ("購入をキャンセルしました。");
 		InfomationPopUp("購入をキャンセルしました。");
+	}
+
+	// 商品情報の取得に失敗した時の処理
+	void CreateFailedGetItemDataPopup(){
+		InfomationPopUp("商品情報の取得に失敗しました。");
+	}
+
+	// 購入処理に失敗した時の処理
+	void CreateFailedPurchasePopup(){
+		InfomationPopUp("購入処理に失敗しました。");
+	}
+
+	// ストアに未消費の購入が残っていた時の処理：その購入データで購入を完了させる
+	void CreateUnconsumedProductPopup(){
+		PopUpConfig conf = new PopUpConfig ("購入が完了していないアイテムがあります。\n購入処理を再開します。", FinishUnconsumedProduct);
+		conf.addButton (new PopupButtonConfig ("OK", FinishUnconsumedProduct));
+		StartCoroutine(PopUpMenu.ShowPopUp2 (conf));
+	}
+
+	void FinishUnconsumedProduct(){
+		effectId = int.Parse ((string)LitJson.JsonMapper.ToObject (purchaseResultData)["productId"]);
+		LocalSaveManager.GetData<LocalSavePurchase> ().purchasedProductId = effectId;
+		SavePurchaseData (purchaseResultData);
+		SucceededPurchaseProduct (purchaseResultData);
+	}
+
+	// 消費が済んだ購入のトークンをサーバーで検証する
+	void VerifyPurchaseToken(string purchaseToken){
+		CheckReceipt (purchaseToken);
 	}
 
 	//レシートの検証
