@@ -49,6 +49,21 @@ public static class PlayerHost
 			Wire("Canvas/MailButton", title.OnClickMailButton);
 			Wire("Canvas/ConfigButton", title.OnClickConfigButton);
 		}
+		if (scene == "FARM")
+		{
+			// the SNS bird on the farm: world (3, -4), screen (675, 267)
+			var bird = GameObject.Find("SceneObjects/SNSCharacter");
+			bird.transform.position = new Vector3(3, -4, 0);
+			bird.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
+			bird.AddComponent<SNSCharacter>().SNSPopUpPrefab.name = "SNSPopUp";
+		}
+		if (scene == "ACTION")
+		{
+			// the rectangle ad sits in the game-over view, which opens at game over
+			var gameOver = managers.transform.Find("GameOverView");
+			managers.transform.Find("GameOverPopUpAdView").SetParent(gameOver, false);
+			gameOver.gameObject.SetActive(false);
+		}
 		if (scene == "OPENING")
 		{
 			var opening = managers.GetComponent<OpeningManager>();
@@ -91,6 +106,8 @@ public static class PlayerHost
 			UnityEngine.Object.DestroyImmediate(manager.FooterObject);
 			manager.HeaderObject = manager.FooterObject = null;
 		}
+		if (path == "Common/SNS/SNSConnector") prefab.AddComponent<SNSConnector>();
+		if (path == "Scenes/Menu/Profile/FriendProfilePopupView") prefab.AddComponent<NewFriendProfileManager>();
 	}
 
 	/// <summary>Settings: data folders under dataDir, the server stand-in's address (null: none).</summary>
@@ -98,8 +115,7 @@ public static class PlayerHost
 	{
 		EngineHost.PersistentDataPath = Path.Combine(dataDir, "persistent");
 		EngineHost.TemporaryCachePath = Path.Combine(dataDir, "cache");
-		EngineHost.StreamingAssetsPath = Path.Combine(dataDir, "StreamingAssets");
-		Directory.CreateDirectory(EngineHost.StreamingAssetsPath);
+		EngineHost.StreamingAssetsPath = Path.Combine(Path.GetDirectoryName(EngineHost.ResourcesPath), "StreamingAssets");
 		EngineHost.Redirects.Clear();
 		if (serverUrl != null) EngineHost.Redirects[GameServerAddress] = serverUrl;
 		EngineHost.Scenes.Clear();

@@ -4,7 +4,8 @@
 //   tap X Y         a touch at screen pixel X, Y
 //   type PATH TEXT  fill the InputField on that object
 //   wait N          step N frames
-//   screen          print the active scene, the open popups and the texts shown
+//   screen          print the active scene, the open popups, the texts shown, the ads on screen and the notifications set
+//   pause / resume  the home button and the return to the game; quit: the game is closed (then screen)
 using System;
 using System.IO;
 using System.Linq;
@@ -47,6 +48,9 @@ public static class Program
 					break;
 				case "wait": EngineHost.Step(int.Parse(parts[1])); break;
 				case "screen": PrintScreen(); break;
+				case "pause": EngineHost.Pause(true); break;
+				case "resume": EngineHost.Pause(false); EngineHost.Step(); break;
+				case "quit": EngineHost.Quit(); PrintScreen(); break;
 				default: Console.WriteLine("> unknown command: " + parts[0]); break;
 			}
 		}
@@ -66,5 +70,7 @@ public static class Program
 			var text = g.GetComponents<Text>().FirstOrDefault()?.text ?? g.GetComponents<TextMesh>().FirstOrDefault()?.text;
 			if (!string.IsNullOrEmpty(text)) Console.WriteLine("> text: " + PathOf(g.transform) + " = " + text.Replace("\n", " / "));
 		}
+		foreach (var v in IMobileSDK.Native.AOT.IMobileSdkAdsUnityPlugin.Views.Where(v => v.visible)) Console.WriteLine($"> ad: {v.spotId} at {v.left},{v.top} dp");
+		foreach (var n in jp.co.sysator.notification.TestClass.Scheduled) Console.WriteLine($"> notification at {n.fireAt:HH:mm:ss}: {n.title} / {n.text}");
 	}
 }

@@ -55,8 +55,9 @@ public class AdInterstitial : MonoBehaviour
         Maio.OnFinishedAd += (zoneId, playtime, skipped, rewardParam) =>
         {
             Debug.LogFormat("Maio.OnFinishedAd('{0}', {1}, {2}, '{3}')", zoneId, playtime, skipped, rewardParam);
-            // The reward callback fires only for an ad watched without skipping.
-            if (skipped == false)
+            // The reward callback fires only for an ad watched without skipping, and only for a
+            // view still alive: handlers of views left behind stay registered.
+            if (skipped == false && this != null)
             {
                 callback.Invoke();
             }

@@ -265,6 +265,7 @@ public class SNSCharacter : BaseFarmObject
                 {
                     InfomationPopUp("シェアしました！\n" + itemName + "が最大所持量に達しているため、これ以上増やせません。");
                 }
+                LocalSaveManager.Save();
                 
 
             }

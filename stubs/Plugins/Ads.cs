@@ -1,4 +1,4 @@
-// Stand-in for the maio and i-mobile ad SDKs (third-party SDKs, not served by any registry): an ad is ready after start, plays for a fixed number of frames and answers through the SDK events and callbacks.
+// Stand-in for the maio and i-mobile ad SDKs (third-party SDKs, not served by any registry): an ad is ready after start, plays for a fixed number of frames and answers through the SDK events and callbacks; shown ad views are kept in Views.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,6 +8,9 @@ public static class Maio
 	const string Zone = "";
 	const int AdFrames = 30;
 	static bool ready;
+
+	/// <summary>The stand-in's own setting (not SDK API): the viewer skips the next ad. A test may set it.</summary>
+	public static bool Skips;
 
 	public static string PluginVersion => "stand-in";
 
@@ -32,12 +35,14 @@ public static class Maio
 
 	public static bool CanShow() => ready;
 
-	/// <summary>Plays the ad to its end (not skipped), then closes it.</summary>
+	/// <summary>Plays the ad to its end (or to a skip), then closes it.</summary>
 	public static void Show()
 	{
 		if (!ready) { EngineHost.After(1, () => OnFailed?.Invoke(Zone, "AdStockOut")); return; }
+		bool skipped = Skips;
+		Skips = false;
 		EngineHost.After(1, () => OnStartAd?.Invoke(Zone));
-		EngineHost.After(1 + AdFrames, () => OnFinishedAd?.Invoke(Zone, (int)Math.Round(AdFrames * EngineHost.FrameTime), false, ""));
+		EngineHost.After(1 + AdFrames, () => OnFinishedAd?.Invoke(Zone, (int)Math.Round(AdFrames * EngineHost.FrameTime), skipped, ""));
 		EngineHost.After(2 + AdFrames, () => OnClosedAd?.Invoke(Zone));
 	}
 }
@@ -64,8 +69,12 @@ namespace IMobileSDK.Native.AOT
 	{
 		public enum AdType { Banner250 }
 
+		/// <summary>An ad view shown on the screen: its spot, place (dp from the top left) and visibility.</summary>
+		public class View { public string spotId; public int left, top; public bool visible; }
+
 		static readonly HashSet<string> started = new HashSet<string>();
-		static readonly Dictionary<int, bool> views = new Dictionary<int, bool>();
+		/// <summary>The views shown, by id - 1.</summary>
+		public static readonly List<View> Views = new List<View>();
 
 		public static void registerInline(string publisherId, string mediaId, string spotId) { }
 		public static void start(string spotId) { started.Add(spotId); }
@@ -80,11 +89,10 @@ namespace IMobileSDK.Native.AOT
 		/// <summary>Shows an ad view at the given place (in dp from the top left) and returns its id.</summary>
 		public static int show(string spotId, AdType type, int left, int top)
 		{
-			int id = views.Count + 1;
-			views[id] = true;
-			return id;
+			Views.Add(new View { spotId = spotId, left = left, top = top, visible = true });
+			return Views.Count;
 		}
 
-		public static void setVisibility(int adViewId, bool visible) { if (views.ContainsKey(adViewId)) views[adViewId] = visible; }
+		public static void setVisibility(int adViewId, bool visible) { if (adViewId > 0 && adViewId <= Views.Count) Views[adViewId - 1].visible = visible; }
 	}
 }

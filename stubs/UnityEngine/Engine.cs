@@ -203,7 +203,7 @@ namespace UnityEngine
 				}
 				else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract) { var a = (Object)Activator.CreateInstance(ft, true); a.name = f.Name; v = a; }
 				else if (ft == typeof(string)) v = "";
-				else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
+				else if (ft.IsArray && ft.GetArrayRank() == 1) v = Array.CreateInstance(ft.GetElementType(), 0);
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
 				else if (ft.IsClass && !ft.IsAbstract && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(ft);
 				if (v != null) f.SetValue(c, v);
