@@ -51,9 +51,9 @@ public static class PlayerHost
 		}
 		if (scene == "FARM")
 		{
-			// the SNS bird on the farm: world (3, -4), screen (675, 267)
+			// the SNS bird, at the front of the farm
 			var bird = GameObject.Find("SceneObjects/SNSCharacter");
-			bird.transform.position = new Vector3(3, -4, 0);
+			bird.transform.position = new Vector3(2, -3.8f, 0);
 			bird.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
 			bird.AddComponent<SNSCharacter>().SNSPopUpPrefab.name = "SNSPopUp";
 		}

@@ -27,11 +27,17 @@ public class SnsTests
 		EngineHost.Step(30);
 	}
 
+	static void TapBird()
+	{
+		var at = Camera.main.WorldToScreenPoint(GameObject.Find("SceneObjects/SNSCharacter").transform.position);
+		EngineHost.Tap(at.x, at.y);
+		EngineHost.Step(10);
+	}
+
 	/// <summary>Taps the SNS bird and presses a button of its popup.</summary>
 	static void Share(string button)
 	{
-		EngineHost.Tap(675, 267);
-		EngineHost.Step(10);
+		TapBird();
 		Assert.True(PlayerHost.Click("SNSPopUp(Clone)/BackPanel/" + button));
 		EngineHost.Step(40);
 	}
@@ -41,8 +47,7 @@ public class SnsTests
 	{
 		Farm();
 		int before = BeanTotal();
-		EngineHost.Tap(675, 267);
-		EngineHost.Step(10);
+		TapBird();
 		Assert.Equal("SNSでゲームをシェアして\n豆を手に入れよう！！(1日1回)", GameObject.Find("SNSPopUp(Clone)/BackPanel/TitleText").GetComponent<Text>().text);
 		Assert.True(PlayerHost.Click("SNSPopUp(Clone)/BackPanel/TwitterButton"));
 		EngineHost.Step(40);
