@@ -59,6 +59,21 @@ public static class PlayerHost
 			var spirits = GameObject.Find("Canvas/Debug/SpiritChange");
 			Wire("Canvas/Debug/SpiritChange", spirits.AddComponent<Debug_SpiritChangeButton>().OnclickSpiritChangeButton);
 		}
+		if (scene == "FARM")
+		{
+			// the SNS bird, at the front of the farm
+			var bird = GameObject.Find("SceneObjects/SNSCharacter");
+			bird.transform.position = new Vector3(2, -3.8f, 0);
+			bird.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
+			bird.AddComponent<SNSCharacter>().SNSPopUpPrefab.name = "SNSPopUp";
+		}
+		if (scene == "ACTION")
+		{
+			// the rectangle ad sits in the game-over view, which opens at game over
+			var gameOver = managers.transform.Find("GameOverView");
+			managers.transform.Find("GameOverPopUpAdView").SetParent(gameOver, false);
+			gameOver.gameObject.SetActive(false);
+		}
 		if (scene == "OPENING")
 		{
 			var opening = managers.GetComponent<OpeningManager>();
@@ -196,6 +211,8 @@ public static class PlayerHost
 			prefab.transform.Find("BlackBoard").gameObject.SetActive(false);
 			prefab.transform.Find("CloseButton").gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(popup.OnClickCloseButton);
 		}
+		if (path == "Common/SNS/SNSConnector") prefab.AddComponent<SNSConnector>();
+		if (path == "Scenes/Menu/Profile/FriendProfilePopupView") prefab.AddComponent<NewFriendProfileManager>();
 	}
 
 	/// <summary>Settings: data folders under dataDir, the server stand-in's address (null: none).</summary>
@@ -203,8 +220,7 @@ public static class PlayerHost
 	{
 		EngineHost.PersistentDataPath = Path.Combine(dataDir, "persistent");
 		EngineHost.TemporaryCachePath = Path.Combine(dataDir, "cache");
-		EngineHost.StreamingAssetsPath = Path.Combine(dataDir, "StreamingAssets");
-		Directory.CreateDirectory(EngineHost.StreamingAssetsPath);
+		EngineHost.StreamingAssetsPath = Path.Combine(Path.GetDirectoryName(EngineHost.ResourcesPath), "StreamingAssets");
 		EngineHost.Redirects.Clear();
 		if (serverUrl != null) EngineHost.Redirects[GameServerAddress] = serverUrl;
 		EngineHost.Scenes.Clear();
