@@ -45,6 +45,7 @@ public static class PlayerHost
 		{
 			var title = managers.GetComponent<TitleManager>();
 			title.m_editNameObject.name = "EditPopup";
+			title.UIHiddenFlag = true; // the title shows no header or footer
 			Wire("Canvas/LoginButton", title.OnClickLoginButton);
 			Wire("Canvas/MailButton", title.OnClickMailButton);
 			Wire("Canvas/ConfigButton", title.OnClickConfigButton);
@@ -59,9 +60,17 @@ public static class PlayerHost
 			var spirits = GameObject.Find("Canvas/Debug/SpiritChange");
 			Wire("Canvas/Debug/SpiritChange", spirits.AddComponent<Debug_SpiritChangeButton>().OnclickSpiritChangeButton);
 		}
+		if (scene == "FARM")
+		{
+			// the farm's news box, present box and login bonus buttons
+			Wire("Canvas/UIManager/MessageBox", GameObject.Find("Canvas/UIManager/MessageBox").GetComponent<MessageBoxPopUp>().showPopUp);
+			Wire("Canvas/UIManager/PresentBox", GameObject.Find("Canvas/UIManager/PresentBox").GetComponent<PresentBoxPopUp>().OnClickPresentButton);
+			Wire("Canvas/UIManager/LoginBonusButton", managers.GetComponent<LoginBonusManager>().OnClickLoginBonusButton);
+		}
 		if (scene == "OPENING")
 		{
 			var opening = managers.GetComponent<OpeningManager>();
+			opening.UIHiddenFlag = true; // the story shows no header or footer
 			for (int i = 0; i < 3; i++) opening.imageList.Add(new GameObject("OpeningImage" + i).AddComponent<CanvasGroup>());
 		}
 	}
@@ -70,6 +79,12 @@ public static class PlayerHost
 	static void Wire(string path, UnityEngine.Events.UnityAction handler)
 	{
 		GameObject.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(handler);
+	}
+
+	/// <summary>A prefab's button (at the path under the prefab) whose click the prefab wires to a handler.</summary>
+	static void Wire(GameObject prefab, string path, UnityEngine.Events.UnityAction handler)
+	{
+		prefab.transform.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(handler);
 	}
 
 	/// <summary>Presses the object at the path (as GameObject.Find names it) or, failing that, the button whose label
@@ -101,6 +116,75 @@ public static class PlayerHost
 			UnityEngine.Object.DestroyImmediate(manager.FooterObject);
 			manager.HeaderObject = manager.FooterObject = null;
 		}
+		// menus and popups: header, footer, menu, config, terms, help, about, news, presents, belongings
+		if (path == "Common/Prefab/Header")
+		{
+			prefab.AddComponent<HeaderController>();
+			var menu = prefab.transform.Find("MenuButton").gameObject.AddComponent<NewMenuManager>();
+			UnityEngine.Object.DestroyImmediate(prefab.transform.Find("MenuButton/rankingPopup").gameObject); // the ranking opens as a popup of its own
+			Wire(prefab, "MenuButton", menu.MenuPopup);
+		}
+		if (path == "Common/Prefab/Footer")
+		{
+			var footer = prefab.AddComponent<FooterController>();
+			footer.toFarmButton.AddComponent<Event_SceneChange>().m_nextSceneName = Scene_Define.SCENE_NAME.FARM;
+			footer.toCharactersButton.AddComponent<Event_SceneChange>().m_nextSceneName = Scene_Define.SCENE_NAME.CHARACTERS;
+			Wire(prefab, "toStageSelectButton", footer.OnClickFooterActionButton);
+			Wire(prefab, "toRecipeButton", footer.OnClickFooterRecipeButton);
+			Wire(prefab, "toShopButton", footer.OnClickFooterShopButton);
+		}
+		if (path == "Scenes/Menu/MenuPopUpView")
+		{
+			var menu = prefab.AddComponent<MenuPopUp>();
+			Wire(prefab, "closeButtonView", menu.onClose);
+			Wire(prefab, "Mask/ContentPanel/RankingButton", menu.OpenRankingPopup);
+			Wire(prefab, "Mask/ContentPanel/ConfigButton", menu.OpenConfigPopUp);
+			Wire(prefab, "Mask/ContentPanel/TermsButton", menu.OpenTermsOfUserPopUp);
+			Wire(prefab, "Mask/ContentPanel/AboutButton", menu.OpenAboutPopUp);
+			Wire(prefab, "Mask/ContentPanel/HelpButton", menu.OpenHelpPopUp);
+			Wire(prefab, "Mask/ContentPanel/ProfileButton", menu.OpenProfilPopUp);
+			Wire(prefab, "Mask/ContentPanel/BelongingsButton", menu.OpenBelongingsPopup);
+		}
+		if (path == "Scenes/Menu/Config/ConfigPopUpView")
+		{
+			var config = prefab.AddComponent<ConfigPopUp>();
+			Wire(prefab, "notificationConfig/ON", config.OnClickNotificationOnButton);
+			Wire(prefab, "notificationConfig/OFF", config.OnClickNotificationOffButton);
+			Wire(prefab, "bgmConfig/ON", config.OnClickBGMOnBUtton);
+			Wire(prefab, "bgmConfig/OFF", config.OnClickBGMOffButton);
+			Wire(prefab, "seConfig/ON", config.OnClickSEOnButton);
+			Wire(prefab, "seConfig/OFF", config.OnClickSEOffButton);
+			Wire(prefab, "Mask/ContentPanel/DecisionButton", config.OnClickConfigDecisionButton);
+			Wire(prefab, "Mask/ContentPanel/CancelButton", config.OnClickCancelButton);
+		}
+		if (path == "Scenes/Menu/TermsOfUse/TermsOfUserPopUpView")
+		{
+			Wire(prefab, "closeButtonView", prefab.AddComponent<TermsOfUsePopUp>().OnClickCloseButton);
+			for (var k = TermsOfUsePopUp.buttonKind.PRIVACY_POLICY; k < TermsOfUsePopUp.buttonKind.MAX; k++)
+				prefab.transform.Find("Mask/ContentPanel/" + k).gameObject.AddComponent<TermsDitilPopup>().buttonKind = k;
+		}
+		if (path == "Scenes/Menu/Help/HelpPopUpView")
+		{
+			Wire(prefab, "closeButtonView", prefab.AddComponent<HelpPopUp>().OnClickCloseButton);
+			for (var k = HelpPopUp.buttonKind.FARM; k <= HelpPopUp.buttonKind.SHOP; k++)
+				prefab.transform.Find("Mask/ContentPanel/" + k).gameObject.AddComponent<HelpDetailPopUp>().buttonKind = k;
+		}
+		if (path == "Scenes/Menu/TermsOfUse/MessageTermsPopUpView" || path == "Scenes/Farm/Message/MessageDetailPopUpView")
+			Wire(prefab, "closeButtonView", prefab.AddComponent<MessageDetailPopUpGenerator>().OnClickCloseButton);
+		if (path == "Scenes/Menu/About/AboutPopUpView") Wire(prefab, "closeButtonView", prefab.AddComponent<AboutPopUp>().OnClickCloseButton);
+		if (path == "Scenes/Menu/Belong/BelongPopupView")
+		{
+			var belong = prefab.AddComponent<BelongPopupView>();
+			Wire(prefab, "closeButtonView", belong.OnClickCloseButton);
+			UnityEngine.Object.DestroyImmediate(belong.IconImagePrafab);
+			belong.IconImagePrafab = Resources.Load<GameObject>("Scenes/Menu/Belong/BelongItem"); // the icon is a prefab of its own
+		}
+		if (path == "Scenes/Menu/Belong/BelongItem") Wire(prefab, "AmountButton", prefab.AddComponent<BelongItem>().OpenBelong);
+		if (path == "Scenes/Menu/Belong/BelongDetilPopUpView") Wire(prefab, "closeButtonView", prefab.AddComponent<BelongDetilPopupView>().OnClickCloseButton);
+		if (path == "Scenes/Farm/Message/MessagePopUpView") Wire(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<MessageBoxPopUpGenerator>().OnClickCloseButton);
+		if (path == "Scenes/Farm/Message/MessageBar2") Wire(prefab, "", prefab.AddComponent<MessageBar>().OnClick);
+		if (path == "Scenes/Farm/Present/PresentPopUpView") Wire(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<PresentBoxPopUpGenerator>().OnClickCloseButton);
+		if (path == "Scenes/Farm/Present/PresentBar") Wire(prefab, "", prefab.AddComponent<PresentBar>().OnClick);
 	}
 
 	/// <summary>Settings: data folders under dataDir, the server stand-in's address (null: none).</summary>

@@ -109,7 +109,7 @@ public class AudioDefine : MonoBehaviour
 
 
 	/// <summary>
-	/// Title and menu scenes share the FARM track; all action scenes use ACTION_BATTLE.
+	/// Title and menu scenes share the FARM track, as SceneCommon.SetAudioSource plays them.
 	/// </summary>
 	public static Dictionary<Scene_Define.SCENE_NAME, BGM_KIND> sceneNameToBGMKind = new Dictionary<Scene_Define.SCENE_NAME, BGM_KIND>()
 	{
@@ -121,7 +121,10 @@ public class AudioDefine : MonoBehaviour
 		{Scene_Define.SCENE_NAME.SHOP,BGM_KIND.FARM},
 		{Scene_Define.SCENE_NAME.RECIPE,BGM_KIND.FARM},
 		{Scene_Define.SCENE_NAME.TEAMEDIT,BGM_KIND.FARM},
-        {Scene_Define.SCENE_NAME.ACTION_SELECT, BGM_KIND.ACTION_BATTLE},
+		{Scene_Define.SCENE_NAME.PROFILE,BGM_KIND.FARM},
+		{Scene_Define.SCENE_NAME.OPENING,BGM_KIND.OPENING},
+		{Scene_Define.SCENE_NAME.ENDING,BGM_KIND.OPENING},
+        {Scene_Define.SCENE_NAME.ACTION_SELECT, BGM_KIND.ACTION_STAGE_SELECT},
         {Scene_Define.SCENE_NAME.ACTION, BGM_KIND.ACTION_BATTLE},
         {Scene_Define.SCENE_NAME.ACTION_RESULT, BGM_KIND.ACTION_BATTLE},
 	};

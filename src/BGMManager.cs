@@ -75,9 +75,8 @@ public class BGMManager : MonoBehaviour {
 	
 	IEnumerator FadeoutBGM(){
 		
-		// The default here is 0, not 0.5 as in PlayBGM, so with nothing stored the fade starts at
-		// full volume.
-		float startVolume = 1f - PlayerPrefs.GetFloat("Setting_BGMVolume",0f);
+		// Same default as PlayBGM, so the fade starts from the playing volume.
+		float startVolume = 1f - PlayerPrefs.GetFloat("Setting_BGMVolume",0.5f);
 		
 		//ボリューム調整
 		if(startVolume > 1f){

@@ -159,6 +159,7 @@ public class FarmAPIManager : MonoBehaviour
         LocalSaveManager.GetData<LocalSaveUser>().ChargedKoban = loginResponse.gold;
         LocalSaveManager.GetData<LocalSaveUser>().FreeKoban = loginResponse.free_gold;
         LocalSaveManager.Save();
+        HeaderController.UpdateKobanAmount();
     }
     private void UpdateCounter()
     {

@@ -28,8 +28,9 @@ public class OpeningTests
 		Assert.Equal("TITLE", SceneManager.GetActiveScene().name);
 		Assert.True(frames > 900, "the story plays before the title: " + frames);
 		EngineHost.Step(5);
-		Assert.Same(header, GameObject.Find("Header"));
-		Assert.Same(kept.FooterObject, GameObject.Find("Footer"));
+		// kept across the load; the title hides them
+		Assert.Same(header, kept.HeaderObject);
+		Assert.True(header != null && kept.FooterObject != null && !header.activeSelf && !kept.FooterObject.activeSelf);
 		var managers = GameObject.Find("SceneObjects/Managers/SceneManager");
 		Assert.NotNull(managers.GetComponent<TitleManager>());
 		Assert.NotEmpty(managers.GetComponents<NotificationController>());

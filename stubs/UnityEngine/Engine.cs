@@ -379,6 +379,12 @@ namespace UnityEngine
 			if (v == null) return null;
 			if (v is Object o) return map.TryGetValue(o, out var n) ? n : o;
 			var t = v.GetType();
+			if (v is Events.UnityEventBase ev)
+			{
+				var e = (Events.UnityEventBase)Activator.CreateInstance(t, true);
+				foreach (Delegate d in ev.Calls) e.Calls.Add(d.Target is Object to && map.TryGetValue(to, out var tn) ? Delegate.CreateDelegate(d.GetType(), tn, d.Method) : d);
+				return e;
+			}
 			if (t.IsArray)
 			{
 				var a = (Array)v; var r = Array.CreateInstance(t.GetElementType(), a.Length);

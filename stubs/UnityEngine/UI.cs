@@ -13,11 +13,13 @@ namespace UnityEngine.Events
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-	public abstract class UnityEventBase { }
+	/// <summary>Instantiate copies an event as Unity copies its serialized calls: a call on an object inside the copy calls the copy's object.</summary>
+	public abstract class UnityEventBase { internal abstract System.Collections.IList Calls { get; } }
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
 		readonly List<UnityAction> calls = new List<UnityAction>();
+		internal override System.Collections.IList Calls => calls;
 		public void AddListener(UnityAction call) { calls.Add(call); }
 		public void RemoveListener(UnityAction call) { calls.Remove(call); }
 		public void RemoveAllListeners() { calls.Clear(); }
@@ -29,6 +31,7 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		internal override System.Collections.IList Calls => calls;
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
 		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
 		public void RemoveAllListeners() { calls.Clear(); }

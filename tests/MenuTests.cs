@@ -1,0 +1,161 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Shared steps of the menu and popup tests.</summary>
+public static class Menus
+{
+	/// <summary>A registered player past the tutorial on the farm after the first login of the day, the login bonus closed.</summary>
+	public static GameServer.Server Farm(System.Action beforeLogin = null)
+	{
+		var server = Harness.Fresh(withServer: true);
+		Harness.NewUser("たろう");
+		TutorialManager.EndTutorialStep();
+		beforeLogin?.Invoke();
+		Harness.Load("FARM", 250);
+		Assert.True(PlayerHost.Click("LoginBonusPopUp(Clone)/BackPanel/CloseButton"));
+		EngineHost.Step(30);
+		return server;
+	}
+
+	/// <summary>Taps the object and lets the popups move for a second.</summary>
+	public static void Tap(string path) { Assert.True(PlayerHost.Click(path), path); EngineHost.Step(30); }
+
+	public static string Text(string path) => EngineHost.Find(path).GetComponent<Text>().text;
+
+	public static bool Shown(string path) => EngineHost.Find(path) != null;
+
+	public static void Reload() { LocalSaveManager.Reset(); LocalSaveManager.Load(); }
+}
+
+public class MenuTests
+{
+	[Fact]
+	public void J31_HeaderShowsThePlayerTheMenuOpensItsItemsAndTheFooterChangesScenes()
+	{
+		Menus.Farm();
+		Assert.Equal("たろう", Menus.Text("Header/nameTextObject"));
+		Assert.Equal("PXX00001", GameObject.Find("Header/IconImageObject").GetComponent<Image>().sprite.name);
+		// beans from the save, koban from the login's free 10 + charged 0
+		Assert.Equal(new[] { "10300", "2000", "2000", "10" }, new[] { "daizu", "azuki", "coffee", "koban" }.Select(n => Menus.Text("Header/" + n + "AmountTextObject")));
+
+		Menus.Tap("Header/MenuButton");
+		Assert.Equal("めにゅー", Menus.Text("MenuPopUpView(Clone)/messageView"));
+		Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/ConfigButton");
+		Assert.False(Menus.Shown("MenuPopUpView(Clone)"));
+		Assert.True(Menus.Shown("ConfigPopUpView(Clone)"));
+		Menus.Tap("ConfigPopUpView(Clone)/Mask/ContentPanel/CancelButton");
+
+		var footer = GameObject.Find("Footer").GetComponent<FooterController>();
+		Assert.False(footer.toFarmButton.GetComponent<Button>().interactable);
+		Assert.Equal("farmOnSprite", footer.toFarmButton.GetComponent<Image>().sprite.name);
+		Menus.Tap("Footer/toCharactersButton");
+		EngineHost.Step(30);
+		Assert.Equal("CHARACTERS", SceneManager.GetActiveScene().name);
+		Assert.Equal("characterOnSprite", footer.toCharactersButton.GetComponent<Image>().sprite.name);
+		Assert.Equal("farmOffSprite", footer.toFarmButton.GetComponent<Image>().sprite.name);
+		Assert.True(footer.toFarmButton.GetComponent<Button>().interactable);
+		Menus.Tap("Footer/toRecipeButton");
+		EngineHost.Step(30);
+		Assert.Equal("RECIPE", SceneManager.GetActiveScene().name);
+		Assert.False(footer.toRecipeButton.GetComponent<Button>().interactable);
+	}
+
+	[Fact]
+	public void J31_MenuAndFooterRefuseDuringTheTutorialAndTheMenuOpensOnceAndOneItemOnce()
+	{
+		Harness.Fresh(withServer: true);
+		Harness.NewUser("たろう");
+		Harness.Load("FARM", 30);
+		Assert.True(PlayerHost.Click("Header/MenuButton"));
+		Assert.True(PlayerHost.Click("Footer/toCharactersButton"));
+		EngineHost.Step(60);
+		Assert.Empty(Object.FindObjectsOfType<MenuPopUp>());
+		Assert.Equal("FARM", SceneManager.GetActiveScene().name);
+
+		Menus.Farm();
+		PlayerHost.Click("Header/MenuButton");
+		PlayerHost.Click("Header/MenuButton");
+		EngineHost.Step(30);
+		Assert.Single(Object.FindObjectsOfType<MenuPopUp>());
+		// a second tap on an item while the menu slides away opens nothing more
+		PlayerHost.Click("MenuPopUpView(Clone)/Mask/ContentPanel/HelpButton");
+		PlayerHost.Click("MenuPopUpView(Clone)/Mask/ContentPanel/AboutButton");
+		EngineHost.Step(30);
+		Assert.Single(Object.FindObjectsOfType<HelpPopUp>());
+		Assert.Empty(Object.FindObjectsOfType<AboutPopUp>());
+		// while the help is open the menu stays shut
+		PlayerHost.Click("Header/MenuButton");
+		EngineHost.Step(30);
+		Assert.Empty(Object.FindObjectsOfType<MenuPopUp>());
+		Menus.Tap("HelpPopUpView(Clone)/closeButtonView");
+		Menus.Tap("Header/MenuButton");
+		Assert.Single(Object.FindObjectsOfType<MenuPopUp>());
+	}
+}
+
+public class ConfigTests
+{
+	static string Shows(string button) => GameObject.Find("ConfigPopUpView(Clone)/" + button + "/ON").GetComponent<Image>().sprite.name;
+	static AudioSource Music() => GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<BGMManager>().audioSource;
+
+	[Fact]
+	public void J4_ConfigFromTheTitleSavesTheSwitchesAndStopsAndStartsTheMusicCancelDiscards()
+	{
+		Harness.Fresh();
+		Harness.Load("TITLE");
+		Assert.True(Music().isPlaying);
+		Menus.Tap("Canvas/ConfigButton");
+		Assert.Equal("onSprite", Shows("bgmConfig"));
+		foreach (var b in new[] { "notificationConfig", "bgmConfig", "seConfig" }) Menus.Tap("ConfigPopUpView(Clone)/" + b + "/OFF");
+		Assert.Equal("offSprite", Shows("bgmConfig"));
+		Menus.Tap("ConfigPopUpView(Clone)/Mask/ContentPanel/DecisionButton");
+		Assert.False(Menus.Shown("ConfigPopUpView(Clone)"));
+		Assert.False(Music().isPlaying);
+		Menus.Reload();
+		var config = LocalSaveManager.GetData<LocalSaveConfig>();
+		Assert.False(config.notification || config.bgm || config.se);
+
+		Menus.Tap("Canvas/ConfigButton");
+		Assert.Equal("offSprite", Shows("bgmConfig"));
+		Menus.Tap("ConfigPopUpView(Clone)/bgmConfig/ON");
+		Menus.Tap("ConfigPopUpView(Clone)/Mask/ContentPanel/CancelButton");
+		Assert.False(LocalSaveManager.GetData<LocalSaveConfig>().bgm);
+		Assert.False(Music().isPlaying);
+
+		Menus.Tap("Canvas/ConfigButton");
+		Menus.Tap("ConfigPopUpView(Clone)/bgmConfig/ON");
+		Menus.Tap("ConfigPopUpView(Clone)/Mask/ContentPanel/DecisionButton");
+		Assert.True(LocalSaveManager.GetData<LocalSaveConfig>().bgm);
+		Assert.True(Music().isPlaying);
+		Assert.Equal("farm", Music().clip.name);
+	}
+
+	[Fact]
+	public void ConfigFromTheMenuTurnsOnEachScenesOwnMusicAndTheFadeStartsFromThePlayingVolume()
+	{
+		foreach (var (scene, clip) in new[] { ("ACTION_SELECT", "action_select"), ("PROFILE", "farm") })
+		{
+			Harness.Fresh(withServer: true);
+			Harness.NewUser("たろう");
+			TutorialManager.EndTutorialStep();
+			Harness.Load(scene, 60);
+			Assert.Equal(0.5f, Music().volume);
+			Menus.Tap("Header/MenuButton");
+			Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/ConfigButton");
+			Menus.Tap("ConfigPopUpView(Clone)/bgmConfig/OFF");
+			Assert.True(PlayerHost.Click("ConfigPopUpView(Clone)/Mask/ContentPanel/DecisionButton"));
+			Assert.InRange(Music().volume, 0.4f, 0.5f);
+			EngineHost.Step(30);
+			Assert.False(Music().isPlaying);
+			Menus.Tap("Header/MenuButton");
+			Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/ConfigButton");
+			Menus.Tap("ConfigPopUpView(Clone)/bgmConfig/ON");
+			Menus.Tap("ConfigPopUpView(Clone)/Mask/ContentPanel/DecisionButton");
+			Assert.True(Music().isPlaying);
+			Assert.Equal(clip, Music().clip.name);
+		}
+	}
+}
