@@ -182,7 +182,11 @@ public static class PlayerHost
 		if (path == "Scenes/Menu/Belong/BelongItem") Wire(prefab, "AmountButton", prefab.AddComponent<BelongItem>().OpenBelong);
 		if (path == "Scenes/Menu/Belong/BelongDetilPopUpView") Wire(prefab, "closeButtonView", prefab.AddComponent<BelongDetilPopupView>().OnClickCloseButton);
 		if (path == "Scenes/Farm/Message/MessagePopUpView") Wire(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<MessageBoxPopUpGenerator>().OnClickCloseButton);
-		if (path == "Scenes/Farm/Message/MessageBar2") Wire(prefab, "", prefab.AddComponent<MessageBar>().OnClick);
+		if (path == "Scenes/Farm/Message/MessageBar2")
+		{
+			Wire(prefab, "", prefab.AddComponent<MessageBar>().OnClick);
+			prefab.transform.Find("UnreadIcon"); // shown until the news is read
+		}
 		if (path == "Scenes/Farm/Present/PresentPopUpView") Wire(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<PresentBoxPopUpGenerator>().OnClickCloseButton);
 		if (path == "Scenes/Farm/Present/PresentBar") Wire(prefab, "", prefab.AddComponent<PresentBar>().OnClick);
 	}

@@ -242,9 +242,8 @@ public class PresentBoxPopUp : MonoBehaviour {
 			// LocalPresentListからプレゼントを引いて保存
 			int deleteTarget = -1;
 			for(int i=0;i<localPresentList.Count;i++){	
-				// Matches on item_id without a break, so with several local gifts of the same item
-				// the last match is removed.
-				if(tmpPresentList[0].item_id == localPresentList[i].item_id){
+				// The claimed gift itself, not another local gift of the same item.
+				if(tmpPresentList[0] == localPresentList[i]){
 					deleteTarget = i;
 				}
 			}
@@ -370,6 +369,8 @@ public class PresentBoxPopUp : MonoBehaviour {
 		PopUpInfomation("\n\n1件の贈り物を\n受け取りました。\n\n");
 		
 		ItemManager.ItemControll(tmpPresentList[0].item_id,tmpPresentList[0].item_count);
+		// The login's list is what the box is rebuilt from, so a claimed server gift leaves it too.
+		FarmAPIManager.presentList.Remove(tmpPresentList[0]);
 		//ゲーム内処理：受取期限内のプレゼントなら、sortedAllPresentList、limitTextListから削除
 		DateTime convLimitDate = new DateTime();
 		if(DateTime.TryParse(tmpPresentList[0].receive_limit,out convLimitDate))
@@ -404,6 +405,7 @@ public class PresentBoxPopUp : MonoBehaviour {
 		for(int j=0;j<tmpPresentList.Count;j++){
 			ItemManager.ItemControll(tmpPresentList[j].item_id,tmpPresentList[j].item_count);
 		}
+		FarmAPIManager.presentList.RemoveAll(tmpPresentList.Contains);
 		
 		// The bulk claim takes every local gift, so the whole local store is emptied and saved.
 		localPresentList.Clear();

@@ -8,12 +8,12 @@ using Xunit;
 public static class Menus
 {
 	/// <summary>A registered player past the tutorial on the farm after the first login of the day, the login bonus closed.</summary>
-	public static GameServer.Server Farm(System.Action beforeLogin = null)
+	public static GameServer.Server Farm(System.Action<GameServer.Server> beforeLogin = null)
 	{
 		var server = Harness.Fresh(withServer: true);
 		Harness.NewUser("たろう");
 		TutorialManager.EndTutorialStep();
-		beforeLogin?.Invoke();
+		beforeLogin?.Invoke(server);
 		Harness.Load("FARM", 250);
 		Assert.True(PlayerHost.Click("LoginBonusPopUp(Clone)/BackPanel/CloseButton"));
 		EngineHost.Step(30);
@@ -157,5 +157,82 @@ public class ConfigTests
 			Assert.True(Music().isPlaying);
 			Assert.Equal(clip, Music().clip.name);
 		}
+	}
+}
+
+public class TermsHelpAboutTests
+{
+	const string Detail = "/Mask/ContentPanel/Message/MessageDetailView/Content/MessageDetailText";
+
+	[Fact]
+	public void J5_TermsHelpAndAboutShowTheirTextsAndTheMailCarriesTheUserCode()
+	{
+		Menus.Farm();
+		Menus.Tap("Header/MenuButton");
+		Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/TermsButton");
+		foreach (var (kind, file) in new[] { ("PRIVACY_POLICY", "PrivacyPolicy"), ("TRADING_LAW", "TradingLaw"), ("FUND_SETTLEMENT_LAW", "FundSettlementLaw"), ("LICENSE", "License"), ("TERMS", "TermsOfUser") })
+		{
+			Menus.Tap("TermsOfUserPopUpView(Clone)/Mask/ContentPanel/" + kind);
+			Assert.Equal(Resources.Load<TextAsset>("Common/Text/" + file).text, Menus.Text("MessageTermsPopUpView" + Detail));
+			Menus.Tap("MessageTermsPopUpView/closeButtonView");
+			Assert.False(Menus.Shown("MessageTermsPopUpView"));
+		}
+		Menus.Tap("TermsOfUserPopUpView(Clone)/closeButtonView");
+
+		Menus.Tap("Header/MenuButton");
+		Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/HelpButton");
+		var text = TextDataMaster.GetText();
+		foreach (var (kind, help) in new[] { ("FARM", text.menu_help_Farm), ("BATTOLE", text.menu_help_Battle), ("STAGESELECT", text.menu_help_StageSelect),
+			("SPIRIT", text.menu_help_Spirit), ("RECIPE", text.menu_help_Recipe), ("FRIEND", text.menu_help_Friend), ("RANKING", text.menu_help_Ranking), ("SHOP", text.menu_help_Shop) })
+		{
+			Menus.Tap("HelpPopUpView(Clone)/Mask/ContentPanel/" + kind + "/Button");
+			Assert.Equal(help, Menus.Text("MessageDetailPopUpView" + Detail));
+			Menus.Tap("MessageDetailPopUpView/closeButtonView");
+		}
+		Menus.Tap("HelpPopUpView(Clone)/closeButtonView");
+
+		Menus.Tap("Header/MenuButton");
+		Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/AboutButton");
+		Menus.Tap("AboutPopUpView(Clone)/Mask/ContentPanel/CreditButton");
+		Assert.Equal("クレジット（仮）", Menus.Text("MessageDetailPopUpView" + Detail));
+		Menus.Tap("MessageDetailPopUpView/closeButtonView");
+		Menus.Tap("AboutPopUpView(Clone)/Mask/ContentPanel/ContactUsButton");
+		Menus.Tap("AboutPopUpView(Clone)/closeButtonView");
+		Assert.False(Menus.Shown("AboutPopUpView(Clone)"));
+		Assert.False(Object.FindObjectOfType<SceneCommon>().GetSubWindowActiveFlag());
+
+		Harness.Load("TITLE");
+		Menus.Tap("Canvas/MailButton");
+		Assert.Equal(2, EngineHost.OpenedUrls.Count);
+		Assert.Equal(EngineHost.OpenedUrls[0], EngineHost.OpenedUrls[1]);
+		var mail = System.Uri.UnescapeDataString(EngineHost.OpenedUrls[1]);
+		Assert.StartsWith("mailto:support@studio.example?subject=まめまめ大行進 お問い合わせ&body=", mail);
+		Assert.Contains("UserCode:" + LocalSaveManager.GetData<LocalSaveUser>().UserCode + "\nOS:" + SystemInfo.operatingSystem + "\nDevice:" + SystemInfo.deviceModel, mail);
+	}
+}
+
+public class BelongingsTests
+{
+	[Fact]
+	public void J30_BelongingsShowEachOwnedItemAndATapShowsItsDetail()
+	{
+		Menus.Farm();
+		Menus.Tap("Header/MenuButton");
+		Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/BelongingsButton");
+		var items = Object.FindObjectsOfType<BelongItem>();
+		var owned = LocalSaveManager.GetData<LocalSaveUser>().ItemAmount;
+		Assert.Equal(owned.Count, items.Length);
+		Assert.Equal(owned.Values.Select(v => v.ToString()), items.Select(i => i.transform.Find("Amount/AmountText").GetComponent<Text>().text));
+		Assert.All(items, i => Assert.Equal("Content", i.transform.parent.name));
+		Assert.Same(ItemDataMaster.SearchItem("IGU00002").getIcon(), items[7].transform.Find("AmountButton").GetComponent<Image>().sprite);
+
+		Assert.True(EngineHost.Click(items[7].transform.Find("AmountButton").gameObject));
+		EngineHost.Step(30);
+		Assert.Equal("大時短の札", Menus.Text("BelongDetilPopUpView(Clone)/ItemNameText"));
+		Assert.Equal(ItemDataMaster.SearchItem("IGU00002").ItemDescription, Menus.Text("BelongDetilPopUpView(Clone)/ItemInfoText"));
+		Assert.Same(items[7].transform.Find("AmountButton").GetComponent<Image>().sprite, GameObject.Find("BelongDetilPopUpView(Clone)/ItemImage").GetComponent<Image>().sprite);
+		Menus.Tap("BelongDetilPopUpView(Clone)/closeButtonView");
+		Menus.Tap("BelongPopupView(Clone)/closeButtonView");
+		Assert.False(Menus.Shown("BelongDetilPopUpView(Clone)") || Menus.Shown("BelongPopupView(Clone)"));
 	}
 }
