@@ -93,6 +93,13 @@ public class MenuTests
 		Menus.Tap("HelpPopUpView(Clone)/closeButtonView");
 		Menus.Tap("Header/MenuButton");
 		Assert.Single(Object.FindObjectsOfType<MenuPopUp>());
+		// the ranking and the player's own profile open as popups of their own
+		Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/RankingButton");
+		Assert.True(Menus.Shown("RankingPopupView(Clone)"));
+		Harness.Load("FARM", 30);
+		Menus.Tap("Header/MenuButton");
+		Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/ProfileButton");
+		Assert.True(Menus.Shown("FriendProfilePopupView(Clone)"));
 	}
 }
 

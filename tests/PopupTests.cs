@@ -144,7 +144,8 @@ public class PresentTests
 		Menus.Farm(s => Gift("IGU00002", 1));
 		SpiritGift("IBE00001", 50, DateTime.Now.AddDays(2));
 		SpiritGift("IBE00001", 80, DateTime.Now.AddDays(4));
-		SpiritGift("IBE00002", 1, DateTime.Now.AddSeconds(2));
+		var soon = DateTime.Now.AddSeconds(3);
+		SpiritGift("IBE00002", 1, soon);
 		Menus.Tap("Canvas/UIManager/PresentBox");
 		Assert.True(EngineHost.Click(Bars().Single(b => Bar(b, "PresentAmount") == "×50").gameObject));
 		EngineHost.Step(30);
@@ -156,7 +157,8 @@ public class PresentTests
 		Assert.Equal(3, Amount("IGU00002"));
 		Assert.DoesNotContain("IGU00002", OnServer());
 		// the spirit's short-lived present runs out: the box is built anew from what is left
-		System.Threading.Thread.Sleep(2100);
+		Assert.Equal(3, Bars().Count);
+		System.Threading.Thread.Sleep((int)Math.Max(0, (soon - DateTime.Now).TotalMilliseconds) + 100);
 		EngineHost.Step(40);
 		Assert.Equal(new[] { "×100", "×80" }, Bars().Select(b => Bar(b, "PresentAmount")).OrderBy(a => a));
 		Assert.Equal("2", Menus.Text("Canvas/UIManager/PresentBox/Text"));
