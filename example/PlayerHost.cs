@@ -45,6 +45,7 @@ public static class PlayerHost
 		{
 			var title = managers.GetComponent<TitleManager>();
 			title.m_editNameObject.name = "EditPopup";
+			title.UIHiddenFlag = true; // the title shows no header or footer
 			Wire("Canvas/LoginButton", title.OnClickLoginButton);
 			Wire("Canvas/MailButton", title.OnClickMailButton);
 			Wire("Canvas/ConfigButton", title.OnClickConfigButton);
@@ -66,6 +67,10 @@ public static class PlayerHost
 			bird.transform.position = new Vector3(2, -3.8f, 0);
 			bird.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
 			bird.AddComponent<SNSCharacter>().SNSPopUpPrefab.name = "SNSPopUp";
+			// the farm's news box, present box and login bonus buttons
+			Wire("Canvas/UIManager/MessageBox", GameObject.Find("Canvas/UIManager/MessageBox").GetComponent<MessageBoxPopUp>().showPopUp);
+			Wire("Canvas/UIManager/PresentBox", GameObject.Find("Canvas/UIManager/PresentBox").GetComponent<PresentBoxPopUp>().OnClickPresentButton);
+			Wire("Canvas/UIManager/LoginBonusButton", managers.GetComponent<LoginBonusManager>().OnClickLoginBonusButton);
 		}
 		if (scene == "ACTION")
 		{
@@ -77,6 +82,7 @@ public static class PlayerHost
 		if (scene == "OPENING")
 		{
 			var opening = managers.GetComponent<OpeningManager>();
+			opening.UIHiddenFlag = true; // the story shows no header or footer
 			for (int i = 0; i < 3; i++) opening.imageList.Add(new GameObject("OpeningImage" + i).AddComponent<CanvasGroup>());
 		}
 		if (scene == "CHARACTERS")
@@ -113,8 +119,6 @@ public static class PlayerHost
 			foreach (var hidden in new[] { "SceneObjects/TeamEdit", "Canvas/TeamEdit", "Canvas/PowerUp", "Canvas/Description", "Canvas/EffectPanel" })
 				GameObject.Find(hidden).SetActive(false);
 		}
-		// the opening and the title show no header or footer
-		if (scene == "OPENING" || scene == "TITLE") managers.GetComponent<SceneCommon>().UIHiddenFlag = true;
 		if (scene == "SHOP")
 		{
 			// a shop page holds two shelves; an item shows its name on its button
@@ -157,6 +161,12 @@ public static class PlayerHost
 			: UnityEngine.EventSystems.ExecuteEvents.Execute(go, d, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler));
 	}
 
+	/// <summary>A prefab's button (at the path under the prefab) whose click the prefab wires to a handler.</summary>
+	static void Wire(GameObject prefab, string path, UnityEngine.Events.UnityAction handler)
+	{
+		prefab.transform.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(handler);
+	}
+
 	/// <summary>Presses the object at the path (as GameObject.Find names it) or, failing that, the button whose label
 	/// shows that text, as a finger on the phone would. False when nothing there takes the press.</summary>
 	public static bool Click(string pathOrLabel)
@@ -188,11 +198,6 @@ public static class PlayerHost
 			UnityEngine.Object.DestroyImmediate(manager.FooterObject);
 			manager.HeaderObject = manager.FooterObject = null;
 		}
-		if (path == "Common/Prefab/Header")
-		{
-			var header = prefab.AddComponent<HeaderController>();
-			prefab.transform.Find("KobanPlusButton").gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(header.OnClickPlusButton);
-		}
 		if (path == "Scenes/Shop/NewPurchaseShopPopUpView")
 		{
 			// a row per product of action 12; a row's Button takes taps through its collider, placed at screen pixels
@@ -213,6 +218,80 @@ public static class PlayerHost
 		}
 		if (path == "Common/SNS/SNSConnector") prefab.AddComponent<SNSConnector>();
 		if (path == "Scenes/Menu/Profile/FriendProfilePopupView") prefab.AddComponent<NewFriendProfileManager>();
+		// menus and popups: header, footer, menu, config, terms, help, about, news, presents, belongings
+		if (path == "Common/Prefab/Header")
+		{
+			var header = prefab.AddComponent<HeaderController>();
+			Wire(prefab, "KobanPlusButton", header.OnClickPlusButton);
+			var menu = prefab.transform.Find("MenuButton").gameObject.AddComponent<NewMenuManager>();
+			UnityEngine.Object.DestroyImmediate(prefab.transform.Find("MenuButton/rankingPopup").gameObject); // the ranking opens as a popup of its own
+			Wire(prefab, "MenuButton", menu.MenuPopup);
+		}
+		if (path == "Common/Prefab/Footer")
+		{
+			var footer = prefab.AddComponent<FooterController>();
+			footer.toFarmButton.AddComponent<Event_SceneChange>().m_nextSceneName = Scene_Define.SCENE_NAME.FARM;
+			footer.toCharactersButton.AddComponent<Event_SceneChange>().m_nextSceneName = Scene_Define.SCENE_NAME.CHARACTERS;
+			Wire(prefab, "toStageSelectButton", footer.OnClickFooterActionButton);
+			Wire(prefab, "toRecipeButton", footer.OnClickFooterRecipeButton);
+			Wire(prefab, "toShopButton", footer.OnClickFooterShopButton);
+		}
+		if (path == "Scenes/Menu/MenuPopUpView")
+		{
+			var menu = prefab.AddComponent<MenuPopUp>();
+			Wire(prefab, "closeButtonView", menu.onClose);
+			Wire(prefab, "Mask/ContentPanel/RankingButton", menu.OpenRankingPopup);
+			Wire(prefab, "Mask/ContentPanel/ConfigButton", menu.OpenConfigPopUp);
+			Wire(prefab, "Mask/ContentPanel/TermsButton", menu.OpenTermsOfUserPopUp);
+			Wire(prefab, "Mask/ContentPanel/AboutButton", menu.OpenAboutPopUp);
+			Wire(prefab, "Mask/ContentPanel/HelpButton", menu.OpenHelpPopUp);
+			Wire(prefab, "Mask/ContentPanel/ProfileButton", menu.OpenProfilPopUp);
+			Wire(prefab, "Mask/ContentPanel/BelongingsButton", menu.OpenBelongingsPopup);
+		}
+		if (path == "Scenes/Menu/Config/ConfigPopUpView")
+		{
+			var config = prefab.AddComponent<ConfigPopUp>();
+			Wire(prefab, "notificationConfig/ON", config.OnClickNotificationOnButton);
+			Wire(prefab, "notificationConfig/OFF", config.OnClickNotificationOffButton);
+			Wire(prefab, "bgmConfig/ON", config.OnClickBGMOnBUtton);
+			Wire(prefab, "bgmConfig/OFF", config.OnClickBGMOffButton);
+			Wire(prefab, "seConfig/ON", config.OnClickSEOnButton);
+			Wire(prefab, "seConfig/OFF", config.OnClickSEOffButton);
+			Wire(prefab, "Mask/ContentPanel/DecisionButton", config.OnClickConfigDecisionButton);
+			Wire(prefab, "Mask/ContentPanel/CancelButton", config.OnClickCancelButton);
+		}
+		if (path == "Scenes/Menu/TermsOfUse/TermsOfUserPopUpView")
+		{
+			Wire(prefab, "closeButtonView", prefab.AddComponent<TermsOfUsePopUp>().OnClickCloseButton);
+			for (var k = TermsOfUsePopUp.buttonKind.PRIVACY_POLICY; k < TermsOfUsePopUp.buttonKind.MAX; k++)
+				prefab.transform.Find("Mask/ContentPanel/" + k).gameObject.AddComponent<TermsDitilPopup>().buttonKind = k;
+		}
+		if (path == "Scenes/Menu/Help/HelpPopUpView")
+		{
+			Wire(prefab, "closeButtonView", prefab.AddComponent<HelpPopUp>().OnClickCloseButton);
+			for (var k = HelpPopUp.buttonKind.FARM; k <= HelpPopUp.buttonKind.SHOP; k++)
+				prefab.transform.Find("Mask/ContentPanel/" + k).gameObject.AddComponent<HelpDetailPopUp>().buttonKind = k;
+		}
+		if (path == "Scenes/Menu/TermsOfUse/MessageTermsPopUpView" || path == "Scenes/Farm/Message/MessageDetailPopUpView")
+			Wire(prefab, "closeButtonView", prefab.AddComponent<MessageDetailPopUpGenerator>().OnClickCloseButton);
+		if (path == "Scenes/Menu/About/AboutPopUpView") Wire(prefab, "closeButtonView", prefab.AddComponent<AboutPopUp>().OnClickCloseButton);
+		if (path == "Scenes/Menu/Belong/BelongPopupView")
+		{
+			var belong = prefab.AddComponent<BelongPopupView>();
+			Wire(prefab, "closeButtonView", belong.OnClickCloseButton);
+			UnityEngine.Object.DestroyImmediate(belong.IconImagePrafab);
+			belong.IconImagePrafab = Resources.Load<GameObject>("Scenes/Menu/Belong/BelongItem"); // the icon is a prefab of its own
+		}
+		if (path == "Scenes/Menu/Belong/BelongItem") Wire(prefab, "AmountButton", prefab.AddComponent<BelongItem>().OpenBelong);
+		if (path == "Scenes/Menu/Belong/BelongDetilPopUpView") Wire(prefab, "closeButtonView", prefab.AddComponent<BelongDetilPopupView>().OnClickCloseButton);
+		if (path == "Scenes/Farm/Message/MessagePopUpView") Wire(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<MessageBoxPopUpGenerator>().OnClickCloseButton);
+		if (path == "Scenes/Farm/Message/MessageBar2")
+		{
+			Wire(prefab, "", prefab.AddComponent<MessageBar>().OnClick);
+			prefab.transform.Find("UnreadIcon"); // shown until the news is read
+		}
+		if (path == "Scenes/Farm/Present/PresentPopUpView") Wire(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<PresentBoxPopUpGenerator>().OnClickCloseButton);
+		if (path == "Scenes/Farm/Present/PresentBar") Wire(prefab, "", prefab.AddComponent<PresentBar>().OnClick);
 	}
 
 	/// <summary>Settings: data folders under dataDir, the server stand-in's address (null: none).</summary>
