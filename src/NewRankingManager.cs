@@ -77,6 +77,8 @@ public class NewRankingManager : SceneCommon {
         // Makes the first StartRanking call always build rows, even though currentRankingType
         // already equals TOP_RANKING.
         firstSetFlg = true;
+        // Gifts older than GiftManager's Delay are dropped, so those friends can be sent one again.
+        GetComponent<GiftManager>().UpdateGiftData();
         InitRankingItem();
 	}
     #endregion
@@ -229,8 +231,6 @@ public class NewRankingManager : SceneCommon {
         //用意したランキンググループを表示し、データをセットする
         for (int i = 0; i < length; i++)
         {
-            //ランキンググループを表示する
-            rankingItem[i].SetActive(true);
             //ランキンググループのコンポーネント
             RankingItemPrefab rnakingItemComponent=null; 
             if(rankingType==RankingType.FRIEND_RANKING){//フレンドランキング以外であればフレンドランキング用のスクロールビューを非表示
@@ -240,6 +240,8 @@ public class NewRankingManager : SceneCommon {
             }else{
                 scrollRect.gameObject.SetActive(true);
                 friendScrollRect.gameObject.SetActive(false);
+                //ランキンググループを表示する
+                rankingItem[i].SetActive(true);
                 rnakingItemComponent = rankingItem[i].GetComponent<RankingItemPrefab>();
             }
             //ランキンデータをセットする

@@ -1,6 +1,7 @@
 // Stand-in for the Unity player loop (not Unity API): objects in the scene, lifecycle messages by reflection
 // (private ones and those of base classes included, the most derived one called once), coroutines, Invoke,
-// Destroy at the end of the frame, Instantiate as a deep copy with references inside the copy remapped, and scene loads.
+// Destroy at the end of the frame, Instantiate as a deep copy with references inside the copy remapped (a UnityEvent's
+// listeners included: the copy's own event calls the copy), and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -377,6 +378,7 @@ namespace UnityEngine
 		static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
 		{
 			if (v == null) return null;
+			if (v is Events.UnityEventBase ev) return ev.CopyFor(x => x is Object xo && map.TryGetValue(xo, out var xn) ? xn : x);
 			if (v is Object o) return map.TryGetValue(o, out var n) ? n : o;
 			var t = v.GetType();
 			if (t.IsArray)

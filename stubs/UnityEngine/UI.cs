@@ -13,26 +13,44 @@ namespace UnityEngine.Events
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-	public abstract class UnityEventBase { }
+	public abstract class UnityEventBase
+	{
+		internal readonly List<Delegate> calls = new List<Delegate>();
+		public void RemoveAllListeners() { calls.Clear(); }
+		/// <summary>Instantiate: the copy gets its own event with the listeners (they stand for the asset's persistent calls),
+		/// each listener's target (a component or the fields of a closure) inside the copy remapped by remap.</summary>
+		internal UnityEventBase CopyFor(Func<object, object> remap)
+		{
+			var e = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+			foreach (var d in calls)
+			{
+				object t = d.Target, n = remap(t);
+				var fs = t?.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
+				if (t != null && n == t && t.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false) && fs.Any(f => remap(f.GetValue(t)) != f.GetValue(t)))
+				{
+					n = t.GetType().GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(t, null);
+					foreach (var f in fs) f.SetValue(n, remap(f.GetValue(t)));
+				}
+				e.calls.Add(n == t ? d : Delegate.CreateDelegate(d.GetType(), n, d.Method));
+			}
+			return e;
+		}
+	}
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		readonly List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
 		public void RemoveListener(UnityAction call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public int GetPersistentEventCount() => 0;
 		public int ListenerCount => calls.Count;
-		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+		public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
 	}
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
 		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
-		public void Invoke(T0 arg) { foreach (var c in calls.ToArray()) c(arg); }
+		public void Invoke(T0 arg) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg); }
 	}
 }
 
