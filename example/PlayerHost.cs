@@ -128,6 +128,7 @@ public static class PlayerHost
 			// a gift to a friend can be sent again a day later
 			Set(prefab.AddComponent<GiftManager>(), "Delay", "1.00:00:00");
 			Set(ranking, "MedalList", new[] { "Gold", "Silver", "Bronze" }.Select(m => Resources.Load<Sprite>("Scenes/Menu/Ranking/Medal" + m)).ToArray());
+			// the rows are prefab assets of their own; the lists sit in their scroll views
 			Set(ranking, "rankingPrefab", Resources.Load<GameObject>("Scenes/Menu/Ranking/RankingItem"));
 			Set(ranking, "friendRankingPrefab", Resources.Load<GameObject>("Scenes/Menu/Ranking/FriendRankingItem"));
 			foreach (var child in new[] { "friendPopup", "rankingPrefab", "friendRankingPrefab" }) UnityEngine.Object.DestroyImmediate(prefab.transform.Find(child).gameObject);

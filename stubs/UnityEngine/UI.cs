@@ -25,11 +25,11 @@ namespace UnityEngine.Events
 			foreach (var d in calls)
 			{
 				object t = d.Target, n = remap(t);
-				var fs = t?.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
-				if (t != null && n == t && t.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false) && fs.Any(f => remap(f.GetValue(t)) != f.GetValue(t)))
+				var captured = n == t && t != null && t.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false) ? t.GetType().GetFields() : new System.Reflection.FieldInfo[0];
+				if (captured.Any(f => remap(f.GetValue(t)) != f.GetValue(t)))
 				{
 					n = t.GetType().GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(t, null);
-					foreach (var f in fs) f.SetValue(n, remap(f.GetValue(t)));
+					foreach (var f in captured) f.SetValue(n, remap(f.GetValue(t)));
 				}
 				e.calls.Add(n == t ? d : Delegate.CreateDelegate(d.GetType(), n, d.Method));
 			}
