@@ -155,7 +155,7 @@ public class ProfileTests
 		{
 			Social.Type("RankingPopupView(Clone)/IDText", Social.Code(who));
 			Social.Click("RankingPopupView(Clone)/SearchButton");
-			Assert.Equal((string)who["user_code"], Shown("userCodeText"));
+			Assert.Equal(Social.Code(who), Shown("userCodeText"));
 			Social.Click(P + "friendStateTo/" + button);
 			Social.Click("はい");
 			Assert.Equal(done, Social.Popup());
@@ -202,14 +202,17 @@ public class ProfileTests
 		Social.Click("閉じる");
 		Assert.Equal("", Shown("greetingMessage"));
 
-		foreach (var (answer, message) in new[] { (SWorker.SocialWorkerResult.NO_APPLICATIONS, "アプリがインストルされていないため、投稿することができません。"), (SWorker.SocialWorkerResult.ERROR, "SNS投稿に失敗しました。") })
+		try
 		{
-			SWorker.SocialWorker.LineAnswer = answer;
-			Social.Click(P + "SnsButton");
-			Assert.Equal(message, Social.Popup());
-			Social.Click("閉じる");
+			foreach (var (answer, message) in new[] { (SWorker.SocialWorkerResult.NO_APPLICATIONS, "アプリがインストルされていないため、投稿することができません。"), (SWorker.SocialWorkerResult.ERROR, "SNS投稿に失敗しました。") })
+			{
+				SWorker.SocialWorker.LineAnswer = answer;
+				Social.Click(P + "SnsButton");
+				Assert.Equal(message, Social.Popup());
+				Social.Click("閉じる");
+			}
 		}
-		SWorker.SocialWorker.LineAnswer = SWorker.SocialWorkerResult.SUCCEEDED;
+		finally { SWorker.SocialWorker.LineAnswer = SWorker.SocialWorkerResult.SUCCEEDED; }
 	}
 }
 
