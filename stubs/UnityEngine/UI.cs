@@ -15,36 +15,42 @@ namespace UnityEngine.Events
 
 	public abstract class UnityEventBase
 	{
-		/// <summary>Instantiate's copy: calls bound to objects inside the copied hierarchy (as the asset's persistent calls) are
-		/// rebound to their copies; the rest are left behind.</summary>
-		internal abstract UnityEventBase CopyFor(Func<object, object> remap);
-		internal static T Rebind<T, D>(T copy, List<D> from, List<D> to, Func<object, object> remap) where D : Delegate
+		internal readonly List<Delegate> calls = new List<Delegate>();
+		public void RemoveAllListeners() { calls.Clear(); }
+		/// <summary>Instantiate: the copy gets its own event with the listeners (they stand for the asset's persistent calls),
+		/// each listener's target (a component or the fields of a closure) inside the copy remapped by remap.</summary>
+		internal UnityEventBase CopyFor(Func<object, object> remap)
 		{
-			foreach (var c in from) { var t = remap(c.Target); if (t != null) to.Add((D)Delegate.CreateDelegate(typeof(D), t, c.Method)); }
-			return copy;
+			var e = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+			foreach (var d in calls)
+			{
+				object t = d.Target, n = remap(t);
+				var captured = n == t && t != null && t.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false) ? t.GetType().GetFields() : new System.Reflection.FieldInfo[0];
+				if (captured.Any(f => remap(f.GetValue(t)) != f.GetValue(t)))
+				{
+					n = t.GetType().GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(t, null);
+					foreach (var f in captured) f.SetValue(n, remap(f.GetValue(t)));
+				}
+				e.calls.Add(n == t ? d : Delegate.CreateDelegate(d.GetType(), n, d.Method));
+			}
+			return e;
 		}
 	}
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		readonly List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
 		public void RemoveListener(UnityAction call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public int GetPersistentEventCount() => 0;
 		public int ListenerCount => calls.Count;
-		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
-		internal override UnityEventBase CopyFor(Func<object, object> remap) { var e = (UnityEvent)Activator.CreateInstance(GetType(), true); return Rebind(e, calls, e.calls, remap); }
+		public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
 	}
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
 		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
-		public void Invoke(T0 arg) { foreach (var c in calls.ToArray()) c(arg); }
-		internal override UnityEventBase CopyFor(Func<object, object> remap) { var e = (UnityEvent<T0>)Activator.CreateInstance(GetType(), true); return Rebind(e, calls, e.calls, remap); }
+		public void Invoke(T0 arg) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg); }
 	}
 }
 
