@@ -49,6 +49,57 @@ public static class PlayerHost
 			Wire("Canvas/MailButton", title.OnClickMailButton);
 			Wire("Canvas/ConfigButton", title.OnClickConfigButton);
 		}
+		if (scene == "FARM")
+		{
+			// an object at a scene path, placed in the world, with a box collider for taps (size in its local units)
+			GameObject At(string path, float x, float y, float w, float h)
+			{
+				var g = GameObject.Find(path);
+				g.transform.position = new Vector3(x, y, 0);
+				g.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
+				return g;
+			}
+			var cam = Camera.main;
+			cam.orthographicSize = 5;
+			foreach (var end in new[] { "CameraRightEnd", "CameraLeftEnd" }) new GameObject(end).transform.SetParent(cam.transform, false);
+			cam.gameObject.AddComponent<Farm_CameraController>();
+			GameObject.Find("CameraSpaceMin").transform.position = new Vector3(-8, 0, 0);
+			GameObject.Find("CameraSpaceMax").transform.position = new Vector3(8, 0, 0);
+			// the header (made at run time, kept across scenes) shows the beans and koban that farm jobs change
+			foreach (var header in new[] { Resources.Load<GameObject>("Common/Prefab/Header"), EngineHost.Find("Header") })
+				if (header != null && header.GetComponents<HeaderController>().Length == 0) header.AddComponent<HeaderController>();
+			var field = managers.GetComponent<FieldManager>();
+			UnityEngine.Object.DestroyImmediate(field.m_wasteLandPrefab);
+			field.m_wasteLandPrefab = Resources.Load<GameObject>("Scenes/Farm/Prefabs/WasteLand");
+			At("SceneObjects/Hut", 0, 3, 2, 1.5f).AddComponent<Hut>();
+			GameObject.Find("SceneObjects/Hut/EndPosition").transform.localPosition = new Vector3(0, -0.3f, 0);
+			At("SceneObjects/Cat/CatObject", 2.2f, 2.5f, 1, 1).AddComponent<Farm_Cat>();
+			At("SceneObjects/Yatai", -2.2f, 2.5f, 1.5f, 1.5f).AddComponent<Farm_Yatai>();
+			// the seed popup: bean and strength-seed panels, time buttons; a seed button plants on pointer down (the swipe goes on)
+			var seeds = GameObject.Find("Canvas/UIManager/PlantPopup").AddComponent<ControlSeedSelect>();
+			Wire("Canvas/UIManager/PlantPopup/BackPanel", seeds.OutsideTapped);
+			string pop = "Canvas/UIManager/PlantPopup/SelectPopup/";
+			foreach (var (path, kind) in new[] { ("SelectBean/SelectDaizu", Beans_Define.BEAN_KIND.DAIZU), ("SelectBean/SelectAzuki", Beans_Define.BEAN_KIND.AZUKI),
+				("SelectBean/SelectCoffee", Beans_Define.BEAN_KIND.COFFEE), ("SelectKyoukaColor/Bronze", Beans_Define.BEAN_KIND.BRONZE),
+				("SelectKyoukaColor/Silver", Beans_Define.BEAN_KIND.SILVER), ("SelectKyoukaColor/Gold", Beans_Define.BEAN_KIND.GOLD) })
+			{
+				var plant = GameObject.Find(pop + path).AddComponent<PlantButton>();
+				plant.m_beanKind = kind;
+				var trigger = plant.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+				var entry = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = UnityEngine.EventSystems.EventTriggerType.PointerDown };
+				entry.callback.AddListener(plant.TapEvent);
+				trigger.triggers.Add(entry);
+			}
+			GameObject.Find(pop + "SelectBean/SelectKyouka").AddComponent<SelectSeedButton>().selectKyouka = true;
+			GameObject.Find(pop + "SelectKyoukaColor/SelectBean").AddComponent<SelectSeedButton>();
+			Wire(pop + "SelectBean/TimeChange", GameObject.Find(pop + "SelectBean/TimeChange").AddComponent<TimeChangeButton>().OnClickTimeChangeButton);
+			foreach (var (path, time) in new[] { ("Time5", Beans_Define.PLANT_LONG.FIVE_MIN), ("Time30", Beans_Define.PLANT_LONG.THIRTY_MIN), ("Time60", Beans_Define.PLANT_LONG.ONE_HOUR) })
+				GameObject.Find(pop + "SelectBean/" + path).AddComponent<SelectPlantLongButton>().plantLong = time;
+			var timer = GameObject.Find("Canvas/UIManager/PopupObjects/TimeCounterPopup").AddComponent<TimeCounterPopup>();
+			Wire("Canvas/UIManager/PopupObjects/TimeCounterPopup/OutsidePanel", timer.OutsideTapped);
+			foreach (var g in new[] { timer.growUpPopUptext, timer.oneBlockItemInfoObject, timer.allBlockItemInfoObject }) g.transform.SetParent(timer.transform.Find("BackPanel"), false);
+			timer.timeGaugeImageObject.transform.SetParent(timer.transform.Find("TimeCounter"), false);
+		}
 		if (scene == "OPENING")
 		{
 			var opening = managers.GetComponent<OpeningManager>();
@@ -90,6 +141,17 @@ public static class PlayerHost
 			UnityEngine.Object.DestroyImmediate(manager.HeaderObject);
 			UnityEngine.Object.DestroyImmediate(manager.FooterObject);
 			manager.HeaderObject = manager.FooterObject = null;
+		}
+		// farm plots and spirits: colliders for taps (a plot 1.4 x 1 before the farm's scale-down; a spirit and its speech bubble)
+		if (path == "Scenes/Farm/Prefabs/FarmButton0_0" || path == "Scenes/Farm/Prefabs/WasteLand")
+			prefab.AddComponent<BoxCollider2D>().size = new Vector2(1.4f, 1);
+		if (path.StartsWith("Scenes/Farm/Prefabs/Spirit/"))
+		{
+			prefab.transform.Find("control").gameObject.AddComponent<CircleCollider2D>().radius = 0.4f;
+			var bubble = prefab.transform.Find("control/Fukidashi").gameObject;
+			bubble.tag = "Fukidashi";
+			bubble.transform.localPosition = new Vector3(0, 1, 0);
+			bubble.AddComponent<BoxCollider2D>();
 		}
 	}
 

@@ -2,6 +2,7 @@
 // and steps frames until Application.Quit or the frame limit. Between frames it reads lines from standard input:
 //   click PATH      press the Button or pointer handler on that object (or the button labelled PATH)
 //   tap X Y         a touch at screen pixel X, Y
+//   drag X1 Y1 X2 Y2 [PATH]  a finger sliding from X1, Y1 to X2, Y2 (pressed down on the UI object at PATH, if given)
 //   type PATH TEXT  fill the InputField on that object
 //   wait N          step N frames
 //   screen          print the active scene, the open popups and the texts shown
@@ -39,6 +40,10 @@ public static class Program
 					EngineHost.Step();
 					break;
 				case "tap": EngineHost.Tap(float.Parse(parts[1]), float.Parse(parts[2])); break;
+				case "drag":
+					var a = line.Trim().Split(' ', 6, StringSplitOptions.RemoveEmptyEntries);
+					EngineHost.Drag(new Vector2(float.Parse(a[1]), float.Parse(a[2])), new Vector2(float.Parse(a[3]), float.Parse(a[4])), 10, a.Length > 5 ? EngineHost.Find(a[5]) : null);
+					break;
 				case "type":
 					var field = GameObject.Find(parts[1])?.GetComponent<InputField>();
 					if (field != null) { field.text = parts.Length > 2 ? parts[2] : ""; field.onEndEdit.Invoke(field.text); }

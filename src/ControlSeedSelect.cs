@@ -273,6 +273,7 @@ public class ControlSeedSelect : MonoBehaviour
     public void OutsideTapped()
     {
         ChangeStatus(BeanSelectStatus.CLOSE);
+        GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<FarmManager>().SetIsPlanting(false);
         GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<FarmTutorialManager>().CheckTutorialEvent(FarmTutorialManager.TapKind.Tap_OutSide, null);
     }
 

@@ -905,8 +905,8 @@ public class FieldManager : MonoBehaviour {
           Debug.LogError("更新する必要のない畑を更新しています!!");
         }
 
-        Save_FarmField savedata = new Save_FarmField();
-        savedata.Save_EachData();
+        SaveField();
+        if( ! TutorialManager.GetIsTutorial() ) LocalSaveManager.Save();
       }
 
       SetSubWindowDisactive();
@@ -937,8 +937,8 @@ public class FieldManager : MonoBehaviour {
       Debug.LogError("更新する必要のない畑を更新しています!!");
     }
 
-    Save_FarmField savedata = new Save_FarmField();
-    savedata.Save_EachData();
+    SaveField();
+    if( ! TutorialManager.GetIsTutorial() ) LocalSaveManager.Save();
     SetSubWindowDisactive();
   }
 

@@ -83,11 +83,17 @@ namespace UnityEngine
 		public static void Touch(float x, float y, TouchPhase phase, int finger = 0) { Input.Queue(new Touch { fingerId = finger, position = new Vector2(x, y), phase = phase, tapCount = 1 }); }
 		/// <summary>Began on one frame, Ended on the next.</summary>
 		public static void Tap(float x, float y) { Touch(x, y, TouchPhase.Began); Step(); Touch(x, y, TouchPhase.Ended); Step(); }
-		public static void Drag(Vector2 from, Vector2 to, int steps = 5)
+		/// <summary>A finger down at from, moved to to over steps frames, lifted. With pressed: the finger went down on that UI
+		/// object (pointer down on its handlers before the first frame, pointer up after the last), as a press that slides off it.</summary>
+		public static void Drag(Vector2 from, Vector2 to, int steps = 5, GameObject pressed = null)
 		{
-			Touch(from.x, from.y, TouchPhase.Began); Step();
+			var d = new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = from, pressPosition = from, pointerPress = pressed };
+			Touch(from.x, from.y, TouchPhase.Began);
+			if (pressed != null) EventSystems.ExecuteEvents.Execute(pressed, d, EventSystems.ExecuteEvents.pointerDownHandler);
+			Step();
 			for (int i = 1; i <= steps; i++) { var p = Vector2.Lerp(from, to, i / (float)steps); Touch(p.x, p.y, TouchPhase.Moved); Step(); }
 			Touch(to.x, to.y, TouchPhase.Ended); Step();
+			if (pressed != null) { d.position = to; EventSystems.ExecuteEvents.Execute(pressed, d, EventSystems.ExecuteEvents.pointerUpHandler); }
 		}
 		public static void Key(KeyCode key) { Input.QueueKey(key); }
 		/// <summary>The live objects of the scene (and those kept across scenes).</summary>

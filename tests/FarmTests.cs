@@ -1,0 +1,192 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The farm as a player sees it: a logged-in save (tutorial done), FARM loaded, the login-bonus stamp closed.</summary>
+public static class Farm
+{
+	public const string Seeds = "Canvas/UIManager/PlantPopup/SelectPopup/";
+	public const string Timer = "Canvas/UIManager/PopupObjects/TimeCounterPopup/";
+	public static FieldManager Field => GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<FieldManager>();
+	public static LocalSaveUser User => LocalSaveManager.GetData<LocalSaveUser>();
+	public static LocalSaveField Saved => LocalSaveManager.GetData<LocalSaveField>();
+
+	public static GameServer.Server Open(Action<LocalSaveUser> setup = null)
+	{
+		var server = Harness.Fresh(withServer: true);
+		Harness.NewUser("のうか");
+		TutorialManager.EndTutorialStep();
+		setup?.Invoke(User);
+		LocalSaveManager.Save();
+		Enter();
+		return server;
+	}
+
+	/// <summary>Loads FARM (the save is read from disk) and closes the login-bonus stamp if one is shown.</summary>
+	public static void Enter()
+	{
+		Harness.Load("FARM", 300);
+		PlayerHost.Click("LoginBonusPopUp(Clone)/BackPanel/CloseButton");
+		EngineHost.Step(30);
+	}
+
+	public static bool SeedPopupOpen => EngineHost.Find(Seeds + "SelectBean") != null;
+	public static BaseFarmObject Plot(int line, int row) => Field.m_fieldData.baseFarmObjectList[line, row];
+	public static Farm_Action Crop(int line, int row) => (Farm_Action)Plot(line, row);
+	public static Vector2 OnScreen(Component c) => Camera.main.WorldToScreenPoint(c.transform.position);
+	public static void Tap(Component c, int frames = 20) { var p = OnScreen(c); EngineHost.Tap(p.x, p.y); EngineHost.Step(frames); }
+
+	/// <summary>Taps the first plot, then presses the seed button and slides the finger over the plots to the last one.</summary>
+	public static void Plant(string seedButton, BaseFarmObject from, BaseFarmObject to, bool strength = false)
+	{
+		Tap(from);
+		if (strength) { PlayerHost.Click(Seeds + "SelectBean/SelectKyouka"); EngineHost.Step(10); }
+		EngineHost.Drag(OnScreen(from), OnScreen(to), 5, EngineHost.Find(Seeds + seedButton));
+		EngineHost.Step(5);
+	}
+
+	public static string[] Popups() => UnityEngine.Object.FindObjectsOfType<PopUpMenu>().Select(p => p.messageView.GetComponent<Text>().text).ToArray();
+
+	/// <summary>Writes the save as if the clock had moved on: every planted crop was planted that many seconds earlier.</summary>
+	public static void Age(double seconds)
+	{
+		foreach (var f in Saved.farmDataList.Values.Where(f => f.seedKind != Beans_Define.SEED_KIND.NONE))
+			f.timeStampString = DateTime.Parse(f.timeStampString).AddSeconds(-seconds).ToString();
+		LocalSaveManager.Save();
+	}
+
+	public static void Reread() { LocalSaveManager.Reset(); LocalSaveManager.Load(); }
+}
+
+public class FarmTests
+{
+	[Fact]
+	public void J9_GridIsBuiltFromTheSaveAndACropPlantedEarlierIsRestored()
+	{
+		Farm.Open(u => u.ReleaseFieldLine = 2);
+		for (int line = 0; line < 12; line++)
+			for (int row = 0; row < 4; row++)
+				Assert.Equal(line >= 4 && line <= 7 ? Field_Define.FIELD_TYPE.FIELD_FARM : Field_Define.FIELD_TYPE.FIELD_WASTE_LAND, Farm.Plot(line, row).getFieldType());
+		Assert.Equal(48, GameObject.Find("SceneObjects/FarmField").transform.childCount);
+
+		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 0), Farm.Plot(5, 0));
+		Farm.Age(200);
+		Farm.Enter();
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_MIDDLE, Farm.Crop(5, 0).growPhase);
+		Assert.Equal(Beans_Define.SEED_KIND.DAIZU_FIVE_MIN, Farm.Crop(5, 0).getFarmData().seedKind);
+		Assert.NotNull(Farm.Crop(5, 0).transform.Find("SpriteStudioView/Bean"));
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_NONE, Farm.Crop(6, 0).growPhase);
+		Assert.Equal(48, Farm.Saved.baseFarmList.Count);
+	}
+
+	[Fact]
+	public void J10_SeedPopupChoosesSeedAndTimeTheSwipePlantsAndStrengthSeedsAreSpent()
+	{
+		Farm.Open();
+		Farm.Tap(Farm.Plot(5, 0));
+		Assert.True(Farm.SeedPopupOpen);
+		PlayerHost.Click(Farm.Seeds + "SelectBean/TimeChange");
+		EngineHost.Drag(Farm.OnScreen(Farm.Plot(5, 0)), Farm.OnScreen(Farm.Plot(6, 0)), 5, EngineHost.Find(Farm.Seeds + "SelectBean/SelectAzuki"));
+		Farm.Plant("SelectKyoukaColor/Bronze", Farm.Plot(5, 1), Farm.Plot(6, 1), strength: true);
+
+		Farm.Reread();
+		Assert.Equal(6, Farm.User.ItemAmount["ISE00010"]);
+		foreach (var id in new[] { 20, 24 }) Assert.Equal(Beans_Define.SEED_KIND.AZUKI_THIRTY_MIN, Farm.Saved.farmDataList["FARM_DATA_" + id].seedKind);
+		foreach (var id in new[] { 21, 25 }) Assert.Equal(Beans_Define.SEED_KIND.BRONZE, Farm.Saved.farmDataList["FARM_DATA_" + id].seedKind);
+		Assert.InRange((DateTime.Parse(Farm.Saved.plantEndTime) - DateTime.Now).TotalMinutes, 59, 60);
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_START, Farm.Crop(6, 1).growPhase);
+	}
+
+	[Fact]
+	public void J10_CancelledPopupLetsPlotsBeTappedAgainAndMissingSeedsOrPlantedPlotsSpendNothing()
+	{
+		Farm.Open(u => u.ItemAmount["ISE00010"] = 1);
+		Farm.Tap(Farm.Plot(5, 0));
+		PlayerHost.Click("Canvas/UIManager/PlantPopup/BackPanel");
+		EngineHost.Step(20);
+		Assert.False(Farm.SeedPopupOpen);
+		Farm.Tap(Farm.Plot(6, 0));
+		Assert.True(Farm.SeedPopupOpen);
+		Assert.Empty(EngineHost.Errors);
+
+		EngineHost.Drag(Farm.OnScreen(Farm.Plot(6, 0)), Farm.OnScreen(Farm.Plot(5, 0)), 5, EngineHost.Find(Farm.Seeds + "SelectBean/SelectDaizu"));
+		Farm.Plant("SelectKyoukaColor/Bronze", Farm.Plot(5, 1), Farm.Plot(5, 0), strength: true);
+		Assert.Equal(0, Farm.User.ItemAmount["ISE00010"]);
+		Assert.Equal(Beans_Define.SEED_KIND.DAIZU_FIVE_MIN, Farm.Crop(5, 0).getFarmData().seedKind);
+		Farm.Plant("SelectKyoukaColor/Silver", Farm.Plot(6, 1), Farm.Plot(6, 1), strength: true);
+		Assert.Contains("種がありません。", Farm.Popups());
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_NONE, Farm.Crop(6, 1).growPhase);
+	}
+
+	[Fact]
+	public void J11_CropsGrowTheTimerCountsDownAndATicketFinishesOnePlot()
+	{
+		Farm.Open(u => u.ItemAmount["IGU00001"] = 1);
+		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 0), Farm.Plot(6, 0));
+		Farm.Tap(Farm.Crop(5, 0));
+		Assert.Matches("^0:0[45]:[0-5][0-9]$", EngineHost.Find(Farm.Timer + "TimeCounter/TimeViewText").GetComponent<Text>().text);
+		Assert.InRange(UnityEngine.Object.FindObjectOfType<TimeCounterPopup>().timeGaugeImageObject.GetComponent<Image>().fillAmount, 0, 0.01f);
+		PlayerHost.Click(Farm.Timer + "TimeCounter/ElapseButton");
+		EngineHost.Step(10);
+		PlayerHost.Click(Farm.Timer + "BackPanel/OneBlockItemButton");
+		EngineHost.Step(10);
+		Assert.Contains("時短の札を1枚使って、この畑の時間を短くしますか？", Farm.Popups());
+		PlayerHost.Click("はい");
+		EngineHost.Step(10);
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_FINISH, Farm.Crop(5, 0).growPhase);
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_START, Farm.Crop(6, 0).growPhase);
+		Assert.Equal(0, Farm.User.ItemAmount["IGU00001"]);
+
+		// the clock moves on: a minute after planting the crop is a sprout (ReduceDeltaTime checks every second)
+		Farm.Age(59);
+		Farm.Enter();
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_FINISH, Farm.Crop(5, 0).growPhase);
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_START, Farm.Crop(6, 0).growPhase);
+		for (int i = 0; i < 40 && Farm.Crop(6, 0).growPhase == Beans_Define.GROW_PHASE.GROW_START; i++) { System.Threading.Thread.Sleep(100); EngineHost.Step(30); }
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_LITTLE, Farm.Crop(6, 0).growPhase);
+	}
+
+	[Fact]
+	public void J11_KobanShortensThroughTheServerIsKeptOnDiskAndTooFewOffersTheShop()
+	{
+		var server = Farm.Open(u => u.ItemAmount["IGU00002"] = 0);
+		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 0), Farm.Plot(6, 0));
+		void Shorten(BaseFarmObject plot, string button)
+		{
+			Farm.Tap(plot);
+			PlayerHost.Click(Farm.Timer + "TimeCounter/ElapseButton");
+			EngineHost.Step(10);
+			PlayerHost.Click(Farm.Timer + "BackPanel/" + button);
+			EngineHost.Step(10);
+		}
+		Shorten(Farm.Plot(5, 0), "OneBlockItemButton");
+		Assert.Contains("小判1枚で畑１つの時間を短縮しますか？", Farm.Popups());
+		PlayerHost.Click("はい");
+		EngineHost.Step(10);
+		Assert.Equal(9, Farm.User.FreeKoban);
+		Farm.Enter();
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_FINISH, Farm.Crop(5, 0).growPhase);
+		Assert.Equal(9, Farm.User.FreeKoban);
+
+		Shorten(Farm.Plot(6, 0), "AllBlocksItemButton");
+		Assert.Contains("小判8枚で畑全体の時間を短縮しますか？", Farm.Popups());
+		PlayerHost.Click("はい");
+		EngineHost.Step(10);
+		Assert.Equal(1, Farm.User.FreeKoban);
+		Assert.Equal(1, (long)Harness.Post(new System.Collections.Generic.Dictionary<string, string> { ["action_id"] = "4", ["user_id"] = Farm.User.UserId.ToString(), ["auth_code"] = Farm.User.AuthCode })["free_gold"]);
+		Farm.Enter();
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_FINISH, Farm.Crop(6, 0).growPhase);
+
+		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 1), Farm.Plot(5, 1));
+		Shorten(Farm.Plot(5, 1), "AllBlocksItemButton");
+		Assert.Contains("小判が足りません。", Farm.Popups());
+		PlayerHost.Click("ショップへ");
+		EngineHost.Step(5);
+		Assert.NotNull(EngineHost.Find("NewPurchaseShopPopUpView(Clone)"));
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_START, Farm.Crop(5, 1).growPhase);
+		NewPurchaseShopPopUp.showMine = false;
+	}
+}
