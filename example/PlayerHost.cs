@@ -72,7 +72,9 @@ public static class PlayerHost
 			UnityEngine.Object.DestroyImmediate(field.m_wasteLandPrefab);
 			field.m_wasteLandPrefab = Resources.Load<GameObject>("Scenes/Farm/Prefabs/WasteLand");
 			At("SceneObjects/Hut", 0, 3, 2, 1.5f).AddComponent<Hut>();
-			GameObject.Find("SceneObjects/Hut/EndPosition").transform.localPosition = new Vector3(0, -0.3f, 0);
+			var beansEnd = GameObject.Find("SceneObjects/Hut/EndPosition");
+			beansEnd.transform.localPosition = new Vector3(0, -0.3f, 1);
+			beansEnd.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
 			At("SceneObjects/Cat/CatObject", 2.2f, 2.5f, 1, 1).AddComponent<Farm_Cat>();
 			At("SceneObjects/Yatai", -2.2f, 2.5f, 1.5f, 1.5f).AddComponent<Farm_Yatai>();
 			// the seed popup: bean and strength-seed panels, time buttons; a seed button plants on pointer down (the swipe goes on)

@@ -48,6 +48,16 @@ public static class Farm
 		EngineHost.Step(5);
 	}
 
+	/// <summary>Taps a growing plot, the timer's shorten button and one of the ways to shorten (the confirmation is left open).</summary>
+	public static void Shorten(BaseFarmObject plot, string button)
+	{
+		Tap(plot);
+		PlayerHost.Click(Timer + "TimeCounter/ElapseButton");
+		EngineHost.Step(10);
+		PlayerHost.Click(Timer + "BackPanel/" + button);
+		EngineHost.Step(10);
+	}
+
 	public static string[] Popups() => UnityEngine.Object.FindObjectsOfType<PopUpMenu>().Select(p => p.messageView.GetComponent<Text>().text).ToArray();
 
 	/// <summary>Writes the save as if the clock had moved on: every planted crop was planted that many seconds earlier.</summary>
@@ -140,8 +150,9 @@ public class FarmTests
 		Assert.Equal(Beans_Define.GROW_PHASE.GROW_START, Farm.Crop(6, 0).growPhase);
 		Assert.Equal(0, Farm.User.ItemAmount["IGU00001"]);
 
-		// the clock moves on: a minute after planting the crop is a sprout (ReduceDeltaTime checks every second)
-		Farm.Age(59);
+		// the clock moves on: a minute after planting the crop sprouts (ReduceDeltaTime checks every second)
+		Farm.Saved.farmDataList["FARM_DATA_24"].timeStampString = DateTime.Now.AddSeconds(-58.5).ToString();
+		LocalSaveManager.Save();
 		Farm.Enter();
 		Assert.Equal(Beans_Define.GROW_PHASE.GROW_FINISH, Farm.Crop(5, 0).growPhase);
 		Assert.Equal(Beans_Define.GROW_PHASE.GROW_START, Farm.Crop(6, 0).growPhase);
@@ -154,15 +165,7 @@ public class FarmTests
 	{
 		var server = Farm.Open(u => u.ItemAmount["IGU00002"] = 0);
 		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 0), Farm.Plot(6, 0));
-		void Shorten(BaseFarmObject plot, string button)
-		{
-			Farm.Tap(plot);
-			PlayerHost.Click(Farm.Timer + "TimeCounter/ElapseButton");
-			EngineHost.Step(10);
-			PlayerHost.Click(Farm.Timer + "BackPanel/" + button);
-			EngineHost.Step(10);
-		}
-		Shorten(Farm.Plot(5, 0), "OneBlockItemButton");
+		Farm.Shorten(Farm.Plot(5, 0), "OneBlockItemButton");
 		Assert.Contains("小判1枚で畑１つの時間を短縮しますか？", Farm.Popups());
 		PlayerHost.Click("はい");
 		EngineHost.Step(10);
@@ -171,7 +174,7 @@ public class FarmTests
 		Assert.Equal(Beans_Define.GROW_PHASE.GROW_FINISH, Farm.Crop(5, 0).growPhase);
 		Assert.Equal(9, Farm.User.FreeKoban);
 
-		Shorten(Farm.Plot(6, 0), "AllBlocksItemButton");
+		Farm.Shorten(Farm.Plot(6, 0), "AllBlocksItemButton");
 		Assert.Contains("小判8枚で畑全体の時間を短縮しますか？", Farm.Popups());
 		PlayerHost.Click("はい");
 		EngineHost.Step(10);
@@ -181,12 +184,94 @@ public class FarmTests
 		Assert.Equal(Beans_Define.GROW_PHASE.GROW_FINISH, Farm.Crop(6, 0).growPhase);
 
 		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 1), Farm.Plot(5, 1));
-		Shorten(Farm.Plot(5, 1), "AllBlocksItemButton");
+		Farm.Shorten(Farm.Plot(5, 1), "AllBlocksItemButton");
 		Assert.Contains("小判が足りません。", Farm.Popups());
 		PlayerHost.Click("ショップへ");
 		EngineHost.Step(5);
 		Assert.NotNull(EngineHost.Find("NewPurchaseShopPopUpView(Clone)"));
 		Assert.Equal(Beans_Define.GROW_PHASE.GROW_START, Farm.Crop(5, 1).growPhase);
 		NewPurchaseShopPopUp.showMine = false;
+	}
+
+	[Fact]
+	public void J12_SwipingRipePlotsHarvestsBeansAndStrengthBeansAndABeanFliesToTheHut()
+	{
+		Farm.Open();
+		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 0), Farm.Plot(6, 0));
+		Farm.Plant("SelectKyoukaColor/Bronze", Farm.Plot(5, 1), Farm.Plot(5, 1), strength: true);
+		Farm.Shorten(Farm.Plot(5, 0), "AllBlocksItemButton");
+		PlayerHost.Click("はい");
+		EngineHost.Step(30);
+		EngineHost.Drag(Farm.OnScreen(Farm.Plot(5, 0)), Farm.OnScreen(Farm.Plot(6, 0)));
+		EngineHost.Drag(Farm.OnScreen(Farm.Plot(5, 1)), Farm.OnScreen(Farm.Plot(5, 1)));
+		var bean = UnityEngine.Object.FindObjectsOfType<BeanFly2>();
+		Assert.Equal(3, bean.Length);
+
+		Farm.Reread();
+		Assert.Equal(10320, Farm.User.ItemAmount["IBE00001"]);
+		Assert.Equal(1, Farm.User.ItemAmount["IPU00001"]);
+		foreach (var id in new[] { 20, 21, 24 }) Assert.Equal(Beans_Define.SEED_KIND.NONE, Farm.Saved.farmDataList["FARM_DATA_" + id].seedKind);
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_NONE, Farm.Crop(5, 0).growPhase);
+		var hut = GameObject.Find("SceneObjects/Hut/EndPosition").transform.position;
+		EngineHost.Step(60);
+		Assert.True(Vector2.Distance(bean[0].transform.position, hut) < Vector2.Distance(Farm.Crop(5, 0).transform.position, hut));
+		EngineHost.Step(60);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<BeanFly2>());
+	}
+
+	[Fact]
+	public void J12_SpiritBonusesRaiseTheHarvestAndAFullStoreKeepsTheCrop()
+	{
+		UnityEngine.Random.InitState(1);
+		Farm.Open(u =>
+		{
+			u.ItemAmount["ISE00011"] = 1;
+			u.ItemAmount["IPU00002"] = 9999;
+			foreach (var id in new[] { "CSP00002", "CSP00010" }) LocalSaveManager.GetData<LocalSaveSpirit>().SpiritStatusList[id] = new LocalSaveSpirit.SpiritStatus(10, 0);
+		});
+		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 0), Farm.Plot(5, 0));
+		Farm.Plant("SelectKyoukaColor/Bronze", Farm.Plot(5, 1), Farm.Plot(5, 1), strength: true);
+		Farm.Plant("SelectKyoukaColor/Silver", Farm.Plot(6, 1), Farm.Plot(6, 1), strength: true);
+		Farm.Shorten(Farm.Plot(5, 0), "AllBlocksItemButton");
+		PlayerHost.Click("はい");
+		EngineHost.Step(30);
+		// a roll of 4 (under the level-10 rates 5 and 7) doubles the beans and makes five strength beans of one
+		foreach (var plot in new[] { Farm.Plot(5, 0), Farm.Plot(5, 1) }) { UnityEngine.Random.InitState(14); EngineHost.Drag(Farm.OnScreen(plot), Farm.OnScreen(plot)); }
+		Assert.Equal(10320, Farm.User.ItemAmount["IBE00001"]);
+		Assert.Equal(5, Farm.User.ItemAmount["IPU00001"]);
+
+		EngineHost.Drag(Farm.OnScreen(Farm.Plot(6, 1)), Farm.OnScreen(Farm.Plot(6, 1)));
+		Assert.Contains("これ以上持てません。", Farm.Popups());
+		Assert.Equal(9999, Farm.User.ItemAmount["IPU00002"]);
+		Assert.Equal(Beans_Define.GROW_PHASE.GROW_FINISH, Farm.Crop(6, 1).growPhase);
+	}
+
+	[Fact]
+	public void J13_TheHoeOpensTheNextFieldLineOnEachSideWhichStaysOpenAndWithoutAHoeNothingOpens()
+	{
+		Farm.Open(u => u.ItemAmount["IFU00001"] = 2);
+		foreach (var (waste, open) in new[] { (4, new[] { 4, 5, 6 }), (7, new[] { 4, 5, 6, 7 }) })
+		{
+			Farm.Tap(Farm.Plot(waste, 0));
+			Assert.Contains("鍬を使って荒れ地を開拓しますか？\n\n鍬の所持数 " + (waste == 4 ? 2 : 1) + " 本", Farm.Popups());
+			PlayerHost.Click("使用する");
+			EngineHost.Step(120);
+			Assert.Contains("荒れ地を開拓しました！", Farm.Popups());
+			PlayerHost.Click("閉じる");
+			EngineHost.Step(30);
+			for (int line = 0; line < 12; line++)
+				Assert.Equal(open.Contains(line), Farm.Plot(line, 3) is Farm_Action);
+		}
+		Farm.Reread();
+		Assert.Equal(2, Farm.User.ReleaseFieldLine);
+		Assert.Equal(0, Farm.User.ItemAmount["IFU00001"]);
+		Farm.Enter();
+		Assert.True(Farm.Plot(7, 2) is Farm_Action);
+		Farm.Tap(Farm.Plot(8, 0));
+		Assert.Contains("鍬を持っていません。", Farm.Popups());
+		PlayerHost.Click("閉じる");
+		EngineHost.Step(30);
+		Assert.Equal(2, Farm.User.ReleaseFieldLine);
+		Assert.False(Farm.Plot(8, 0) is Farm_Action);
 	}
 }
