@@ -58,6 +58,20 @@ public static class Farm
 		EngineHost.Step(10);
 	}
 
+	/// <summary>Taps an object, first sliding the view (and holding still before lifting, so it does not glide) if it is off screen.</summary>
+	public static void TapInView(Component c)
+	{
+		float dx = OnScreen(c).x - 375;
+		if (Math.Abs(dx) > 300)
+		{
+			EngineHost.Touch(375 + dx / 2, 150, TouchPhase.Began); EngineHost.Step();
+			for (int i = 1; i <= 10; i++) { EngineHost.Touch(375 + dx / 2 - dx * i / 10, 150, TouchPhase.Moved); EngineHost.Step(); }
+			EngineHost.Touch(375 - dx / 2, 150, TouchPhase.Stationary); EngineHost.Step();
+			EngineHost.Touch(375 - dx / 2, 150, TouchPhase.Ended); EngineHost.Step(10);
+		}
+		Tap(c);
+	}
+
 	public static string[] Popups() => UnityEngine.Object.FindObjectsOfType<PopUpMenu>().Select(p => p.messageView.GetComponent<Text>().text).ToArray();
 
 	/// <summary>Writes the save as if the clock had moved on: every planted crop was planted that many seconds earlier.</summary>
@@ -273,5 +287,40 @@ public class FarmTests
 		EngineHost.Step(30);
 		Assert.Equal(2, Farm.User.ReleaseFieldLine);
 		Assert.False(Farm.Plot(8, 0) is Farm_Action);
+	}
+
+	[Fact]
+	public void J14_SpiritsGiveAPresentWaterTheCropsAndShowAMovieForBeans()
+	{
+		UnityEngine.Random.InitState(2);
+		Farm.Open(u => { foreach (var id in new[] { "CSP00001", "CSP00004", "CSP00006" }) LocalSaveManager.GetData<LocalSaveSpirit>().SpiritStatusList[id] = new LocalSaveSpirit.SpiritStatus(1, 0); });
+		Farm.Enter();
+		T Spirit<T>() where T : FarmChara_Motion => UnityEngine.Object.FindObjectOfType<T>();
+		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<FarmChara_Motion>().Length);
+
+		Farm.TapInView(Spirit<FarmChara_Motion_AddPresent>().fukidashi.transform);
+		Assert.Contains(Farm.Popups(), t => t.StartsWith("精霊からの贈り物\n\n大豆："));
+		Assert.Equal("2", EngineHost.Find("Canvas/UIManager/PresentBox/Text").GetComponent<Text>().text);
+		Assert.InRange((DateTime.Now - Farm.Saved.lastPresentTime).TotalSeconds, 0, 5);
+		PlayerHost.Click("閉じる");
+		EngineHost.Step(30);
+
+		Farm.TapInView(Spirit<FarmChara_Motion_Movie>().fukidashi.transform);
+		Assert.Contains("動画を見て豆を手に入れますか？", Farm.Popups());
+		int beans = new[] { "IBE00001", "IBE00002", "IBE00003" }.Sum(id => Farm.User.ItemAmount[id]);
+		PlayerHost.Click("はい");
+		EngineHost.Step(60);
+		Assert.Contains(Farm.Popups(), t => t.EndsWith("を500個手に入れました。"));
+		Assert.Equal(beans + 500, new[] { "IBE00001", "IBE00002", "IBE00003" }.Sum(id => Farm.User.ItemAmount[id]));
+		PlayerHost.Click("閉じる");
+		EngineHost.Step(30);
+
+		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 0), Farm.Plot(5, 0));
+		var planted = DateTime.Parse(Farm.Crop(5, 0).getFarmData().timeStampString);
+		var water = Spirit<FarmChara_Motion_Watering>();
+		for (int i = 0; i < 500 && !water.fukidashi.activeSelf; i++) EngineHost.Step(30);
+		Farm.TapInView(water.fukidashi.transform);
+		Farm.Reread();
+		Assert.Equal(planted.AddSeconds(-12), DateTime.Parse(Farm.Saved.farmDataList["FARM_DATA_20"].timeStampString));
 	}
 }
