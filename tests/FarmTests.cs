@@ -323,4 +323,81 @@ public class FarmTests
 		Farm.Reread();
 		Assert.Equal(planted.AddSeconds(-12), DateTime.Parse(Farm.Saved.farmDataList["FARM_DATA_20"].timeStampString));
 	}
+
+	[Fact]
+	public void J15_HutCatAndStallOrTheFooterLeadToRecipeShopAndStageSelect()
+	{
+		var ways = new (Action, string)[] {
+			(() => Farm.Tap(GameObject.Find("SceneObjects/Hut").transform, 0), "RECIPE"),
+			(() => Farm.Tap(GameObject.Find("SceneObjects/Cat/CatObject").transform, 0), "SHOP"),
+			(() => Farm.Tap(GameObject.Find("SceneObjects/Yatai").transform, 0), "ACTION_SELECT"),
+			(() => UnityEngine.Object.FindObjectOfType<FooterController>().OnClickFooterRecipeButton(), "RECIPE"),
+			(() => UnityEngine.Object.FindObjectOfType<FooterController>().OnClickFooterShopButton(), "SHOP"),
+			(() => UnityEngine.Object.FindObjectOfType<FooterController>().OnClickFooterActionButton(), "ACTION_SELECT") };
+		foreach (var (go, scene) in ways)
+		{
+			Farm.Open();
+			go();
+			EngineHost.Step(20);
+			Assert.Equal("FARM", SceneManager.GetActiveScene().name);
+			EngineHost.Step(130);
+			Assert.Equal(scene, SceneManager.GetActiveScene().name);
+		}
+	}
+
+	[Fact]
+	public void J15_SwipingTheFarmMovesTheCameraOnlyWithinItsSpace()
+	{
+		Farm.Open();
+		var cam = Camera.main.transform;
+		float half = 5 * Camera.main.aspect;
+		EngineHost.Drag(new Vector2(500, 150), new Vector2(300, 150));
+		EngineHost.Step(60);
+		Assert.InRange(cam.position.x, 1, 8 - half);
+		for (int i = 0; i < 3; i++) { EngineHost.Drag(new Vector2(700, 150), new Vector2(50, 150)); EngineHost.Step(60); }
+		Assert.Equal(8 - half, cam.position.x, 3);
+		for (int i = 0; i < 5; i++) { EngineHost.Drag(new Vector2(50, 150), new Vector2(700, 150)); EngineHost.Step(60); }
+		Assert.Equal(-8 + half, cam.position.x, 3);
+	}
+
+	[Fact]
+	public void J16_LoginFillsNewsPresentsAndFriendNoticesOverwritesKobanAndShowsTheBonus()
+	{
+		var server = Harness.Fresh(withServer: true);
+		var me = Harness.NewUser("のうか");
+		TutorialManager.EndTutorialStep();
+		Farm.User.FreeKoban = 99;
+		Farm.User.ChargedKoban = 5;
+		LocalSaveManager.Save();
+		Newtonsoft.Json.Linq.JObject Phone(string action, Newtonsoft.Json.Linq.JObject from, string to = null, string item = null)
+		{
+			var form = new System.Collections.Generic.Dictionary<string, string> { ["action_id"] = action, ["user_id"] = (string)from["user_id"], ["auth_code"] = (string)from["auth_code"] };
+			if (to != null) form["friend_user_code"] = form["send_user_code"] = to;
+			if (item != null) { form["item_id"] = item; form["item_count"] = "3"; }
+			return Harness.Post(form);
+		}
+		var friend = Harness.Post(new System.Collections.Generic.Dictionary<string, string> { ["action_id"] = "1", ["user_name"] = "となり" });
+		var other = Harness.Post(new System.Collections.Generic.Dictionary<string, string> { ["action_id"] = "1", ["user_name"] = "むこう" });
+		Assert.True((bool)Phone("5", friend, (string)me["user_code"])["bl_result"]);
+		Assert.True((bool)Phone("5", me, (string)other["user_code"])["bl_result"]);
+		Assert.True((bool)Phone("18", friend, (string)me["user_code"], "IBE00002")["bl_result"]);
+		// a gift sent eight days ago, still listed by a server whose clock is behind, has expired on the phone
+		server.Now = () => DateTime.Now.AddDays(-8);
+		Assert.True((bool)Phone("18", other, (string)me["user_code"], "IBE00003")["bl_result"]);
+		server.Now = () => DateTime.Now.AddDays(-2);
+
+		Harness.Load("FARM", 30);
+		Assert.Equal(new[] { "サービスを開始しました。" }, FarmAPIManager.messageList.Select(m => m.news_text));
+		Assert.Equal(new[] { "IBE00001", "IBE00002" }, FarmAPIManager.presentList.Select(p => p.item_id).OrderBy(i => i));
+		Assert.Equal("となり", FarmAPIManager.friendNoticeList.Single().user_name);
+		Assert.Equal("むこう", FarmAPIManager.friendRequestList.Single().user_name);
+		foreach (var (badge, n) in new[] { ("MessageBox", "1"), ("PresentBox", "2"), ("FriendRequest", "1") })
+			Assert.Equal(n, EngineHost.Find("Canvas/UIManager/" + badge + "/Text").GetComponent<Text>().text);
+		Assert.NotNull(EngineHost.Find("LoginBonusPopUp(Clone)"));
+		Farm.Reread();
+		Assert.Equal(10, Farm.User.FreeKoban);
+		Assert.Equal(0, Farm.User.ChargedKoban);
+		Assert.Equal("IBE00001", LocalSaveManager.GetData<LocalSavePresent>().loginBonusList.Single().item_id);
+		Assert.Equal(0, LocalSaveManager.GetData<LocalSavePresent>().loginBonusData.login_days);
+	}
 }
