@@ -44,6 +44,12 @@ public static class Farm
 	{
 		Tap(from);
 		if (strength) { PlayerHost.Click(Seeds + "SelectBean/SelectKyouka"); EngineHost.Step(10); }
+		Press(seedButton, from, to);
+	}
+
+	/// <summary>Presses a seed button of the open popup and slides the finger from one plot to another.</summary>
+	public static void Press(string seedButton, BaseFarmObject from, BaseFarmObject to)
+	{
 		EngineHost.Drag(OnScreen(from), OnScreen(to), 5, EngineHost.Find(Seeds + seedButton));
 		EngineHost.Step(5);
 	}
@@ -74,14 +80,6 @@ public static class Farm
 
 	public static string[] Popups() => UnityEngine.Object.FindObjectsOfType<PopUpMenu>().Select(p => p.messageView.GetComponent<Text>().text).ToArray();
 
-	/// <summary>Writes the save as if the clock had moved on: every planted crop was planted that many seconds earlier.</summary>
-	public static void Age(double seconds)
-	{
-		foreach (var f in Saved.farmDataList.Values.Where(f => f.seedKind != Beans_Define.SEED_KIND.NONE))
-			f.timeStampString = DateTime.Parse(f.timeStampString).AddSeconds(-seconds).ToString();
-		LocalSaveManager.Save();
-	}
-
 	public static void Reread() { LocalSaveManager.Reset(); LocalSaveManager.Load(); }
 }
 
@@ -97,7 +95,10 @@ public class FarmTests
 		Assert.Equal(48, GameObject.Find("SceneObjects/FarmField").transform.childCount);
 
 		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 0), Farm.Plot(5, 0));
-		Farm.Age(200);
+		// the clock moves on by 200 s (of the crop's 300)
+		var saved = Farm.Saved.farmDataList["FARM_DATA_20"];
+		saved.timeStampString = DateTime.Parse(saved.timeStampString).AddSeconds(-200).ToString();
+		LocalSaveManager.Save();
 		Farm.Enter();
 		Assert.Equal(Beans_Define.GROW_PHASE.GROW_MIDDLE, Farm.Crop(5, 0).growPhase);
 		Assert.Equal(Beans_Define.SEED_KIND.DAIZU_FIVE_MIN, Farm.Crop(5, 0).getFarmData().seedKind);
@@ -112,14 +113,19 @@ public class FarmTests
 		Farm.Open();
 		Farm.Tap(Farm.Plot(5, 0));
 		Assert.True(Farm.SeedPopupOpen);
-		PlayerHost.Click(Farm.Seeds + "SelectBean/TimeChange");
-		EngineHost.Drag(Farm.OnScreen(Farm.Plot(5, 0)), Farm.OnScreen(Farm.Plot(6, 0)), 5, EngineHost.Find(Farm.Seeds + "SelectBean/SelectAzuki"));
+		for (int i = 0; i < 2; i++) PlayerHost.Click(Farm.Seeds + "SelectBean/TimeChange");
+		Farm.Press("SelectBean/SelectCoffee", Farm.Plot(5, 0), Farm.Plot(5, 0));
+		Farm.Tap(Farm.Plot(5, 2));
+		PlayerHost.Click(Farm.Seeds + "SelectBean/Time30");
+		Farm.Press("SelectBean/SelectAzuki", Farm.Plot(5, 2), Farm.Plot(6, 2));
+		Farm.Plant("SelectBean/SelectDaizu", Farm.Plot(5, 3), Farm.Plot(5, 3));
 		Farm.Plant("SelectKyoukaColor/Bronze", Farm.Plot(5, 1), Farm.Plot(6, 1), strength: true);
 
 		Farm.Reread();
 		Assert.Equal(6, Farm.User.ItemAmount["ISE00010"]);
-		foreach (var id in new[] { 20, 24 }) Assert.Equal(Beans_Define.SEED_KIND.AZUKI_THIRTY_MIN, Farm.Saved.farmDataList["FARM_DATA_" + id].seedKind);
-		foreach (var id in new[] { 21, 25 }) Assert.Equal(Beans_Define.SEED_KIND.BRONZE, Farm.Saved.farmDataList["FARM_DATA_" + id].seedKind);
+		var planted = Farm.Saved.farmDataList.Values.Where(f => f.seedKind != Beans_Define.SEED_KIND.NONE).OrderBy(f => f.fieldPosID);
+		Assert.Equal(new[] { (20, Beans_Define.SEED_KIND.COFFEE_ONE_HOUR), (21, Beans_Define.SEED_KIND.BRONZE), (22, Beans_Define.SEED_KIND.AZUKI_THIRTY_MIN),
+			(23, Beans_Define.SEED_KIND.DAIZU_FIVE_MIN), (25, Beans_Define.SEED_KIND.BRONZE), (26, Beans_Define.SEED_KIND.AZUKI_THIRTY_MIN) }, planted.Select(f => (f.fieldPosID, f.seedKind)));
 		Assert.InRange((DateTime.Parse(Farm.Saved.plantEndTime) - DateTime.Now).TotalMinutes, 59, 60);
 		Assert.Equal(Beans_Define.GROW_PHASE.GROW_START, Farm.Crop(6, 1).growPhase);
 	}
@@ -136,7 +142,7 @@ public class FarmTests
 		Assert.True(Farm.SeedPopupOpen);
 		Assert.Empty(EngineHost.Errors);
 
-		EngineHost.Drag(Farm.OnScreen(Farm.Plot(6, 0)), Farm.OnScreen(Farm.Plot(5, 0)), 5, EngineHost.Find(Farm.Seeds + "SelectBean/SelectDaizu"));
+		Farm.Press("SelectBean/SelectDaizu", Farm.Plot(6, 0), Farm.Plot(5, 0));
 		Farm.Plant("SelectKyoukaColor/Bronze", Farm.Plot(5, 1), Farm.Plot(5, 0), strength: true);
 		Assert.Equal(0, Farm.User.ItemAmount["ISE00010"]);
 		Assert.Equal(Beans_Define.SEED_KIND.DAIZU_FIVE_MIN, Farm.Crop(5, 0).getFarmData().seedKind);
