@@ -309,7 +309,8 @@ public class FarmTests
 		Assert.Equal("2", EngineHost.Find("Canvas/UIManager/PresentBox/Text").GetComponent<Text>().text);
 		Assert.InRange((DateTime.Now - Farm.Saved.lastPresentTime).TotalSeconds, 0, 5);
 		PlayerHost.Click("閉じる");
-		EngineHost.Step(30);
+		EngineHost.Step(120);
+		Assert.False(Spirit<FarmChara_Motion_AddPresent>().fukidashi.activeSelf);
 
 		Farm.TapInView(Spirit<FarmChara_Motion_Movie>().fukidashi.transform);
 		Assert.Contains("動画を見て豆を手に入れますか？", Farm.Popups());

@@ -87,13 +87,13 @@ namespace UnityEngine
 		/// object (pointer down on its handlers before the first frame, pointer up after the last), as a press that slides off it.</summary>
 		public static void Drag(Vector2 from, Vector2 to, int steps = 5, GameObject pressed = null)
 		{
-			var d = new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = from, pressPosition = from, pointerPress = pressed };
+			var d = pressed == null ? null : new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = from, pressPosition = from, pointerPress = pressed };
 			Touch(from.x, from.y, TouchPhase.Began);
-			if (pressed != null) EventSystems.ExecuteEvents.Execute(pressed, d, EventSystems.ExecuteEvents.pointerDownHandler);
+			if (d != null) EventSystems.ExecuteEvents.Execute(pressed, d, EventSystems.ExecuteEvents.pointerDownHandler);
 			Step();
 			for (int i = 1; i <= steps; i++) { var p = Vector2.Lerp(from, to, i / (float)steps); Touch(p.x, p.y, TouchPhase.Moved); Step(); }
 			Touch(to.x, to.y, TouchPhase.Ended); Step();
-			if (pressed != null) { d.position = to; EventSystems.ExecuteEvents.Execute(pressed, d, EventSystems.ExecuteEvents.pointerUpHandler); }
+			if (d != null) { d.position = to; EventSystems.ExecuteEvents.Execute(pressed, d, EventSystems.ExecuteEvents.pointerUpHandler); }
 		}
 		public static void Key(KeyCode key) { Input.QueueKey(key); }
 		/// <summary>The live objects of the scene (and those kept across scenes).</summary>
