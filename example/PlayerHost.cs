@@ -84,11 +84,51 @@ public static class PlayerHost
 			// ranking, profile and friends: the friend request badge opens its window; the ranking board opens the ranking
 			var requests = GameObject.Find("Canvas/UIManager/FriendRequest").GetComponent<FriendRequestPopUpView>();
 			Wire("Canvas/UIManager/FriendRequest", requests.OpenFriendList);
-			var board = GameObject.Find("SceneObjects/RankingBoard");
-			board.transform.position = new Vector3(-2, 3, 0);
-			board.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+			var board = Box("SceneObjects/RankingBoard", -2, -3.8f, 1.5f, 1.5f);
 			board.AddComponent<RankingBoard>();
 			UnityEngine.Object.DestroyImmediate(board.transform.Find("newMenuManager").gameObject);
+		}
+		if (scene == "FARM")
+		{
+			var cam = Camera.main;
+			cam.orthographicSize = 5;
+			foreach (var end in new[] { "CameraRightEnd", "CameraLeftEnd" }) new GameObject(end).transform.SetParent(cam.transform, false);
+			cam.gameObject.AddComponent<Farm_CameraController>();
+			GameObject.Find("CameraSpaceMin").transform.position = new Vector3(-8, 0, 0);
+			GameObject.Find("CameraSpaceMax").transform.position = new Vector3(8, 0, 0);
+			var field = managers.GetComponent<FieldManager>();
+			UnityEngine.Object.DestroyImmediate(field.m_wasteLandPrefab);
+			field.m_wasteLandPrefab = Resources.Load<GameObject>("Scenes/Farm/Prefabs/WasteLand");
+			Box("SceneObjects/Hut", 0, 3, 2, 1.5f).AddComponent<Hut>();
+			var beansEnd = GameObject.Find("SceneObjects/Hut/EndPosition");
+			beansEnd.transform.localPosition = new Vector3(0, -0.3f, 1);
+			beansEnd.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+			Box("SceneObjects/Cat/CatObject", 2.2f, 2.5f, 1, 1).AddComponent<Farm_Cat>();
+			Box("SceneObjects/Yatai", -2.2f, 2.5f, 1.5f, 1.5f).AddComponent<Farm_Yatai>();
+			// the seed popup: bean and strength-seed panels, time buttons; a seed button plants on pointer down (the swipe goes on)
+			var seeds = GameObject.Find("Canvas/UIManager/PlantPopup").AddComponent<ControlSeedSelect>();
+			Wire("Canvas/UIManager/PlantPopup/BackPanel", seeds.OutsideTapped);
+			string pop = "Canvas/UIManager/PlantPopup/SelectPopup/";
+			foreach (var (path, kind) in new[] { ("SelectBean/SelectDaizu", Beans_Define.BEAN_KIND.DAIZU), ("SelectBean/SelectAzuki", Beans_Define.BEAN_KIND.AZUKI),
+				("SelectBean/SelectCoffee", Beans_Define.BEAN_KIND.COFFEE), ("SelectKyoukaColor/Bronze", Beans_Define.BEAN_KIND.BRONZE),
+				("SelectKyoukaColor/Silver", Beans_Define.BEAN_KIND.SILVER), ("SelectKyoukaColor/Gold", Beans_Define.BEAN_KIND.GOLD) })
+			{
+				var plant = GameObject.Find(pop + path).AddComponent<PlantButton>();
+				plant.m_beanKind = kind;
+				var trigger = plant.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+				var entry = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = UnityEngine.EventSystems.EventTriggerType.PointerDown };
+				entry.callback.AddListener(plant.TapEvent);
+				trigger.triggers.Add(entry);
+			}
+			GameObject.Find(pop + "SelectBean/SelectKyouka").AddComponent<SelectSeedButton>().selectKyouka = true;
+			GameObject.Find(pop + "SelectKyoukaColor/SelectBean").AddComponent<SelectSeedButton>();
+			Wire(pop + "SelectBean/TimeChange", GameObject.Find(pop + "SelectBean/TimeChange").AddComponent<TimeChangeButton>().OnClickTimeChangeButton);
+			foreach (var (path, time) in new[] { ("Time5", Beans_Define.PLANT_LONG.FIVE_MIN), ("Time30", Beans_Define.PLANT_LONG.THIRTY_MIN), ("Time60", Beans_Define.PLANT_LONG.ONE_HOUR) })
+				GameObject.Find(pop + "SelectBean/" + path).AddComponent<SelectPlantLongButton>().plantLong = time;
+			var timer = GameObject.Find("Canvas/UIManager/PopupObjects/TimeCounterPopup").AddComponent<TimeCounterPopup>();
+			Wire("Canvas/UIManager/PopupObjects/TimeCounterPopup/OutsidePanel", timer.OutsideTapped);
+			foreach (var g in new[] { timer.growUpPopUptext, timer.oneBlockItemInfoObject, timer.allBlockItemInfoObject }) g.transform.SetParent(timer.transform.Find("BackPanel"), false);
+			timer.timeGaugeImageObject.transform.SetParent(timer.transform.Find("TimeCounter"), false);
 		}
 		if (scene == "OPENING")
 		{
@@ -318,6 +358,17 @@ public static class PlayerHost
 		}
 		if (path == "Scenes/Farm/Present/PresentPopUpView") Wire(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<PresentBoxPopUpGenerator>().OnClickCloseButton);
 		if (path == "Scenes/Farm/Present/PresentBar") Wire(prefab, "", prefab.AddComponent<PresentBar>().OnClick);
+		// farm plots and spirits: colliders for taps (a plot 1.4 x 1 before the farm's scale-down; a spirit and its speech bubble)
+		if (path == "Scenes/Farm/Prefabs/FarmButton0_0" || path == "Scenes/Farm/Prefabs/WasteLand")
+			prefab.AddComponent<BoxCollider2D>().size = new Vector2(1.4f, 1);
+		if (path.StartsWith("Scenes/Farm/Prefabs/Spirit/"))
+		{
+			prefab.transform.Find("control").gameObject.AddComponent<CircleCollider2D>().radius = 0.4f;
+			var bubble = prefab.transform.Find("control/Fukidashi").gameObject;
+			bubble.tag = "Fukidashi";
+			bubble.transform.localPosition = new Vector3(0, 1, 0);
+			bubble.AddComponent<BoxCollider2D>();
+		}
 	}
 
 	/// <summary>Prefab data of the ranking, profile and friend popups.</summary>

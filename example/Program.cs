@@ -4,7 +4,8 @@
 //   tap X Y         a touch at screen pixel X, Y
 //   type PATH TEXT  fill the InputField on that object
 //   hold PATH N     a finger held on that object for N frames (its pointer-down, then pointer-up handlers)
-//   drag X1 Y1 X2 Y2 [STEPS]  a finger drawn across the screen in STEPS frames (default 10)
+//   drag X1 Y1 X2 Y2 [STEPS] [PATH]  a finger drawn across the screen in STEPS frames (default 10), pressed down
+//                   first on the UI object at PATH if given (a seed button, then over the plots)
 //   wait N          step N frames
 //   key K           press the key K (a KeyCode name) for a few frames
 //   screen          print the active scene, the open popups, the texts shown, the ads on screen and the notifications set
@@ -43,6 +44,12 @@ public static class Program
 					EngineHost.Step();
 					break;
 				case "tap": EngineHost.Tap(float.Parse(parts[1]), float.Parse(parts[2])); break;
+				case "drag":
+					var a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+					int at = a.Length > 5 && int.TryParse(a[5], out _) ? 6 : 5, steps = at == 6 ? int.Parse(a[5]) : 10;
+					string pressed = a.Length > at ? a[at] : null;
+					EngineHost.Drag(new Vector2(float.Parse(a[1]), float.Parse(a[2])), new Vector2(float.Parse(a[3]), float.Parse(a[4])), steps, pressed == null ? null : EngineHost.Find(pressed));
+					break;
 				case "type":
 					var field = GameObject.Find(parts[1])?.GetComponent<InputField>();
 					if (field != null) { field.text = parts.Length > 2 ? parts[2] : ""; field.onEndEdit.Invoke(field.text); }
@@ -54,10 +61,6 @@ public static class Program
 					EngineHost.Step(parts.Length > 2 ? int.Parse(parts[2]) : 30);
 					PlayerHost.Press(parts[1], false);
 					EngineHost.Step();
-					break;
-				case "drag":
-					var n = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(float.Parse).ToArray();
-					EngineHost.Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3]), n.Length > 4 ? (int)n[4] : 10);
 					break;
 				case "wait": EngineHost.Step(int.Parse(parts[1])); break;
 				case "key": EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), parts[1])); EngineHost.Step(5); break;
