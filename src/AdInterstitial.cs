@@ -15,7 +15,7 @@ public class AdInterstitial : MonoBehaviour
         adInterstitial.canShowAction = canShowCallback;
         adInterstitial.Init(callback);
         // Load creates a new view and registers a fresh set of SDK handlers each time it is
-        // called; the reward handler is removed when the view is destroyed.
+        // called.
         return obj.GetComponent<AdInterstitial>();
     }
 
@@ -52,7 +52,7 @@ public class AdInterstitial : MonoBehaviour
         {
             Debug.LogFormat("Maio.OnStartAd('{0}')", zoneId);
         };
-        onFinished = (zoneId, playtime, skipped, rewardParam) =>
+        Maio.OnFinishedAd += (zoneId, playtime, skipped, rewardParam) =>
         {
             Debug.LogFormat("Maio.OnFinishedAd('{0}', {1}, {2}, '{3}')", zoneId, playtime, skipped, rewardParam);
             // The reward callback fires only for an ad watched without skipping, and only for a
@@ -62,7 +62,6 @@ public class AdInterstitial : MonoBehaviour
                 callback.Invoke();
             }
         };
-        Maio.OnFinishedAd += onFinished;
         Maio.OnClickedAd += (zoneId) =>
         {
             Debug.LogFormat("Maio.OnClickedAd('{0}')", zoneId);
@@ -81,14 +80,6 @@ public class AdInterstitial : MonoBehaviour
     }
 
     private readonly System.Collections.Generic.Queue<System.Action> _mainQueue = new System.Collections.Generic.Queue<System.Action>();
-
-    private System.Action<string, int, bool, string> onFinished;
-
-    // The reward handler goes with the view, so a later ad does not also reward a screen that is gone.
-    private void OnDestroy()
-    {
-        Maio.OnFinishedAd -= onFinished;
-    }
 
     private void Start()
     {
