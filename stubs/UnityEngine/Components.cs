@@ -1,6 +1,9 @@
 // Stand-in for the Unity engine's built-in components: renderers, camera (orthographic mapping), 2D colliders and
 // Physics2D hit tests in world space, Animator/Animation (parameters and played state kept; the host's animation-event
-// table names the message sent when a played state ends), AudioSource state (no sound), particles.
+// table names the message sent when a played state ends; an enabled Animator starts in its controller's default state,
+// EngineHost.DefaultStates), AudioSource state (no sound), particles. Trigger messages: each frame after FixedUpdate,
+// overlapping enabled 2D colliders (world bounds in x and y), one a trigger and one with a Rigidbody2D on it or a parent,
+// get OnTriggerEnter2D, then OnTriggerStay2D while they overlap, then OnTriggerExit2D.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -100,10 +103,10 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public Vector2 offset;
-		public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
+		public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
 		internal virtual bool Contains(Vector2 p) => false;
 		public bool OverlapPoint(Vector2 p) => Contains(p);
-		public Bounds bounds => new Bounds(transform.position, Vector3.zero);
+		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}
 	public class BoxCollider2D : Collider2D
 	{
@@ -112,6 +115,16 @@ namespace UnityEngine
 		{
 			var local = (Vector2)transform.InverseTransformPoint(p) - offset;
 			return Math.Abs(local.x) <= size.x / 2 && Math.Abs(local.y) <= size.y / 2;
+		}
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 a = transform.TransformPoint(offset - size / 2), b = transform.TransformPoint(offset + size / 2);
+				Vector3 c = transform.TransformPoint(offset + new Vector2(size.x, -size.y) / 2), d = transform.TransformPoint(offset + new Vector2(-size.x, size.y) / 2);
+				Vector3 min = Vector3.Min(Vector3.Min(a, b), Vector3.Min(c, d)), max = Vector3.Max(Vector3.Max(a, b), Vector3.Max(c, d));
+				return new Bounds((min + max) / 2, max - min);
+			}
 		}
 	}
 	public class CircleCollider2D : Collider2D
@@ -123,6 +136,7 @@ namespace UnityEngine
 			var center = transform.TransformPoint(offset);
 			return Vector2.Distance(p, center) <= radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
 		}
+		public override Bounds bounds { get { var s = transform.lossyScale; float r = 2 * radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); return new Bounds(transform.TransformPoint(offset), new Vector3(r, r, 0)); } }
 	}
 	public class Rigidbody2D : Component
 	{
@@ -150,6 +164,31 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public const int DefaultRaycastLayers = -5;
+		static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+
+		internal static void Simulate()
+		{
+			var cols = Object.FindObjectsOfType<Collider2D>();
+			var now = new HashSet<(Collider2D, Collider2D)>();
+			var bounds = cols.Select(c => c.bounds).ToArray();
+			for (int i = 0; i < cols.Length; i++)
+				for (int j = i + 1; j < cols.Length; j++)
+				{
+					Collider2D a = cols[i], b = cols[j];
+					Vector3 d = bounds[i].center - bounds[j].center, e = bounds[i].extents + bounds[j].extents;
+					if ((a.isTrigger || b.isTrigger) && Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y && (a.attachedRigidbody != null || b.attachedRigidbody != null)) now.Add((a, b));
+				}
+			foreach (var p in now) Trigger(p, contacts.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+			foreach (var p in contacts) if (!now.Contains(p) && p.Item1 != null && p.Item2 != null) Trigger(p, "OnTriggerExit2D");
+			contacts = now;
+		}
+
+		static void Trigger((Collider2D a, Collider2D b) p, string message)
+		{
+			if (p.a != null && p.b != null) Engine.Send(p.a.gameObject, message, p.b);
+			if (p.a != null && p.b != null) Engine.Send(p.b.gameObject, message, p.a);
+		}
+
 		static IEnumerable<Collider2D> Hits(Vector2 p, int mask) =>
 			Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && ((1 << c.gameObject.layer) & mask) != 0 && c.Contains(p));
 		public static Collider2D OverlapPoint(Vector2 point) => OverlapPoint(point, DefaultRaycastLayers);
@@ -190,8 +229,10 @@ namespace UnityEngine
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		string state;
 		int playedFrame;
+		RuntimeAnimatorController controller;
 		public float speed = 1;
-		public RuntimeAnimatorController runtimeAnimatorController;
+		public RuntimeAnimatorController runtimeAnimatorController { get => controller; set { controller = value; Begin(); } }
+		internal void Begin() { if (controller != null && isActiveAndEnabled && EngineHost.DefaultStates.TryGetValue(controller.name, out var s)) Play(s); }
 		public string CurrentState => state;
 		public void Play(string stateName) { Play(stateName, -1, 0); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, 0); }

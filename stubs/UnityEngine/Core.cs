@@ -336,7 +336,11 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get => parentTr == null ? localRotation : parentTr.rotation * localRotation;
-			set => localRotation = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value;
+			set
+			{
+				if (value.x == 0 && value.y == 0 && value.z == 0 && value.w == 0) value = Quaternion.identity;	// new Quaternion() sets no rotation, as in Unity
+				localRotation = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value;
+			}
 		}
 		public Vector3 lossyScale => parentTr == null ? localScale : Vector3.Scale(parentTr.lossyScale, localScale);
 		public Vector3 position

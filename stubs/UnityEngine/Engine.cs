@@ -93,9 +93,12 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(t, true);
 			c.go = go;
 			go.components.Add(c);
-			if (c is MonoBehaviour mb) behaviours.Add(mb);
+			// the host's script execution order: a lower order gets its messages first (default 0)
+			if (c is MonoBehaviour mb) behaviours.Insert(behaviours.FindLastIndex(b => Order(b) <= Order(mb)) + 1, mb);
 			return c;
 		}
+
+		static int Order(MonoBehaviour mb) => EngineHost.ExecutionOrder.TryGetValue(mb.GetType(), out var o) ? o : 0;
 
 		internal static bool CanAutoAdd(Type t) => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && !t.ContainsGenericParameters
 			&& t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Transform);
@@ -142,6 +145,7 @@ namespace UnityEngine
 				if (!g.activeFlag && g != go) return;
 				foreach (var c in g.components.ToArray())
 				{
+					if (after && c is Animator an && an.enabledFlag) an.Begin();
 					if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
 					if (after) { if (!mb.awoken) Awake(mb); else if (mb.enabledFlag) Call(mb, "OnEnable"); }
 					else
@@ -203,7 +207,7 @@ namespace UnityEngine
 				}
 				else if (typeof(Object).IsAssignableFrom(ft) && !ft.IsAbstract) { var a = (Object)Activator.CreateInstance(ft, true); a.name = f.Name; v = a; }
 				else if (ft == typeof(string)) v = "";
-				else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
+				else if (ft.IsArray && ft.GetArrayRank() == 1) v = Array.CreateInstance(ft.GetElementType(), 0);
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
 				else if (ft.IsClass && !ft.IsAbstract && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(ft);
 				if (v != null) f.SetValue(c, v);
@@ -247,7 +251,8 @@ namespace UnityEngine
 			var parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
 			if (parts.Length == 0) return null;
 			var all = Matches(parts, rooted);
-			var found = all.FirstOrDefault(g => g.activeInHierarchy);
+			// a path needs only its first object active: the rest is found as Transform.Find does, inactive ones included
+			var found = all.FirstOrDefault(g => { var t = g.transform; for (int i = 1; i < parts.Length; i++) t = t.parent; return t.gameObject.activeInHierarchy; });
 			if (found != null || all.Count > 0 || !EngineHost.PlaceholderScene) return found;
 			// a path that exists nowhere in a placeholder scene: its missing part is created as a placeholder
 			int k = parts.Length - 1;
@@ -378,6 +383,7 @@ namespace UnityEngine
 		{
 			if (v == null) return null;
 			if (v is Object o) return map.TryGetValue(o, out var n) ? n : o;
+			if (v is Events.UnityEventBase ev) return ev.Copy();	// a copy's events are its own (with the wired calls)
 			var t = v.GetType();
 			if (t.IsArray)
 			{
@@ -473,6 +479,7 @@ namespace UnityEngine
 			foreach (var mb in behaviours.ToArray())
 				if (!mb.destroyed && !mb.started && mb.awoken && mb.isActiveAndEnabled) { mb.started = true; Call(mb, "Start"); }
 			foreach (var mb in behaviours.ToArray()) if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
+			Physics2D.Simulate();
 			foreach (var mb in behaviours.ToArray()) if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
 			RunCoroutines(false);
 			foreach (var inv in invokes.Where(i => Time.time >= i.at).ToArray())

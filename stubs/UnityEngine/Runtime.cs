@@ -32,6 +32,12 @@ namespace UnityEngine
 		/// <summary>Animator/Animation state name -> message sent to the object when that state ends (animation events are asset data).</summary>
 		public static readonly Dictionary<string, string> AnimationEvents = new Dictionary<string, string>();
 		public static int AnimationFrames = 10;
+		/// <summary>Animator controller name -> its default state, which an Animator plays when it is enabled.</summary>
+		public static readonly Dictionary<string, string> DefaultStates = new Dictionary<string, string>();
+		/// <summary>Script execution order (project settings): scripts of a lower order get Start, Update... first; default 0.</summary>
+		public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+		/// <summary>Layer names (project settings), by layer number.</summary>
+		public static readonly string[] LayerNames = new[] { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" }.Concat(Enumerable.Repeat("", 26)).ToArray();
 		public static readonly List<string> Errors = new List<string>();
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static bool QuitRequested;
@@ -424,9 +430,8 @@ namespace UnityEngine
 		public int value;
 		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public static int NameToLayer(string name) => Array.IndexOf(names, name);
-		public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
+		public static int NameToLayer(string name) => Array.IndexOf(EngineHost.LayerNames, name);
+		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? EngineHost.LayerNames[layer] : "";
 		public static int GetMask(params string[] layers) => layers.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | (1 << i));
 	}
 

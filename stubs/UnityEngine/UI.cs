@@ -13,7 +13,7 @@ namespace UnityEngine.Events
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-	public abstract class UnityEventBase { }
+	public abstract class UnityEventBase { internal abstract UnityEventBase Copy(); }
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
@@ -24,6 +24,7 @@ namespace UnityEngine.Events
 		public int GetPersistentEventCount() => 0;
 		public int ListenerCount => calls.Count;
 		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+		internal override UnityEventBase Copy() { var e = (UnityEvent)Activator.CreateInstance(GetType()); e.calls.AddRange(calls); return e; }
 	}
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
@@ -33,6 +34,7 @@ namespace UnityEngine.Events
 		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
 		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke(T0 arg) { foreach (var c in calls.ToArray()) c(arg); }
+		internal override UnityEventBase Copy() { var e = (UnityEvent<T0>)Activator.CreateInstance(GetType()); e.calls.AddRange(calls); return e; }
 	}
 }
 
