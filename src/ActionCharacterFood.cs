@@ -161,20 +161,20 @@ public class ActionCharacterFood : ActionMoveCharacter
 	}
 
 	/// <summary>
-	/// ライフを10回復
+	/// OnePunchEnd
 	/// </summary>
 	public void endOnePunch()
 	{
-		// Heals above maxLife with no cap.
-		life += 10;
+		onePunch = false;
 	}
 
 	/// <summary>
-	/// OnePunchStart
+	/// ライフを10回復
 	/// </summary>
 	public void startHpUp()
 	{
-		onePunch = true;
+		// Heals above maxLife with no cap.
+		life += 10;
 	}
 
 	public override void Death()

@@ -7,10 +7,10 @@ public class ActionFotter : MonoBehaviour, IPointerClickHandler {
     public void OnPointerClick (PointerEventData eventData)
     {
 		Debug.Log ("bottom click");
-		Vector3 downPos = eventData.pressPosition;
+		Vector3 downPos = Camera.main.ScreenToWorldPoint(eventData.pressPosition);
 		var end = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
-		// Compares a screen pixel press position with a world space x, split into thirds. Left,
-		// middle and right map to start indices 0, 2 and 4.
+		// The press position in world space, split into thirds. Left, middle and right map to
+		// start indices 0, 2 and 4.
 		if (downPos.x < end.x / 3) {
 			gameManager.stageField.selectedStart = 0;
 		} else if (downPos.x < end.x / 3 *2) {

@@ -592,7 +592,7 @@ public class ActionGameManager : SceneCommon
                 ActionCharacterOgre script = obj.GetComponent<ActionCharacterOgre>();
                 script.Init(CharacterId);
                 script.setGoalAction(damageHP);
-                script.setIndex(selectTile, ActionMoveCharacter.WAY.DOWN, new Color(251, 255, 0));
+                script.setIndex(selectTile, ActionMoveCharacter.WAY.DOWN, new Color(251 / 255f, 1f, 0f));
                 script.MonsterMove();
 
                 ogreList.Add(script);
@@ -867,7 +867,7 @@ public class ActionGameManager : SceneCommon
         }
 
 
-        script.setIndex(homeTile, ActionMoveCharacter.WAY.UP, new Color(0, 75, 256));
+        script.setIndex(homeTile, ActionMoveCharacter.WAY.UP, new Color(0f, 75 / 255f, 1f));
         script.MonsterMove();
 
         Vector3 pos = obj.transform.position;

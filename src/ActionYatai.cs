@@ -6,11 +6,11 @@ public class ActionYatai : MonoBehaviour, IEventSystemHandler, IPointerClickHand
 
     public void OnPointerClick(PointerEventData eventData){
         Debug.Log ("bottom click");
-        Vector3 clickPosition = eventData.pressPosition;
+        Vector3 clickPosition = Camera.main.ScreenToWorldPoint(eventData.pressPosition);
         Vector3 max = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 
-        // pressPosition is in screen pixels but is compared against a world-space edge. The lane
-        // indexes 0/2/4 follow the same thirds as ActionSwipe.
+        // The press position in world space; the lane indexes 0/2/4 follow the same thirds as
+        // ActionSwipe.
         if(clickPosition.x < max.x / 3) { 
             gameManager.stageField.selectedStart = 0;
         } else if(clickPosition.x < ((max.x / 3)*2)) { 

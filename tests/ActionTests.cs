@@ -50,7 +50,7 @@ public class ActionTests
 		SelectToActionData.SetStageID(stage);
 		SelectToActionData.SetRecipe(recipes.Select(LocalSaveManager.GetData<LocalSaveRecipe>().GetRecipeBase).ToArray());
 		SelectToActionData.SetSpirit(LocalSaveManager.GetData<LocalSaveSpirit>().GetSpiritBase(spirit));
-		Harness.Load("ACTION", 120);
+		Harness.Load("ACTION", 2);
 		return UnityEngine.Object.FindObjectOfType<ActionGameManager>();
 	}
 
@@ -118,5 +118,149 @@ public class ActionTests
 		Assert.Equal("AST02003", gm.selectStageId);
 		Assert.Equal(new[] { "CFR00101", "CFR00301", null, null }, gm.usedRecipeTeam.Select(r => r?.id));
 		Assert.Equal("CSP00005", gm.usedSpirit.seireiID);
+	}
+
+	[Fact]
+	public void J17_DifficultyButtonsSwitchOnlyWithinTheReleasedModes()
+	{
+		Player();
+		Harness.Load("ACTION_SELECT", 90);
+		var cards = UnityEngine.Object.FindObjectOfType<CardController>();
+		Assert.Equal(new[] { false, false, true }, new[] { "Easy", "Normal", "Hard" }.Select(b => Active("Canvas/Mode/" + b + "/NotRelease")));
+		Assert.False(PlayerHost.Click("Canvas/Mode/Hard"));
+		Assert.False(PlayerHost.Click("Canvas/Mode/Easy"));	// the mode shown
+		Assert.True(PlayerHost.Click("Canvas/Mode/Normal"));
+		EngineHost.Step(90);
+		Assert.Equal(Difficulty.NORMAL, cards.currentDiff);
+		Assert.All(Axis("RegionAxis").Cast<Transform>(), c => Assert.Equal("locked", Pattern(c)));	// a mode above the one in play
+		Assert.Equal("NormalOn", GameObject.Find("Canvas/Mode/Normal").GetComponent<Image>().sprite.name);
+		Assert.True(PlayerHost.Click("Canvas/Mode/Easy"));
+		EngineHost.Step(90);
+		Assert.Equal(Difficulty.EASY, cards.currentDiff);
+		Assert.Equal("EASY_NOT_CLEAR", Pattern(Axis("RegionAxis").GetChild(0)));
+
+		Player(user => user.StageId = "AST01201");	// in play on a mode that is not released: the released one opens
+		Harness.Load("ACTION_SELECT", 5);
+		Assert.Equal(Difficulty.NORMAL, UnityEngine.Object.FindObjectOfType<CardController>().currentDiff);
+	}
+
+	[Fact]
+	public void J18_TheBattleOpensThenDishesGoDownThePickedLaneAndFightTheOgresFromTheNests()
+	{
+		Player(user => Own("CSP00005"));
+		var gm = Battle("AST01001", "CSP00005", "CFR00101", "CFR00201");
+		Assert.Equal(new[] { 10290, 1990, 1990 }, new[] { "IBE00001", "IBE00002", "IBE00003" }.Select(i => LocalSaveManager.GetData<LocalSaveUser>().ItemAmount[i]));
+		Assert.Equal(9, gm.stageField.loadTiles.GetLength(0));
+		Assert.Equal("3:00", Text("SceneObjects/Managers/SceneManager/timerView"));
+		EngineHost.Step(93);
+		Assert.True(Active("SceneObjects/Managers/SceneManager/openingAnimationCanvas"));
+		Assert.NotEqual(ActionGameManager.PHASE.ACTIVE, gm.phase);
+		EngineHost.Step(12);
+		Assert.Equal(ActionGameManager.PHASE.ACTIVE, gm.phase);
+		Assert.False(Active("SceneObjects/Managers/SceneManager/openingAnimationCanvas"));
+		Assert.False(Active("SceneObjects/Managers/SceneManager/CantTapView"));
+
+		TapTile(gm, 0, 4);
+		Assert.Equal(4, gm.stageField.selectedStart);
+		Assert.Equal(2, FoodButtons.childCount);
+		EngineHost.Click(FoodButtons.GetChild(0).gameObject);
+		EngineHost.Step();
+		EngineHost.Click(FoodButtons.GetChild(0).gameObject);	// charging
+		var food = Assert.Single(gm.foodList);
+		var ogre = Assert.Single(gm.ogreList);
+		Assert.Equal(5.5f, food.transform.position.x);
+		Assert.Contains(ogre.transform.position.x, new[] { gm.nest1Object, gm.nest2Object }.Select(n => n.transform.position.x));
+		var markers = gm.map.mask.GetComponentsInChildren<Image>().Where(i => i.name == "Handle").Select(i => i.color.ToString()).ToArray();
+		Assert.Equal(new[] { new Color(251 / 255f, 1, 0).ToString(), new Color(0, 75 / 255f, 1).ToString() }, markers);	// ogre yellow, dish blue
+		EngineHost.Step(90);
+		Assert.True(food.transform.position.y > 4.5f);
+		Assert.Matches("^2:5[5-7]$", Text("SceneObjects/Managers/SceneManager/timerView"));
+		for (int i = 0; i < 40 && ogre.GetLife() == 20; i++) EngineHost.Step(15);
+		Assert.True(ogre.GetLife() < 20 && food.GetLife() < 38);	// blows exchanged
+	}
+
+	static void Click(string path, float x) { ExecuteEvents.Execute(GameObject.Find(path), new PointerEventData(EventSystem.current) { position = new Vector2(x, 100), pressPosition = new Vector2(x, 100) }, ExecuteEvents.pointerClickHandler); }
+	static string PopupText() => UnityEngine.Object.FindObjectsOfType<PopUpMenu>().Select(p => p.messageView.GetComponent<Text>().text).LastOrDefault();
+
+	[Fact]
+	public void J18_TheLaneIsPickedByThirdsOfTheLaneAreaFooterAndStall()
+	{
+		Player();
+		var gm = Battle("AST01001", null, "CFR00101");
+		EngineHost.Step(110);
+		var lanes = new System.Collections.Generic.List<int>();
+		foreach (var x in new[] { 100f, 375f, 650f }) { EngineHost.Tap(x, 200); lanes.Add(gm.stageField.selectedStart); }
+		foreach (var x in new[] { 100f, 375f, 650f }) { Click("FooterMenu", x); lanes.Add(gm.stageField.selectedStart); }
+		foreach (var x in new[] { 650f, 100f, 375f }) { Click("FooterMenu/Yatai", x); lanes.Add(gm.stageField.selectedStart); }
+		Assert.Equal(new[] { 0, 2, 4, 0, 2, 4, 4, 0, 2 }, lanes);
+	}
+
+	[Fact]
+	public void J18_SpeedCyclesAndPauseStopsTheBattleUntilResumedOrRetired()
+	{
+		Player();
+		var gm = Battle("AST01001", null, "CFR00101");
+		EngineHost.Step(110);
+		var speeds = new System.Collections.Generic.List<string>();
+		for (int i = 0; i < 3; i++) { PlayerHost.Click("SceneObjects/Managers/SceneManager/ChangeSpeedView"); speeds.Add(Time.timeScale + " " + GameObject.Find("SceneObjects/Managers/SceneManager/ChangeSpeedView").GetComponent<Image>().sprite.name); }
+		Assert.Equal(new[] { "1.5 SpeedOneHalf", "2 SpeedTwo", "1 SpeedNomal" }, speeds);
+
+		SendDishes();
+		EngineHost.Step(30);
+		var food = gm.foodList[0].transform;
+		Assert.True(PlayerHost.Click("Canvas/PauseButton"));
+		EngineHost.Step(10);
+		Assert.Equal("一時停止中です。", PopupText());
+		var (timer, y) = (Text("SceneObjects/Managers/SceneManager/timerView"), food.position.y);
+		EngineHost.Step(60);
+		Assert.Equal((timer, y), (Text("SceneObjects/Managers/SceneManager/timerView"), food.position.y));
+		Assert.True(PlayerHost.Click("ゲーム再開"));
+		EngineHost.Step(60);
+		Assert.Equal(ActionGameManager.PHASE.ACTIVE, gm.phase);
+		Assert.True(food.position.y > y);
+
+		PlayerHost.Click("Canvas/PauseButton");
+		EngineHost.Step(10);
+		Assert.True(PlayerHost.Click("リタイア"));
+		EngineHost.Step(10);
+		Assert.StartsWith("撤退しますか？", PopupText());
+		Assert.True(PlayerHost.Click("はい"));
+		EngineHost.Step(60);
+		Assert.Equal("FARM", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void J18_AFullGaugeRunsTheSpiritSkillWhoseEffectEndsAndTheGaugeRecharges()
+	{
+		foreach (var spirit in new[] { "CSP00009", "CSP00007" })
+		{
+			Player(user => Own(spirit));
+			var gm = Battle("AST01001", spirit, "CFR00101");
+			var gauge = GameObject.Find("SceneObjects/Managers/SceneManager/spilitBackImage").GetComponent<Image>();
+			EngineHost.Step(110);
+			PlayerHost.Click("SceneObjects/Managers/SceneManager/spilitSkillImage");	// not full yet
+			Assert.False(Active("SceneObjects/Managers/SceneManager/SpiritView"));
+			while (gauge.fillAmount < 1) EngineHost.Step(30);
+			EngineHost.Tap(375, 200);
+			SendDishes();
+			EngineHost.Step();
+			var food = gm.foodList.Last();
+			int life = gm.usedRecipeTeam[0].life;
+			Assert.True(PlayerHost.Click("SceneObjects/Managers/SceneManager/spilitSkillImage"));
+			Assert.True(Active("SceneObjects/Managers/SceneManager/SpiritView"));
+			EngineHost.Step(12);
+			Assert.False(Active("SceneObjects/Managers/SceneManager/SpiritView"));
+			Assert.Equal(spirit == "CSP00009", food.onePunch);	// one punch: dishes hit double
+			EngineHost.Step(12 * 30);
+			SendDishes();	// a dish sent while the skill lasts gets it too
+			EngineHost.Step();
+			food = gm.foodList.Last();
+			Assert.Equal(spirit == "CSP00009", food.onePunch);
+			Assert.Equal(spirit == "CSP00007" ? life + 10 : life, food.GetLife());	// hp up: dishes get 10 more
+			Assert.Equal(0, gauge.fillAmount);	// no charge while the skill lasts (15 s at level 1)
+			EngineHost.Step(4 * 30);
+			Assert.False(food.onePunch);
+			Assert.True(gauge.fillAmount > 0);
+		}
 	}
 }
