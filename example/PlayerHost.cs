@@ -55,6 +55,11 @@ public static class PlayerHost
 		}
 		if (scene == "ACTION_SELECT") ActionSelectData();
 		if (scene == "ACTION") ActionData(managers.GetComponent<ActionGameManager>());
+		if (scene == "ENDING")
+		{
+			var ending = managers.GetComponent<EndingManager>();
+			Child(ending.EndingCanvas.gameObject, "SkipButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(ending.EndingSkip);
+		}
 		if (scene == "OPENING")
 		{
 			var opening = managers.GetComponent<OpeningManager>();
@@ -141,6 +146,8 @@ public static class PlayerHost
 	/// (Animators whose default state ends with EndAnimation), the spirit call, popups and the battle buttons.</summary>
 	static void ActionData(ActionGameManager gm)
 	{
+		gm.UIHiddenFlag = true;
+		GameObject.Find("Header")?.GetComponent<HeaderController>();	// the kept header's coin count, which a continue updates
 		gm.stageField.name = "field";
 		gm.stageField.fieldBottom = GameObject.Find("FieldBottom");
 		gm.stageField.fieldBottom.AddComponent<BoxCollider2D>();

@@ -263,4 +263,108 @@ public class ActionTests
 			Assert.True(gauge.fillAmount > 0);
 		}
 	}
+
+	/// <summary>Dishes down the lane that leads to the boss, at double speed, until the battle ends; then the clear.</summary>
+	static void FightToTheEnd(ActionGameManager gm)
+	{
+		EngineHost.Step(110);
+		TapTile(gm, 0, 4);
+		PlayerHost.Click("SceneObjects/Managers/SceneManager/ChangeSpeedView");
+		PlayerHost.Click("SceneObjects/Managers/SceneManager/ChangeSpeedView");
+		for (int i = 0; i < 400 && gm.phase == ActionGameManager.PHASE.ACTIVE; i++) { EngineHost.Step(15); SendDishes(); }
+		EngineHost.Step(30);
+	}
+
+	[Fact]
+	public void J19_BeatingTheBossClearsTheStageSavesScoreAndRewardsAndShowsTheNewSpirit()
+	{
+		Player(user => Own("CSP00001"));
+		var gm = Battle("AST01001", "CSP00001", "CFR00101", "CFR00201");
+		FightToTheEnd(gm);
+		Assert.Equal("新たな精霊が仲間になりました！！", PopupText());
+		LocalSaveManager.Reset();
+		LocalSaveManager.Load();
+		var user = LocalSaveManager.GetData<LocalSaveUser>();
+		Assert.Equal(("AST01002", 210, 210L), (user.StageId, LocalSaveManager.GetData<LocalSaveStage>().ScoreData["AST01001"], user.TotalPoint));
+		Assert.Equal(1, user.ItemAmount["IFU00001"]);
+		Assert.NotNull(LocalSaveManager.GetData<LocalSaveRecipe>().GetRecipeBase("CFR00401"));
+		Assert.NotNull(LocalSaveManager.GetData<LocalSaveSpirit>().GetSpiritBase("CSP00005"));
+		Assert.True(PlayerHost.Click("はい"));
+		EngineHost.Step(10);
+		Assert.Equal("210", Text("SceneObjects/Managers/SceneManager/StageClearView/scoreTextView"));
+		var items = GameObject.Find("SceneObjects/Managers/SceneManager/StageClearView/itemListView").GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+		Assert.Contains("鍬×1", items);
+		Assert.Contains("納豆ごはん", items);
+		Assert.Equal("インタイ", Text("SceneObjects/Managers/SceneManager/StageClearView/spiritView/Name"));
+		Assert.True(PlayerHost.Click("SceneObjects/Managers/SceneManager/StageClearView/FarmBackButton"));
+		EngineHost.Step(60);
+		Assert.Equal("FARM", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void J19_ClearingTheLastStageLeadsToTheEndingWhoseCreditsEndAtTheTitle()
+	{
+		Player(user => { user.StageId = "AST10010"; Own("CSP00009"); });
+		var gm = Battle("AST10010", "CSP00009", "CFR00101", "CFR00201", "CFR00301");
+		FightToTheEnd(gm);
+		Assert.True(PlayerHost.Click("はい"));	// the new spirit
+		EngineHost.Step(10);
+		Assert.True(PlayerHost.Click("SceneObjects/Managers/SceneManager/StageClearView/FarmBackButton"));
+		EngineHost.Step(60);
+		Assert.Equal("ENDING", SceneManager.GetActiveScene().name);
+		Assert.True(PlayerHost.Click("SceneObjects/Managers/SceneManager/EndingCanvas/SkipButton"));
+		EngineHost.Step(90);
+		Assert.StartsWith("ゲームクリアおめでとうございます！", PopupText());
+		Assert.True(PlayerHost.Click("終わり"));
+		EngineHost.Step(60);
+		Assert.Equal("TITLE", SceneManager.GetActiveScene().name);
+		LocalSaveManager.Reset();
+		LocalSaveManager.Load();
+		Assert.Equal(1, LocalSaveManager.GetData<LocalSaveUser>().endingFlg);
+	}
+
+	[Fact]
+	public void J19_AtTimeUpContinueSpendsKobanAndRefillsOrOffersTheShopAndRetireGoesToTheFarm()
+	{
+		Player();
+		var gm = Battle("AST01001", null, "CFR00101");
+		EngineHost.Step(110);
+		for (int round = 0; round < 2; round++)
+		{
+			PlayerHost.Click("SceneObjects/Managers/SceneManager/ChangeSpeedView");
+			PlayerHost.Click("SceneObjects/Managers/SceneManager/ChangeSpeedView");
+			while (!Active("SceneObjects/Managers/SceneManager/GameOverView")) EngineHost.Step(30);
+			Assert.Equal((1f, "0:00"), (Time.timeScale, Text("SceneObjects/Managers/SceneManager/timerView")));
+			var hp = GameObject.Find("SceneObjects/Managers/SceneManager/hitPointBar").GetComponent<Slider>();
+			Assert.True(hp.value < 100);	// ogres reached the bottom
+			Assert.True(PlayerHost.Click("SceneObjects/Managers/SceneManager/GameOverView/ContinueButton"));
+			EngineHost.Step(10);
+			Assert.StartsWith("小判8枚で復活しますか？", PopupText());
+			Assert.True(PlayerHost.Click("はい"));
+			EngineHost.Step(30);
+			if (round > 0) break;
+			Assert.Equal((ActionGameManager.PHASE.ACTIVE, 100f, "2:59"), (gm.phase, hp.value, Text("SceneObjects/Managers/SceneManager/timerView")));
+			Assert.False(Active("SceneObjects/Managers/SceneManager/GameOverView"));
+		}
+		Assert.Equal(2, LocalSaveManager.GetData<LocalSaveUser>().FreeKoban);	// 10 - 8 for the first continue
+		Assert.Equal("小判が足りません。", PopupText());	// the second
+		Assert.True(PlayerHost.Click("小判ショップ"));
+		EngineHost.Step(30);
+		Assert.True(PlayerHost.Click("SceneObjects/Managers/SceneManager/GameOverView/RetireButton"));
+		EngineHost.Step(60);
+		Assert.Equal("FARM", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void J19_AStageClearedAgainScoresWithoutTheFirstClearBonusOrItemAndKeepsTheProgress()
+	{
+		Player(user => { user.StageId = "AST01005"; Cleared("AST01001"); Own("CSP00005"); });
+		var gm = Battle("AST01001", "CSP00005", "CFR00101", "CFR00201");
+		FightToTheEnd(gm);
+		Assert.True(Active("SceneObjects/Managers/SceneManager/StageClearView"));	// no new spirit to tell of
+		Assert.Equal("110", Text("SceneObjects/Managers/SceneManager/StageClearView/scoreTextView"));
+		Assert.Equal("なし", Text("SceneObjects/Managers/SceneManager/StageClearView/spiritView/Name"));
+		var user = LocalSaveManager.GetData<LocalSaveUser>();
+		Assert.Equal(("AST01005", 110, 0), (user.StageId, LocalSaveManager.GetData<LocalSaveStage>().ScoreData["AST01001"], user.ItemAmount["IFU00001"]));
+	}
 }
