@@ -251,6 +251,29 @@ public static class PlayerHost
 		return go != null && EngineHost.Click(go);
 	}
 
+	/// <summary>A finger on the object at the path (or the object itself), from one screen point to another (the same point: a tap):
+	/// the touches, and the pointer events the EventSystem sends the object (enter, down, drag per step, up, click, exit).</summary>
+	public static bool Press(object pathOrObject, Vector2 from, Vector2 to, int steps = 20)
+	{
+		var go = pathOrObject as GameObject ?? EngineHost.Find((string)pathOrObject);
+		if (go == null) return false;
+		var d = new PointerEventData(EventSystem.current) { position = from, pressPosition = from };
+		bool any = ExecuteEvents.Execute(go, d, ExecuteEvents.pointerEnterHandler);
+		EngineHost.Touch(from.x, from.y, TouchPhase.Began); EngineHost.Step();
+		any |= ExecuteEvents.Execute(go, d, ExecuteEvents.pointerDownHandler);
+		for (int i = 1; from != to && i <= steps; i++)
+		{
+			d.position = Vector2.Lerp(from, to, i / (float)steps);
+			EngineHost.Touch(d.position.x, d.position.y, TouchPhase.Moved); EngineHost.Step();
+			ExecuteEvents.Execute(go, d, ExecuteEvents.dragHandler);
+		}
+		EngineHost.Touch(to.x, to.y, TouchPhase.Ended); EngineHost.Step();
+		any |= ExecuteEvents.Execute(go, d, ExecuteEvents.pointerUpHandler);
+		ExecuteEvents.Execute(go, d, ExecuteEvents.pointerClickHandler);
+		ExecuteEvents.Execute(go, d, ExecuteEvents.pointerExitHandler);
+		return any;
+	}
+
 	/// <summary>The serialized data of the prefabs that jobs need, where a placeholder's would differ.</summary>
 	static void PrefabData(string path, GameObject prefab)
 	{

@@ -2,6 +2,7 @@
 // and steps frames until Application.Quit or the frame limit. Between frames it reads lines from standard input:
 //   click PATH      press the Button or pointer handler on that object (or the button labelled PATH)
 //   tap X Y         a touch at screen pixel X, Y
+//   press PATH X Y [X2 Y2]  a finger on that object at X, Y (moved to X2, Y2), as its EventTrigger gets it
 //   type PATH TEXT  fill the InputField on that object
 //   wait N          step N frames
 //   screen          print the active scene, the open popups and the texts shown
@@ -39,6 +40,10 @@ public static class Program
 					EngineHost.Step();
 					break;
 				case "tap": EngineHost.Tap(float.Parse(parts[1]), float.Parse(parts[2])); break;
+				case "press":
+					var a = parts[2].Split(' ').Select(float.Parse).ToArray();
+					Console.WriteLine(PlayerHost.Press(parts[1], new Vector2(a[0], a[1]), a.Length > 3 ? new Vector2(a[2], a[3]) : new Vector2(a[0], a[1])) ? "> pressed" : "> nothing to press at " + parts[1]);
+					break;
 				case "type":
 					var field = GameObject.Find(parts[1])?.GetComponent<InputField>();
 					if (field != null) { field.text = parts.Length > 2 ? parts[2] : ""; field.onEndEdit.Invoke(field.text); }

@@ -25,19 +25,7 @@ public class ActionTests
 	static void Team(int i, params string[] recipes) { LocalSaveManager.GetData<LocalSaveTeam>().TeamList[i].RecipeIDList = recipes.Concat(new string[4]).Take(4).ToArray(); }
 	static void Cleared(params string[] stages) { foreach (var s in stages) LocalSaveManager.GetData<LocalSaveStage>().ScoreData[s] = 200; }
 
-	/// <summary>A finger pressing a scene object at a screen point: the touch, and the pointer events its EventTrigger gets.</summary>
-	static void Press(GameObject go, Vector2 at) { Swipe(go, at, at); }
-	static void Swipe(GameObject go, Vector2 from, Vector2 to)
-	{
-		var d = new PointerEventData(EventSystem.current) { position = from, pressPosition = from };
-		EngineHost.Touch(from.x, from.y, TouchPhase.Began); EngineHost.Step();
-		ExecuteEvents.Execute(go, d, ExecuteEvents.pointerDownHandler);
-		if (from != to) { EngineHost.Touch(to.x, to.y, TouchPhase.Moved); EngineHost.Step(); ExecuteEvents.Execute(go, d, ExecuteEvents.dragHandler); }
-		EngineHost.Touch(to.x, to.y, TouchPhase.Ended); EngineHost.Step();
-		ExecuteEvents.Execute(go, d, ExecuteEvents.pointerUpHandler);
-		ExecuteEvents.Execute(go, d, ExecuteEvents.pointerClickHandler);
-	}
-
+	static void Press(GameObject go, Vector2 at) { PlayerHost.Press(go, at, at); }
 	static Transform Axis(string name) => GameObject.Find(Wheel + "/" + name).transform;
 	static string Pattern(Transform card) => card.Find("Unopen").gameObject.activeSelf ? "locked" : card.Find("Pattern").GetComponent<Image>().sprite.name;
 	static string Text(string path) => GameObject.Find(path).GetComponent<Text>().text;
@@ -80,17 +68,19 @@ public class ActionTests
 		Assert.Equal(10f, regions.eulerAngles.z, 1);	// the region in progress faces the player
 
 		var swipe = GameObject.Find(Wheel + "/SwipeArea");
-		ExecuteEvents.Execute(swipe, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
-		EngineHost.Drag(new Vector2(600, 800), new Vector2(300, 800));
+		PlayerHost.Press(swipe, new Vector2(600, 800), new Vector2(300, 800));
 		EngineHost.Step(60);
-		Assert.InRange(regions.eulerAngles.z, 20f, 90f);
-		Press(swipe, regions.GetChild(2).position);	// locked
+		Assert.InRange(regions.eulerAngles.z, 18f, 30f);	// turned on, the locked region comes to the top
+		Press(swipe, regions.GetChild(2).position);
 		Assert.Equal(Mode.REGION, UnityEngine.Object.FindObjectOfType<CardController>().mode);
+		PlayerHost.Press(swipe, new Vector2(300, 800), new Vector2(600, 800));
+		EngineHost.Step(60);
+		Assert.InRange(regions.GetChild(1).position.x, 100f, 650f);
 		Press(swipe, regions.GetChild(1).position);
 		EngineHost.Step(60);
 		var stages = Axis("Mask/StageAxis");
 		Assert.Equal(new[] { "EASY_CLEAR", "EASY_CLEAR", "EASY_NOT_CLEAR", "locked" }, stages.Cast<Transform>().Take(4).Select(Pattern));
-		EngineHost.Drag(new Vector2(600, 800), new Vector2(450, 800));
+		PlayerHost.Press(swipe, new Vector2(650, 800), new Vector2(350, 800));
 		EngineHost.Step(60);
 		Assert.InRange(stages.GetChild(3).position.x, 300f, 700f);
 		Press(swipe, stages.GetChild(3).position);	// locked
@@ -102,10 +92,10 @@ public class ActionTests
 		Assert.Equal(new[] { "-15", "0", "-15", "10285", "5", "1985" }, new[] { "daizuDifference", "azukiDifference", "coffeeDifference", "daizuAfter", "azukiAfter", "coffeeAfter" }.Select(t => Text("Canvas/PartyPopup/BeanCounter/" + t + "Amount")));
 		Assert.False(Active("Canvas/PartyPopup/Start/Guard"));
 		var teams = GameObject.Find("Canvas/PartyPopup/TeamList");
-		Swipe(teams, new Vector2(720, 300), new Vector2(20, 300));
+		PlayerHost.Press(teams, new Vector2(720, 300), new Vector2(20, 300));
 		Assert.Equal("-5", Text("Canvas/PartyPopup/BeanCounter/azukiAfterAmount"));
 		Assert.True(Active("Canvas/PartyPopup/Start/Guard"));	// short of azuki
-		Swipe(teams, new Vector2(20, 300), new Vector2(720, 300));
+		PlayerHost.Press(teams, new Vector2(20, 300), new Vector2(720, 300));
 		Assert.False(Active("Canvas/PartyPopup/Start/Guard"));
 		Assert.Equal("ノヅチ", Text("Canvas/PartyPopup/Spirit/seireiName"));
 		Assert.True(PlayerHost.Click("Canvas/PartyPopup/Spirit/Tab1"));
@@ -179,6 +169,7 @@ public class ActionTests
 		Assert.True(ogre.GetLife() < 20 && food.GetLife() < 38);	// blows exchanged
 	}
 
+	/// <summary>The EventSystem's click on a UI object pressed at screen x (the footer and stall lie over the screen's bottom).</summary>
 	static void Click(string path, float x) { ExecuteEvents.Execute(GameObject.Find(path), new PointerEventData(EventSystem.current) { position = new Vector2(x, 100), pressPosition = new Vector2(x, 100) }, ExecuteEvents.pointerClickHandler); }
 	static string PopupText() => UnityEngine.Object.FindObjectsOfType<PopUpMenu>().Select(p => p.messageView.GetComponent<Text>().text).LastOrDefault();
 
