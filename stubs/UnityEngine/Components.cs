@@ -186,7 +186,7 @@ namespace UnityEngine
 		static void Trigger((Collider2D a, Collider2D b) p, string message)
 		{
 			if (p.a != null && p.b != null) Engine.Send(p.a.gameObject, message, p.b);
-			if (p.a != null && p.b != null) Engine.Send(p.b.gameObject, message, p.a);
+			if (p.a != null && p.b != null) Engine.Send(p.b.gameObject, message, p.a);	// unless the first answer destroyed one
 		}
 
 		static IEnumerable<Collider2D> Hits(Vector2 p, int mask) =>
