@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 public static class PlayerHost
 {
@@ -32,6 +33,9 @@ public static class PlayerHost
 	{
 		{ "Close", "CloseEndCallback" },
 		{ "Open", "OpenEndCallback" },
+		{ "ActionOpening", "EndAnimation" },
+		{ "ActionEnding", "EndAnimation" },
+		{ "SpiritCall", "EndEffect" },
 	};
 
 	/// <summary>Objects that no scene holds (the scripts instantiate and rename most of them).</summary>
@@ -130,6 +134,13 @@ public static class PlayerHost
 			foreach (var g in new[] { timer.growUpPopUptext, timer.oneBlockItemInfoObject, timer.allBlockItemInfoObject }) g.transform.SetParent(timer.transform.Find("BackPanel"), false);
 			timer.timeGaugeImageObject.transform.SetParent(timer.transform.Find("TimeCounter"), false);
 		}
+		if (scene == "ACTION_SELECT") ActionSelectData();
+		if (scene == "ACTION") ActionData(managers.GetComponent<ActionGameManager>());
+		if (scene == "ENDING")
+		{
+			var ending = managers.GetComponent<EndingManager>();
+			Child(ending.EndingCanvas.gameObject, "SkipButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(ending.EndingSkip);
+		}
 		if (scene == "OPENING")
 		{
 			var opening = managers.GetComponent<OpeningManager>();
@@ -180,18 +191,172 @@ public static class PlayerHost
 		}
 	}
 
-	/// <summary>A serialized private field of a component (scene or prefab data).</summary>
-	static void Set(object component, string field, object value)
-	{
-		component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(component, value);
-	}
-
 	/// <summary>A button at the path under root (made there on a placeholder) whose click calls the handlers.</summary>
 	static UnityEngine.UI.Button On(GameObject root, string path, params UnityEngine.Events.UnityAction[] handlers)
 	{
 		var button = root.transform.Find(path).gameObject.GetComponent<UnityEngine.UI.Button>();
 		foreach (var h in handlers) button.onClick.AddListener(h);
 		return button;
+	}
+
+	/// <summary>ACTION_SELECT: the card wheel (CardController, SwipeArea with its EventTrigger), difficulty buttons, the map camera
+	/// and the party popup (team carousel, bean cost, spirits, start).</summary>
+	static void ActionSelectData()
+	{
+		var party = GameObject.Find("Canvas/PartyPopup");
+		var beans = Child(party, "BeanCounter").AddComponent<BeanCounter>();
+		Set(beans, "startGuard", Child(party, "Start/Guard"));
+		var teams = Child(party, "TeamList");
+		teams.AddComponent<RectTransform>().sizeDelta = new Vector2(3000, 400);
+		var list = teams.AddComponent<TeamList>();
+		list.teamList = Enumerable.Range(1, 5).Select(i =>
+		{
+			var t = Child(teams, "Team (" + i + ")");
+			t.AddComponent<RectTransform>().sizeDelta = new Vector2(600, 400);
+			var team = t.AddComponent<Team>();
+			Set(team, "images", Enumerable.Range(0, 4).Select(k => { Child(t, "Slot" + k).SetActive(false); return Child(t, "Slot" + k + "/Icon").AddComponent<UnityEngine.UI.Image>(); }).ToArray());
+			Set(team, "levels", Enumerable.Range(0, 4).Select(k => Child(t, "Slot" + k + "/Level").AddComponent<UnityEngine.UI.Text>()).ToArray());
+			return team;
+		}).ToArray();
+		Set(list, "padList", Enumerable.Range(0, 5).Select(i => Child(party, "Pads/Pad" + i).AddComponent<UnityEngine.UI.Image>()).ToArray());
+		Set(list, "padSprite", Enumerable.Range(0, 6).Select(i => new Sprite { name = "pad" + i }).ToArray());
+		Trigger(teams, EventTriggerType.PointerDown, list.Down);
+		Trigger(teams, EventTriggerType.Drag, list.Swipe);
+		Trigger(teams, EventTriggerType.PointerUp, list.Up);
+		party.AddComponent<RecipeSelect>();
+		var spirits = Child(party, "Spirit").AddComponent<SpiritList>();
+		spirits.serectFlame = new[] { new Sprite { name = "frame" }, new Sprite { name = "frameSelected" } };
+		Set(spirits, "spiritList", Enumerable.Range(0, 5).Select(i =>
+		{
+			var tab = Child(party, "Spirit/Tab" + i).AddComponent<SpiritTab>();
+			tab.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(tab.Down);
+			return tab;
+		}).ToArray());
+		var popup = party.AddComponent<PartySelectManager>();
+		Child(party, "Start").AddComponent<Event_SceneChange>().m_nextSceneName = Scene_Define.SCENE_NAME.ACTION;
+		Trigger(Child(party, "Start"), EventTriggerType.PointerDown, popup.StartDown);
+		Wire("Canvas/PartyPopup/Back", popup.ClosePartyPopup);
+
+		var wheel = GameObject.Find("Canvas/Card/Background/CardController");
+		wheel.transform.position = new Vector3(375, 667);
+		Child(wheel, "Mask").AddComponent<RectTransform>();
+		Child(wheel, "SwipeArea/GeneratePos").transform.localPosition = new Vector3(0, 100);
+		var cards = wheel.AddComponent<CardController>();
+		cards.ReleaseMode = Difficulty.NORMAL;
+		Set(cards, "RegionCardPrefab", Resources.Load<GameObject>("Scenes/Action_Select/Prefab/RegionCard"));
+		Set(cards, "StageCardPrefab", Resources.Load<GameObject>("Scenes/Action_Select/Prefab/StageCard"));
+		Set(cards, "regionAngle", 10f);
+		Set(cards, "stageAngle", 8f);
+		Set(cards, "stageNo", Enumerable.Range(1, 10).Select(i => new Sprite { name = "stageNo" + i }).ToList());
+		foreach (var kind in new[] { "Boss", "Miasma", "Arrow" }) for (int i = 0; i < 10; i++) Child(wheel, "various/" + kind + "/" + kind + i);
+		var mode = wheel.GetComponentInChildren<ModeController>();
+		mode.ButtonList = new[] { "Easy", "Normal", "Hard" }.Select((n, i) =>
+		{
+			var image = GameObject.Find("Canvas/Mode/" + n).AddComponent<UnityEngine.UI.Image>();
+			Child(image.gameObject, "NotRelease");
+			image.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => mode.ChangeMode(i));
+			return new ButtonImageItem { image = image, enable = new Sprite { name = n + "On" }, disable = new Sprite { name = n + "Off" } };
+		}).ToArray();
+		var swipe = Child(wheel, "SwipeArea").AddComponent<SwipeArea>();
+		Set(swipe, "tapTimeLimit", 0.5f);
+		Trigger(swipe.gameObject, EventTriggerType.PointerEnter, swipe.Enter);
+		Trigger(swipe.gameObject, EventTriggerType.PointerExit, swipe.Exist);
+		Trigger(swipe.gameObject, EventTriggerType.PointerDown, swipe.Down);
+		Trigger(swipe.gameObject, EventTriggerType.PointerUp, swipe.Up);
+		party.SetActive(false);
+
+		var cam = GameObject.Find("Main Camera");
+		var zoom = cam.AddComponent<CameraManager>();
+		Set(zoom, "camera", cam.GetComponent<Camera>());
+		Set(zoom, "targetList", Enumerable.Range(0, 10).Select(i => { var r = GameObject.Find("Map/Region" + i); r.AddComponent<SpriteRenderer>().sprite = new Sprite(); return r.transform; }).ToList());
+		Set(zoom, "zoomEffect", GameObject.Find("Map/ZoomEffect").AddComponent<ParticleSystem>());
+		Set(zoom, "zoomEffect_Black", GameObject.Find("Map/ZoomEffectBlack").AddComponent<ParticleSystem>());
+		Set(zoom, "cardController", wheel);
+	}
+
+	/// <summary>ACTION: the field and its lane areas, the camera, boss and nests, the ogre prefab, the opening/ending canvases
+	/// (Animators whose default state ends with EndAnimation), the spirit call, popups and the battle buttons.</summary>
+	static void ActionData(ActionGameManager gm)
+	{
+		gm.UIHiddenFlag = true;
+		GameObject.Find("Header")?.GetComponent<HeaderController>();	// the kept header's coin count, which a continue updates
+		gm.stageField.name = "field";
+		gm.stageField.fieldBottom = GameObject.Find("FieldBottom");
+		gm.stageField.fieldBottom.AddComponent<BoxCollider2D>();
+		gm.stageField.fieldTop = GameObject.Find("FieldTop");
+		var cam = GameObject.Find("Main Camera");
+		cam.AddComponent<Rigidbody2D>();
+		var view = cam.AddComponent<ActionCamera>();
+		view.map = gm.map;
+		view.agf = gm.stageField;
+		gm.map.transform.SetParent(gm.transform, false);	// the placeholder camera made the map
+		UnityEngine.Object.DestroyImmediate(Get<ActionCamera>(gm, "mainCamera").gameObject);
+		Set(gm, "mainCamera", view);
+		UnityEngine.Object.DestroyImmediate(gm.bossObject.gameObject);
+		gm.bossObject = Goal("Goal/Boss", typeof(ActionCharacterBoss));
+		gm.nest1Object = Goal("Goal/Nest1", typeof(ActionCharacterNest));
+		gm.nest2Object = Goal("Goal/Nest2", typeof(ActionCharacterNest));
+		UnityEngine.Object.DestroyImmediate(gm.enemy);
+		gm.enemy = Resources.Load<GameObject>("Scenes/Action/Prefab/Ogre");
+		Get<ActionStartArrow>(gm, "arrowView").arrowObject.AddComponent<SpriteRenderer>().sprite = new Sprite();
+		Set(gm, "endingAnimationCanvas", Child(gm.gameObject, "endingAnimationCanvas").AddComponent<ActionOpeningAnimation>());
+		foreach (var (field, state) in new[] { ("openingAnimationCanvas", "ActionOpening"), ("endingAnimationCanvas", "ActionEnding") })
+		{
+			var canvas = Get<ActionOpeningAnimation>(gm, field).gameObject;
+			canvas.SetActive(false);
+			canvas.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { name = state };
+		}
+		var spirit = Get<ActionSpiritCall>(gm, "SpiritView");
+		spirit.gameObject.SetActive(false);
+		spirit.anime = spirit.gameObject.AddComponent<Animation>();
+		spirit.anime.clip = new AnimationClip { name = "SpiritCall" };
+		Get<UnityEngine.UI.Image>(gm, "spilitSkillImage").gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gm.SpiritCall);
+		var speed = Get<ActionGameStop>(gm, "ChangeSpeedView");
+		speed.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(speed.clickSpeed);
+		Wire("Canvas/PauseButton", gm.pause);
+		GameObject.Find("FooterMenu").AddComponent<ActionFotter>();
+		Child(GameObject.Find("FooterMenu"), "Yatai").AddComponent<ActionYatai>();
+		var over = Get<GameObject>(gm, "GameOverView");
+		Get<AdRectangle>(gm, "GameOverPopUpAdView").transform.SetParent(over.transform, false);
+		over.SetActive(false);
+		Child(over, "ContinueButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gm.Continue);
+		Child(over, "RetireButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gm.Change);
+		var clear = Get<GameObject>(gm, "StageClearView");
+		clear.SetActive(false);
+		UnityEngine.Object.DestroyImmediate(gm.ClearFarmBackButton);
+		gm.ClearFarmBackButton = Child(clear, "FarmBackButton");
+		gm.ClearFarmBackButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gm.Change);
+	}
+
+	static ActionCharacterBoss Goal(string path, Type type)
+	{
+		var go = GameObject.Find(path);
+		go.tag = "Enemy";
+		return (ActionCharacterBoss)go.AddComponent(type);
+	}
+
+	/// <summary>The child at the path under a scene object (made as a placeholder when missing).</summary>
+	static GameObject Child(GameObject go, string path) => go.transform.Find(path).gameObject;
+
+	static System.Reflection.FieldInfo Field(object o, string name)
+	{
+		for (var t = o.GetType(); ; t = t.BaseType)
+		{
+			var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+			if (f != null) return f;
+		}
+	}
+	/// <summary>A serialized field that the scene sets (private ones included).</summary>
+	static void Set(object o, string name, object value) { Field(o, name).SetValue(o, value); }
+	static T Get<T>(object o, string name) => (T)Field(o, name).GetValue(o);
+
+	/// <summary>An EventTrigger entry that the scene wires to a handler.</summary>
+	static void Trigger(GameObject go, EventTriggerType type, UnityEngine.Events.UnityAction handler)
+	{
+		var trigger = go.GetComponent<EventTrigger>();
+		var entry = new EventTrigger.Entry { eventID = type };
+		entry.callback.AddListener(d => handler());
+		trigger.triggers.Add(entry);
 	}
 
 	/// <summary>A scene button whose click the scene wires to a handler.</summary>
@@ -209,14 +374,6 @@ public static class PlayerHost
 		return go;
 	}
 
-	/// <summary>An EventTrigger entry of the scene: that pointer event on the object calls the handler.</summary>
-	static void Trigger(GameObject go, UnityEngine.EventSystems.EventTriggerType type, UnityEngine.Events.UnityAction handler)
-	{
-		var entry = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = type };
-		entry.callback.AddListener(d => handler());
-		go.GetComponent<UnityEngine.EventSystems.EventTrigger>().triggers.Add(entry);
-	}
-
 	/// <summary>Puts a finger down on the object at the path (down) or lifts it (up): its pointer-down or pointer-up handlers.</summary>
 	public static bool Press(string path, bool down)
 	{
@@ -224,12 +381,6 @@ public static class PlayerHost
 		var d = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerPress = go };
 		return go != null && (down ? UnityEngine.EventSystems.ExecuteEvents.Execute(go, d, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler)
 			: UnityEngine.EventSystems.ExecuteEvents.Execute(go, d, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler));
-	}
-
-	/// <summary>A prefab's button (at the path under the prefab) whose click the prefab wires to a handler.</summary>
-	static void Wire(GameObject prefab, string path, UnityEngine.Events.UnityAction handler)
-	{
-		prefab.transform.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(handler);
 	}
 
 	/// <summary>Presses the object at the path (as GameObject.Find names it) or, failing that, the button whose label
@@ -250,12 +401,58 @@ public static class PlayerHost
 		return go != null && EngineHost.Click(go);
 	}
 
+	/// <summary>A finger on the object at the path (or the object itself), from one screen point to another (the same point: a tap):
+	/// the touches, and the pointer events the EventSystem sends the object (enter, down, drag per step, up, click, exit).</summary>
+	public static bool Press(object pathOrObject, Vector2 from, Vector2 to, int steps = 20)
+	{
+		var go = pathOrObject as GameObject ?? EngineHost.Find((string)pathOrObject);
+		if (go == null) return false;
+		var d = new PointerEventData(EventSystem.current) { position = from, pressPosition = from };
+		bool any = ExecuteEvents.Execute(go, d, ExecuteEvents.pointerEnterHandler);
+		EngineHost.Touch(from.x, from.y, TouchPhase.Began); EngineHost.Step();
+		any |= ExecuteEvents.Execute(go, d, ExecuteEvents.pointerDownHandler);
+		for (int i = 1; from != to && i <= steps; i++)
+		{
+			d.position = Vector2.Lerp(from, to, i / (float)steps);
+			EngineHost.Touch(d.position.x, d.position.y, TouchPhase.Moved); EngineHost.Step();
+			ExecuteEvents.Execute(go, d, ExecuteEvents.dragHandler);
+		}
+		EngineHost.Touch(to.x, to.y, TouchPhase.Ended); EngineHost.Step();
+		any |= ExecuteEvents.Execute(go, d, ExecuteEvents.pointerUpHandler);
+		ExecuteEvents.Execute(go, d, ExecuteEvents.pointerClickHandler);
+		ExecuteEvents.Execute(go, d, ExecuteEvents.pointerExitHandler);
+		return any;
+	}
+
 	/// <summary>The serialized data of the prefabs that jobs need, where a placeholder's would differ.</summary>
 	static void PrefabData(string path, GameObject prefab)
 	{
 		if (path == "Common/Popup/Button/RedButton" || path == "Common/Popup/Button/BlueButton")
 			prefab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(prefab.AddComponent<PopupButton>().TapButton);
 		SocialPrefabData(path, prefab);
+		if (path == "Scenes/Action_Select/Prefab/RegionCard" || path == "Scenes/Action_Select/Prefab/StageCard")
+		{
+			prefab.layer = LayerMask.NameToLayer(path.EndsWith("RegionCard") ? "RegionCard" : "StageCard");
+			prefab.AddComponent<BoxCollider2D>().size = new Vector2(220, 320);
+			prefab.AddComponent<Card>();
+		}
+		if (path == "Scenes/Action/FoodsButton")
+		{
+			prefab.AddComponent<UnityEngine.UI.Button>();
+			prefab.AddComponent<ActionAttack>().monsterOriginal = Resources.Load<GameObject>("Scenes/Action/Prefab/Food");
+		}
+		if (path == "Scenes/Action/Prefab/Food" || path == "Scenes/Action/Prefab/Ogre")
+		{
+			bool food = path.EndsWith("Food");
+			prefab.tag = food ? "Food" : "Enemy";
+			prefab.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
+			prefab.GetComponent<BoxCollider2D>().isTrigger = true;
+			prefab.AddComponent<Rigidbody2D>();
+			var unit = (ActionMoveCharacter)prefab.AddComponent(food ? typeof(ActionCharacterFood) : typeof(ActionCharacterOgre));
+			unit.Images = new[] { Child(prefab, "image/Frame0").AddComponent<SpriteRenderer>(), Child(prefab, "image/Frame1").AddComponent<SpriteRenderer>() };
+			unit.Image_UP = new[] { new Sprite(), new Sprite() };
+			if (food) ((ActionCharacterFood)unit).DamageCanvas.gameObject.SetActive(false);
+		}
 		if (path == "Common/Prefab/DontDestroyManager")
 		{
 			// the header and footer are made at run time; the prefab holds no reference to them
@@ -288,76 +485,76 @@ public static class PlayerHost
 		if (path == "Common/Prefab/Header")
 		{
 			var header = prefab.AddComponent<HeaderController>();
-			Wire(prefab, "KobanPlusButton", header.OnClickPlusButton);
+			On(prefab, "KobanPlusButton", header.OnClickPlusButton);
 			var menu = prefab.transform.Find("MenuButton").gameObject.AddComponent<NewMenuManager>();
 			UnityEngine.Object.DestroyImmediate(prefab.transform.Find("MenuButton/rankingPopup").gameObject); // the ranking opens as a popup of its own
-			Wire(prefab, "MenuButton", menu.MenuPopup);
+			On(prefab, "MenuButton", menu.MenuPopup);
 		}
 		if (path == "Common/Prefab/Footer")
 		{
 			var footer = prefab.AddComponent<FooterController>();
 			footer.toFarmButton.AddComponent<Event_SceneChange>().m_nextSceneName = Scene_Define.SCENE_NAME.FARM;
 			footer.toCharactersButton.AddComponent<Event_SceneChange>().m_nextSceneName = Scene_Define.SCENE_NAME.CHARACTERS;
-			Wire(prefab, "toStageSelectButton", footer.OnClickFooterActionButton);
-			Wire(prefab, "toRecipeButton", footer.OnClickFooterRecipeButton);
-			Wire(prefab, "toShopButton", footer.OnClickFooterShopButton);
+			On(prefab, "toStageSelectButton", footer.OnClickFooterActionButton);
+			On(prefab, "toRecipeButton", footer.OnClickFooterRecipeButton);
+			On(prefab, "toShopButton", footer.OnClickFooterShopButton);
 		}
 		if (path == "Scenes/Menu/MenuPopUpView")
 		{
 			var menu = prefab.AddComponent<MenuPopUp>();
-			Wire(prefab, "closeButtonView", menu.onClose);
-			Wire(prefab, "Mask/ContentPanel/RankingButton", menu.OpenRankingPopup);
-			Wire(prefab, "Mask/ContentPanel/ConfigButton", menu.OpenConfigPopUp);
-			Wire(prefab, "Mask/ContentPanel/TermsButton", menu.OpenTermsOfUserPopUp);
-			Wire(prefab, "Mask/ContentPanel/AboutButton", menu.OpenAboutPopUp);
-			Wire(prefab, "Mask/ContentPanel/HelpButton", menu.OpenHelpPopUp);
-			Wire(prefab, "Mask/ContentPanel/ProfileButton", menu.OpenProfilPopUp);
-			Wire(prefab, "Mask/ContentPanel/BelongingsButton", menu.OpenBelongingsPopup);
+			On(prefab, "closeButtonView", menu.onClose);
+			On(prefab, "Mask/ContentPanel/RankingButton", menu.OpenRankingPopup);
+			On(prefab, "Mask/ContentPanel/ConfigButton", menu.OpenConfigPopUp);
+			On(prefab, "Mask/ContentPanel/TermsButton", menu.OpenTermsOfUserPopUp);
+			On(prefab, "Mask/ContentPanel/AboutButton", menu.OpenAboutPopUp);
+			On(prefab, "Mask/ContentPanel/HelpButton", menu.OpenHelpPopUp);
+			On(prefab, "Mask/ContentPanel/ProfileButton", menu.OpenProfilPopUp);
+			On(prefab, "Mask/ContentPanel/BelongingsButton", menu.OpenBelongingsPopup);
 		}
 		if (path == "Scenes/Menu/Config/ConfigPopUpView")
 		{
 			var config = prefab.AddComponent<ConfigPopUp>();
-			Wire(prefab, "notificationConfig/ON", config.OnClickNotificationOnButton);
-			Wire(prefab, "notificationConfig/OFF", config.OnClickNotificationOffButton);
-			Wire(prefab, "bgmConfig/ON", config.OnClickBGMOnBUtton);
-			Wire(prefab, "bgmConfig/OFF", config.OnClickBGMOffButton);
-			Wire(prefab, "seConfig/ON", config.OnClickSEOnButton);
-			Wire(prefab, "seConfig/OFF", config.OnClickSEOffButton);
-			Wire(prefab, "Mask/ContentPanel/DecisionButton", config.OnClickConfigDecisionButton);
-			Wire(prefab, "Mask/ContentPanel/CancelButton", config.OnClickCancelButton);
+			On(prefab, "notificationConfig/ON", config.OnClickNotificationOnButton);
+			On(prefab, "notificationConfig/OFF", config.OnClickNotificationOffButton);
+			On(prefab, "bgmConfig/ON", config.OnClickBGMOnBUtton);
+			On(prefab, "bgmConfig/OFF", config.OnClickBGMOffButton);
+			On(prefab, "seConfig/ON", config.OnClickSEOnButton);
+			On(prefab, "seConfig/OFF", config.OnClickSEOffButton);
+			On(prefab, "Mask/ContentPanel/DecisionButton", config.OnClickConfigDecisionButton);
+			On(prefab, "Mask/ContentPanel/CancelButton", config.OnClickCancelButton);
 		}
 		if (path == "Scenes/Menu/TermsOfUse/TermsOfUserPopUpView")
 		{
-			Wire(prefab, "closeButtonView", prefab.AddComponent<TermsOfUsePopUp>().OnClickCloseButton);
+			On(prefab, "closeButtonView", prefab.AddComponent<TermsOfUsePopUp>().OnClickCloseButton);
 			for (var k = TermsOfUsePopUp.buttonKind.PRIVACY_POLICY; k < TermsOfUsePopUp.buttonKind.MAX; k++)
 				prefab.transform.Find("Mask/ContentPanel/" + k).gameObject.AddComponent<TermsDitilPopup>().buttonKind = k;
 		}
 		if (path == "Scenes/Menu/Help/HelpPopUpView")
 		{
-			Wire(prefab, "closeButtonView", prefab.AddComponent<HelpPopUp>().OnClickCloseButton);
+			On(prefab, "closeButtonView", prefab.AddComponent<HelpPopUp>().OnClickCloseButton);
 			for (var k = HelpPopUp.buttonKind.FARM; k <= HelpPopUp.buttonKind.SHOP; k++)
 				prefab.transform.Find("Mask/ContentPanel/" + k).gameObject.AddComponent<HelpDetailPopUp>().buttonKind = k;
 		}
 		if (path == "Scenes/Menu/TermsOfUse/MessageTermsPopUpView" || path == "Scenes/Farm/Message/MessageDetailPopUpView")
-			Wire(prefab, "closeButtonView", prefab.AddComponent<MessageDetailPopUpGenerator>().OnClickCloseButton);
-		if (path == "Scenes/Menu/About/AboutPopUpView") Wire(prefab, "closeButtonView", prefab.AddComponent<AboutPopUp>().OnClickCloseButton);
+			On(prefab, "closeButtonView", prefab.AddComponent<MessageDetailPopUpGenerator>().OnClickCloseButton);
+		if (path == "Scenes/Menu/About/AboutPopUpView") On(prefab, "closeButtonView", prefab.AddComponent<AboutPopUp>().OnClickCloseButton);
 		if (path == "Scenes/Menu/Belong/BelongPopupView")
 		{
 			var belong = prefab.AddComponent<BelongPopupView>();
-			Wire(prefab, "closeButtonView", belong.OnClickCloseButton);
+			On(prefab, "closeButtonView", belong.OnClickCloseButton);
 			UnityEngine.Object.DestroyImmediate(belong.IconImagePrafab);
 			belong.IconImagePrafab = Resources.Load<GameObject>("Scenes/Menu/Belong/BelongItem"); // the icon is a prefab of its own
 		}
-		if (path == "Scenes/Menu/Belong/BelongItem") Wire(prefab, "AmountButton", prefab.AddComponent<BelongItem>().OpenBelong);
-		if (path == "Scenes/Menu/Belong/BelongDetilPopUpView") Wire(prefab, "closeButtonView", prefab.AddComponent<BelongDetilPopupView>().OnClickCloseButton);
-		if (path == "Scenes/Farm/Message/MessagePopUpView") Wire(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<MessageBoxPopUpGenerator>().OnClickCloseButton);
+		if (path == "Scenes/Menu/Belong/BelongItem") On(prefab, "AmountButton", prefab.AddComponent<BelongItem>().OpenBelong);
+		if (path == "Scenes/Menu/Belong/BelongDetilPopUpView") On(prefab, "closeButtonView", prefab.AddComponent<BelongDetilPopupView>().OnClickCloseButton);
+		if (path == "Scenes/Farm/Message/MessagePopUpView") On(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<MessageBoxPopUpGenerator>().OnClickCloseButton);
 		if (path == "Scenes/Farm/Message/MessageBar2")
 		{
-			Wire(prefab, "", prefab.AddComponent<MessageBar>().OnClick);
+			On(prefab, "", prefab.AddComponent<MessageBar>().OnClick);
 			prefab.transform.Find("UnreadIcon"); // shown until the news is read
 		}
-		if (path == "Scenes/Farm/Present/PresentPopUpView") Wire(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<PresentBoxPopUpGenerator>().OnClickCloseButton);
-		if (path == "Scenes/Farm/Present/PresentBar") Wire(prefab, "", prefab.AddComponent<PresentBar>().OnClick);
+		if (path == "Scenes/Farm/Present/PresentPopUpView") On(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<PresentBoxPopUpGenerator>().OnClickCloseButton);
+		if (path == "Scenes/Farm/Present/PresentBar") On(prefab, "", prefab.AddComponent<PresentBar>().OnClick);
 		// farm plots and spirits: colliders for taps (a plot 1.4 x 1 before the farm's scale-down; a spirit and its speech bubble)
 		if (path == "Scenes/Farm/Prefabs/FarmButton0_0" || path == "Scenes/Farm/Prefabs/WasteLand")
 			prefab.AddComponent<BoxCollider2D>().size = new Vector2(1.4f, 1);
@@ -463,6 +660,10 @@ public static class PlayerHost
 		EngineHost.RuntimeNames.UnionWith(RuntimeNames);
 		EngineHost.UserLayers.Clear();
 		EngineHost.UserLayers.AddRange(new[] { "ParentCard", "ChildCard", "PartitionL", "PartitionR", "StageCard", "RegionCard" });
+		EngineHost.DefaultStates["ActionOpening"] = "ActionOpening";
+		EngineHost.DefaultStates["ActionEnding"] = "ActionEnding";
+		// the battle's boss and nests are ready before the battle manager builds the field on them
+		EngineHost.ExecutionOrder[typeof(ActionCharacterBoss)] = EngineHost.ExecutionOrder[typeof(ActionCharacterNest)] = -1;
 		EngineHost.SceneBuilt = SceneData;
 		EngineHost.PrefabLoaded = PrefabData;
 	}

@@ -2,6 +2,7 @@
 // and steps frames until Application.Quit or the frame limit. Between frames it reads lines from standard input:
 //   click PATH      press the Button or pointer handler on that object (or the button labelled PATH)
 //   tap X Y         a touch at screen pixel X, Y
+//   press PATH X Y [X2 Y2]  a finger on that object at X, Y (moved to X2, Y2), as its EventTrigger gets it
 //   type PATH TEXT  fill the InputField on that object
 //   hold PATH N     a finger held on that object for N frames (its pointer-down, then pointer-up handlers)
 //   drag X1 Y1 X2 Y2 [STEPS] [PATH]  a finger drawn across the screen in STEPS frames (default 10), pressed down
@@ -49,6 +50,10 @@ public static class Program
 					int at = a.Length > 5 && int.TryParse(a[5], out _) ? 6 : 5, steps = at == 6 ? int.Parse(a[5]) : 10;
 					string pressed = a.Length > at ? a[at] : null;
 					EngineHost.Drag(new Vector2(float.Parse(a[1]), float.Parse(a[2])), new Vector2(float.Parse(a[3]), float.Parse(a[4])), steps, pressed == null ? null : EngineHost.Find(pressed));
+					break;
+				case "press":
+					var p = parts[2].Split(' ').Select(float.Parse).ToArray();
+					Console.WriteLine(PlayerHost.Press(parts[1], new Vector2(p[0], p[1]), p.Length > 3 ? new Vector2(p[2], p[3]) : new Vector2(p[0], p[1])) ? "> pressed" : "> nothing to press at " + parts[1]);
 					break;
 				case "type":
 					var field = GameObject.Find(parts[1])?.GetComponent<InputField>();

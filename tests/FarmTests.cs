@@ -33,7 +33,7 @@ public static class Farm
 		EngineHost.Step(30);
 	}
 
-	public static bool SeedPopupOpen => EngineHost.Find(Seeds + "SelectBean") != null;
+	public static bool SeedPopupOpen => Harness.Shown(Seeds + "SelectBean");
 	public static BaseFarmObject Plot(int line, int row) => Field.m_fieldData.baseFarmObjectList[line, row];
 	public static Farm_Action Crop(int line, int row) => (Farm_Action)Plot(line, row);
 	public static Vector2 OnScreen(Component c) => Camera.main.WorldToScreenPoint(c.transform.position);

@@ -69,7 +69,7 @@ public class ProfileTests
 		Social.Header().OpenMyProfile();
 		EngineHost.Step(30);
 		Assert.Equal(new[] { "たろう", Social.Code(me), "たった今", "北海道 壱 初級", "0", "-" }, new[] { "userName", "userCodeText", "lastLogin", "reachedStage", "totalScore", "pointRank" }.Select(Shown));
-		Assert.Null(EngineHost.Find(P + "friendStateImage"));
+		Assert.False(Harness.Shown(P + "friendStateImage"));
 
 		Social.Click(P + "EditNameButton");
 		Social.Type("EditPopup(Clone)/InputFieldName", "はなこ");
@@ -91,7 +91,7 @@ public class ProfileTests
 		var seen = Social.As(jiro, "3", me)["user_info"];
 		Assert.Equal(("はなこ", "よろしくね", "PXX00002"), ((string)seen["user_name"], (string)seen["greeting_message"], (string)seen["icon_image"]));
 		Social.Click(P + "Close");
-		Assert.Null(EngineHost.Find(P));
+		Assert.False(Harness.Shown(P));
 		Assert.False(Social.SubWindow());
 	}
 
@@ -114,7 +114,7 @@ public class ProfileTests
 		RankingTests.OpenRanking();
 		OpenProfileOf("じろう");
 		Assert.Equal(("じろう", "3日前"), (Shown("userName"), Shown("lastLogin")));
-		Assert.Null(EngineHost.Find(P + "EditNameButton"));
+		Assert.False(Harness.Shown(P + "EditNameButton"));
 		Assert.Equal("RequestFriendState", StateSprite());
 
 		Social.Click(P + "friendStateImage");
@@ -131,7 +131,7 @@ public class ProfileTests
 
 		Social.Befriend(me, jiro);
 		Social.Click(P + "Close");
-		Assert.Null(EngineHost.Find(P));
+		Assert.False(Harness.Shown(P));
 		Assert.True(Social.SubWindow());
 		OpenProfileOf("じろう");
 		Assert.Equal("BreachFriendState", StateSprite());
@@ -168,7 +168,7 @@ public class ProfileTests
 		Social.Type("RankingPopupView(Clone)/IDText", "ZZZZZZZZZZ");
 		Social.Click("RankingPopupView(Clone)/SearchButton");
 		Assert.Equal("入力されたユーザIDは存在しません。", Social.Popup());
-		Assert.Null(EngineHost.Find(P));
+		Assert.False(Harness.Shown(P));
 	}
 
 	[Fact]
@@ -263,7 +263,7 @@ public class FriendRequestTests
 		Social.Click("とじる");
 		Assert.Empty(Bars());
 		Assert.Equal("お知らせはありません。", Social.Text(W + "NoRequestMessage"));
-		Assert.Null(EngineHost.Find("Canvas/UIManager/FriendRequest/Text"));
+		Assert.False(Harness.Shown("Canvas/UIManager/FriendRequest/Text"));
 
 		Social.Click(W + "FriendRequestTabButton");
 		Press("しろう", "FriendRequestCancelButton");
@@ -277,7 +277,7 @@ public class FriendRequestTests
 		Assert.Empty(login["friend_request_list"]);
 		Assert.Empty(login["friend_approval_wating_list"]);
 		Social.Click(W + "CloseButton");
-		Assert.Null(EngineHost.Find(W));
+		Assert.False(Harness.Shown(W));
 		Assert.False(Social.SubWindow());
 	}
 }

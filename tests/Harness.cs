@@ -69,6 +69,9 @@ public static class Harness
 		return done();
 	}
 
+	/// <summary>The object at the path is there and shown (a path Find also reaches hidden leaves, as Unity's does).</summary>
+	public static bool Shown(string path) => EngineHost.Find(path)?.activeInHierarchy == true;
+
 	/// <summary>Loads a scene as the player does and steps a number of frames.</summary>
 	public static void Load(string scene, int frames = 5)
 	{

@@ -25,8 +25,6 @@ public static class Menus
 
 	public static string Text(string path) => EngineHost.Find(path).GetComponent<Text>().text;
 
-	public static bool Shown(string path) => EngineHost.Find(path) != null;
-
 	public static void Reload() { LocalSaveManager.Reset(); LocalSaveManager.Load(); }
 }
 
@@ -44,8 +42,8 @@ public class MenuTests
 		Menus.Tap("Header/MenuButton");
 		Assert.Equal("めにゅー", Menus.Text("MenuPopUpView(Clone)/messageView"));
 		Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/ConfigButton");
-		Assert.False(Menus.Shown("MenuPopUpView(Clone)"));
-		Assert.True(Menus.Shown("ConfigPopUpView(Clone)"));
+		Assert.False(Harness.Shown("MenuPopUpView(Clone)"));
+		Assert.True(Harness.Shown("ConfigPopUpView(Clone)"));
 		Menus.Tap("ConfigPopUpView(Clone)/Mask/ContentPanel/CancelButton");
 
 		var footer = GameObject.Find("Footer").GetComponent<FooterController>();
@@ -95,11 +93,11 @@ public class MenuTests
 		Assert.Single(Object.FindObjectsOfType<MenuPopUp>());
 		// the ranking and the player's own profile open as popups of their own
 		Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/RankingButton");
-		Assert.True(Menus.Shown("RankingPopupView(Clone)"));
+		Assert.True(Harness.Shown("RankingPopupView(Clone)"));
 		Harness.Load("FARM", 30);
 		Menus.Tap("Header/MenuButton");
 		Menus.Tap("MenuPopUpView(Clone)/Mask/ContentPanel/ProfileButton");
-		Assert.True(Menus.Shown("FriendProfilePopupView(Clone)"));
+		Assert.True(Harness.Shown("FriendProfilePopupView(Clone)"));
 	}
 }
 
@@ -119,7 +117,7 @@ public class ConfigTests
 		foreach (var b in new[] { "notificationConfig", "bgmConfig", "seConfig" }) Menus.Tap("ConfigPopUpView(Clone)/" + b + "/OFF");
 		Assert.Equal("offSprite", Shows("bgmConfig"));
 		Menus.Tap("ConfigPopUpView(Clone)/Mask/ContentPanel/DecisionButton");
-		Assert.False(Menus.Shown("ConfigPopUpView(Clone)"));
+		Assert.False(Harness.Shown("ConfigPopUpView(Clone)"));
 		Assert.False(Music().isPlaying);
 		Menus.Reload();
 		var config = LocalSaveManager.GetData<LocalSaveConfig>();
@@ -182,7 +180,7 @@ public class TermsHelpAboutTests
 			Menus.Tap("TermsOfUserPopUpView(Clone)/Mask/ContentPanel/" + kind);
 			Assert.Equal(Resources.Load<TextAsset>("Common/Text/" + file).text, Menus.Text("MessageTermsPopUpView" + Detail));
 			Menus.Tap("MessageTermsPopUpView/closeButtonView");
-			Assert.False(Menus.Shown("MessageTermsPopUpView"));
+			Assert.False(Harness.Shown("MessageTermsPopUpView"));
 		}
 		Menus.Tap("TermsOfUserPopUpView(Clone)/closeButtonView");
 
@@ -205,7 +203,7 @@ public class TermsHelpAboutTests
 		Menus.Tap("MessageDetailPopUpView/closeButtonView");
 		Menus.Tap("AboutPopUpView(Clone)/Mask/ContentPanel/ContactUsButton");
 		Menus.Tap("AboutPopUpView(Clone)/closeButtonView");
-		Assert.False(Menus.Shown("AboutPopUpView(Clone)"));
+		Assert.False(Harness.Shown("AboutPopUpView(Clone)"));
 		Assert.False(Object.FindObjectOfType<SceneCommon>().GetSubWindowActiveFlag());
 
 		Harness.Load("TITLE");
@@ -240,6 +238,6 @@ public class BelongingsTests
 		Assert.Same(items[7].transform.Find("AmountButton").GetComponent<Image>().sprite, GameObject.Find("BelongDetilPopUpView(Clone)/ItemImage").GetComponent<Image>().sprite);
 		Menus.Tap("BelongDetilPopUpView(Clone)/closeButtonView");
 		Menus.Tap("BelongPopupView(Clone)/closeButtonView");
-		Assert.False(Menus.Shown("BelongDetilPopUpView(Clone)") || Menus.Shown("BelongPopupView(Clone)"));
+		Assert.False(Harness.Shown("BelongDetilPopUpView(Clone)") || Harness.Shown("BelongPopupView(Clone)"));
 	}
 }

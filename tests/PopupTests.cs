@@ -20,17 +20,17 @@ public class NewsTests
 		Assert.Equal("お知らせ", Menus.Text(bar + "/Title"));
 		var from = DateTime.Parse(FarmAPIManager.messageList[0].period_from);
 		Assert.Equal($"{from.Year}年{from.Month}月{from:dd}日  {from.Hour}時{from:mm}分", Menus.Text(bar + "/ReceivedDate"));
-		Assert.True(Menus.Shown(bar + "/UnreadIcon"));
+		Assert.True(Harness.Shown(bar + "/UnreadIcon"));
 
 		Menus.Tap(bar);
 		Assert.Equal("サービスを開始しました。", Menus.Text("MessageDetailPopUpView/Mask/ContentPanel/Message/MessageDetailView/Content/MessageDetailText"));
-		Assert.False(Menus.Shown(bar + "/UnreadIcon"));
-		Assert.False(Menus.Shown("Canvas/UIManager/MessageBox/Text"));
+		Assert.False(Harness.Shown(bar + "/UnreadIcon"));
+		Assert.False(Harness.Shown("Canvas/UIManager/MessageBox/Text"));
 		Menus.Reload();
 		Assert.Equal(new[] { 1 }, LocalSaveManager.GetData<LocalSaveMessage>().readedIdList);
 		Menus.Tap("MessageDetailPopUpView/closeButtonView");
 		Menus.Tap("MessagePopUpView/Mask/ContentPanel/CloseButton");
-		Assert.False(Menus.Shown("MessagePopUpView") || Object.FindObjectOfType<SceneCommon>().GetSubWindowActiveFlag());
+		Assert.False(Harness.Shown("MessagePopUpView") || Object.FindObjectOfType<SceneCommon>().GetSubWindowActiveFlag());
 	}
 
 	[Fact]
@@ -57,7 +57,7 @@ public class NewsTests
 		Harness.Load("FARM", 250);
 		PlayerHost.Click("LoginBonusPopUp(Clone)/BackPanel/CloseButton");
 		EngineHost.Step(30);
-		Assert.False(Menus.Shown("Canvas/UIManager/MessageBox/Text"));
+		Assert.False(Harness.Shown("Canvas/UIManager/MessageBox/Text"));
 		Menus.Tap("Canvas/UIManager/MessageBox");
 		Assert.Equal("お知らせはありません。", Menus.Text("MessagePopUpView/Mask/ContentPanel/NoMessageText"));
 		Assert.Empty(GameObject.Find(Bars).transform.Cast<Transform>());
@@ -181,7 +181,7 @@ public class PresentTests
 		Assert.Equal("はなこさんから", Bar(Bars().Single(), "PresentKind"));
 		Menus.Tap(Box + "AllReceiveButton");
 		Menus.Tap("はい");
-		Assert.True(Menus.Shown("PopUpView(Clone)"));
+		Assert.True(Harness.Shown("PopUpView(Clone)"));
 		Assert.Contains(Object.FindObjectsOfType<PopUpMenu>(), p => p.messageView.GetComponent<Text>().text == "持ち物が多すぎます！\nこれ以上受け取れません！");
 		Assert.Equal(999, Amount("IGU00002"));
 		Assert.Contains("IGU00002", OnServer());
@@ -193,7 +193,7 @@ public class LoginBonusTests
 {
 	const string Popup = "LoginBonusPopUp(Clone)/BackPanel/Item/Day";
 
-	static bool Stamped(int day) => Menus.Shown(Popup + day + "/AlreadyMark");
+	static bool Stamped(int day) => Harness.Shown(Popup + day + "/AlreadyMark");
 
 	static LocalSavePresent Saved() { Menus.Reload(); return LocalSaveManager.GetData<LocalSavePresent>(); }
 
@@ -210,7 +210,7 @@ public class LoginBonusTests
 		Assert.Equal(0, Saved().loginBonusData.login_days);
 		Assert.Equal(new[] { ("IBE00001", 100) }, Saved().loginBonusList.Select(b => (b.item_id, b.item_count)));
 		Menus.Tap("LoginBonusPopUp(Clone)/BackPanel/CloseButton");
-		Assert.False(Menus.Shown("LoginBonusPopUp(Clone)"));
+		Assert.False(Harness.Shown("LoginBonusPopUp(Clone)"));
 		Assert.False(Object.FindObjectOfType<SceneCommon>().GetSubWindowActiveFlag());
 
 		Assert.True(PlayerHost.Click("Canvas/UIManager/LoginBonusButton"));
@@ -233,7 +233,7 @@ public class LoginBonusTests
 		}
 		Assert.True(Stamped(1) && !Stamped(2));
 		Harness.Load("FARM", 250);
-		Assert.False(Menus.Shown("LoginBonusPopUp(Clone)"));
+		Assert.False(Harness.Shown("LoginBonusPopUp(Clone)"));
 		Assert.Single(Saved().loginBonusList);
 	}
 }

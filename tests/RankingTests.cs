@@ -44,7 +44,7 @@ public class RankingTests
 		Assert.Equal(0f, EngineHost.Find(View + "scrollRect").GetComponent<ScrollRect>().verticalNormalizedPosition);
 
 		Click(View + "RankingTypeButtons/friendRanking");
-		Assert.Null(EngineHost.Find(View + "scrollRect"));
+		Assert.False(Harness.Shown(View + "scrollRect"));
 		Assert.Equal("GiftON", GiftShown("じろう"));
 		Click(View + "friendScrollRect/friendRankingList/FriendRankingItem(Clone)/Gift", 5);
 		Click(View + "friendScrollRect/friendRankingList/FriendRankingItem(Clone)/Gift", 5);
@@ -56,12 +56,12 @@ public class RankingTests
 		Assert.Equal("前回のランキングには参加していません。", Text("RewardPopupView(Clone)/uiNotJoin_Text"));
 		Assert.Equal(new[] { "1～1位", "2～3位", "4～10位", "11～100位" }, EngineHost.Objects.Where(g => g.name == "Ranking_From").Select(g => g.GetComponent<Text>().text));
 		Click("RewardPopupView(Clone)/closeButtonView");
-		Assert.Null(EngineHost.Find("RewardPopupView(Clone)"));
+		Assert.False(Harness.Shown("RewardPopupView(Clone)"));
 
 		Click(View + "HelpButton");
 		Assert.Contains("ランキングについて", Text("MessageDetailPopUpView/Mask/ContentPanel/Message/MessageDetailView/Content/MessageDetailText"));
 		Click(View + "CloseButton");
-		Assert.Null(EngineHost.Find("RankingPopupView(Clone)"));
+		Assert.False(Harness.Shown("RankingPopupView(Clone)"));
 	}
 
 	[Fact]
@@ -111,6 +111,6 @@ public class RankingTests
 		const string R = "RewardPopupView(Clone)/";
 		Assert.Equal(("120", "1", "1"), (Text(R + "myScoreTextFrame/myScoreText"), Text(R + "topRankTextFrame/topRankText"), Text(R + "friendRankTextFrame/friendRankText")));
 		Assert.Equal(new[] { "10", "1" }, EngineHost.Find(R + "uiRewardList_MineFrame/uiRewardList_Mine").GetComponentsInChildren<Text>().Select(t => t.text));
-		Assert.Null(EngineHost.Find(R + "uiNotJoin_Text"));
+		Assert.False(Harness.Shown(R + "uiNotJoin_Text"));
 	}
 }

@@ -94,9 +94,12 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(t, true);
 			c.go = go;
 			go.components.Add(c);
-			if (c is MonoBehaviour mb) behaviours.Add(mb);
+			// the host's script execution order: a lower order gets its messages first (default 0)
+			if (c is MonoBehaviour mb) behaviours.Insert(behaviours.FindLastIndex(b => Order(b) <= Order(mb)) + 1, mb);
 			return c;
 		}
+
+		static int Order(MonoBehaviour mb) => EngineHost.ExecutionOrder.TryGetValue(mb.GetType(), out var o) ? o : 0;
 
 		internal static bool CanAutoAdd(Type t) => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && !t.ContainsGenericParameters
 			&& t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Transform);
@@ -143,6 +146,7 @@ namespace UnityEngine
 				if (!g.activeFlag && g != go) return;
 				foreach (var c in g.components.ToArray())
 				{
+					if (after && c is Animator an && an.enabledFlag) an.Begin();
 					if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
 					if (after) { if (!mb.awoken) Awake(mb); else if (mb.enabledFlag) Call(mb, "OnEnable"); }
 					else
@@ -248,7 +252,8 @@ namespace UnityEngine
 			var parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
 			if (parts.Length == 0) return null;
 			var all = Matches(parts, rooted);
-			var found = all.FirstOrDefault(g => g.activeInHierarchy);
+			// a path needs only its first object active: the rest is found as Transform.Find does, inactive ones included
+			var found = all.FirstOrDefault(g => { var t = g.transform; for (int i = 1; i < parts.Length; i++) t = t.parent; return t.gameObject.activeInHierarchy; });
 			if (found != null || all.Count > 0 || !EngineHost.PlaceholderScene) return found;
 			// a path that exists nowhere in a placeholder scene: its missing part is created as a placeholder
 			int k = parts.Length - 1;
@@ -476,6 +481,7 @@ namespace UnityEngine
 			foreach (var mb in behaviours.ToArray())
 				if (!mb.destroyed && !mb.started && mb.awoken && mb.isActiveAndEnabled) { mb.started = true; Call(mb, "Start"); }
 			foreach (var mb in behaviours.ToArray()) if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
+			Physics2D.Simulate();
 			foreach (var mb in behaviours.ToArray()) if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
 			RunCoroutines(false);
 			foreach (var inv in invokes.Where(i => Time.time >= i.at).ToArray())

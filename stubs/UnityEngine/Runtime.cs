@@ -34,6 +34,10 @@ namespace UnityEngine
 		/// <summary>Animator/Animation state name -> message sent to the object when that state ends (animation events are asset data).</summary>
 		public static readonly Dictionary<string, string> AnimationEvents = new Dictionary<string, string>();
 		public static int AnimationFrames = 10;
+		/// <summary>Animator controller name -> its default state, which an Animator plays when it is enabled.</summary>
+		public static readonly Dictionary<string, string> DefaultStates = new Dictionary<string, string>();
+		/// <summary>Script execution order (project settings): scripts of a lower order get Start, Update... first; default 0.</summary>
+		public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
 		public static readonly List<string> Errors = new List<string>();
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static bool QuitRequested;
