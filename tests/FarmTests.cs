@@ -210,7 +210,6 @@ public class FarmTests
 		EngineHost.Step(5);
 		Assert.NotNull(EngineHost.Find("NewPurchaseShopPopUpView(Clone)"));
 		Assert.Equal(Beans_Define.GROW_PHASE.GROW_START, Farm.Crop(5, 1).growPhase);
-		NewPurchaseShopPopUp.showMine = false;
 	}
 
 	[Fact]

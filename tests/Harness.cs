@@ -28,6 +28,7 @@ public static class Harness
 		LocalSaveManager.Load();
 		// a new start of the app: the game's static state begins anew
 		SceneCommon.isMaintenance = false;
+		NewPurchaseShopPopUp.showMine = false;
 		typeof(TutorialManager).GetField("tutorialStep", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, TutorialStep.None);
 		server?.Stop();
 		server = null;

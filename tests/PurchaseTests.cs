@@ -6,7 +6,7 @@ using jp.co.sysator.purchasetestunity;
 public class PurchaseTests : System.IDisposable
 {
 	public PurchaseTests() { Dispose(); }
-	public void Dispose() { UnityPurchase.TestPays = false; UnityPurchase.Owned.Clear(); NewPurchaseShopPopUp.showMine = false; }
+	public void Dispose() { UnityPurchase.TestPays = false; UnityPurchase.Owned.Clear(); }
 
 	static Transform Popup() => GameObject.Find("NewPurchaseShopPopUpView(Clone)").transform;
 	static LocalSavePurchase Purchase() => LocalSaveManager.GetData<LocalSavePurchase>();

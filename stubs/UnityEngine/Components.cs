@@ -14,11 +14,8 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material = new Material();
-		public Material sharedMaterial;
-		public Material[] materials = new Material[0];
 		public string sortingLayerName = "Default";
 		public int sortingOrder, sortingLayerID;
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		public virtual Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
 	public class MeshRenderer : Renderer { }
@@ -26,7 +23,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 		public Vector2 size = Vector2.one;
 		public override Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.lossyScale, sprite != null ? sprite.bounds.size : Vector3.zero));
 	}
@@ -36,8 +32,6 @@ namespace UnityEngine
 		public string text = "";
 		public Color color = Color.white;
 		public int fontSize;
-		public float characterSize = 1;
-		public TextAnchor anchor;
 		public TextAlignment alignment;
 		public Font font;
 	}
@@ -61,21 +55,14 @@ namespace UnityEngine
 		public void Clear() { }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, Color = 2, Depth = 3, Nothing = 4 }
 	public class Camera : Behaviour
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 6.67f;
 		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
-		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public int cullingMask = -1;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float aspect => Screen.width / (float)Screen.height;
-		public int pixelWidth => Screen.width;
-		public int pixelHeight => Screen.height;
 		public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
-		public static Camera[] allCameras => Object.FindObjectsOfType<Camera>();
 		float UnitsPerPixel => orthographicSize * 2f / Screen.height;
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
@@ -88,8 +75,6 @@ namespace UnityEngine
 			return new Vector3((p.x - c.x) / u + Screen.width / 2f, (p.y - c.y) / u + Screen.height / 2f, p.z - c.z);
 		}
 		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
-		public Vector3 ViewportToWorldPoint(Vector3 p) => ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
-		public Vector3 WorldToViewportPoint(Vector3 p) => ScreenToViewportPoint(WorldToScreenPoint(p));
 		public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(p), Vector3.forward);
 	}
 
@@ -144,7 +129,6 @@ namespace UnityEngine
 		public bool isKinematic;
 		public float gravityScale = 1, mass = 1, angularVelocity;
 		public void AddForce(Vector2 f) { velocity += f / mass; }
-		public bool IsSleeping() => sleeping;
 		public void Sleep() { sleeping = true; }
 		public void WakeUp() { sleeping = false; }
 		bool sleeping;
@@ -219,7 +203,6 @@ namespace UnityEngine
 	{
 		internal string state;
 		internal float time;
-		public bool IsName(string name) => state == name || (state != null && state.EndsWith("." + name));
 		public float normalizedTime => time;
 		public float length => 1f;
 	}
@@ -233,7 +216,6 @@ namespace UnityEngine
 		public float speed = 1;
 		public RuntimeAnimatorController runtimeAnimatorController { get => controller; set { controller = value; Begin(); } }
 		internal void Begin() { if (controller != null && isActiveAndEnabled && EngineHost.DefaultStates.TryGetValue(controller.name, out var s)) Play(s); }
-		public string CurrentState => state;
 		public void Play(string stateName) { Play(stateName, -1, 0); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, 0); }
 		public void Play(string stateName, int layer, float normalizedTime)
@@ -246,14 +228,10 @@ namespace UnityEngine
 			}
 		}
 		public void SetTrigger(string name) { parameters[name] = true; if (EngineHost.AnimationEvents.ContainsKey(name)) Play(name); }
-		public void ResetTrigger(string name) { parameters.Remove(name); }
 		public void SetBool(string name, bool v) { parameters[name] = v; }
-		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
 		public void SetInteger(string name, int v) { parameters[name] = v; }
-		public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
 		public void SetFloat(string name, float v) { parameters[name] = v; }
 		public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state, time = (Engine.frame - playedFrame) / (float)Math.Max(1, EngineHost.AnimationFrames) };
 	}
 
 	public class AnimationState { public float speed = 1, time, normalizedTime, length = 1; public string name; }
@@ -262,7 +240,6 @@ namespace UnityEngine
 	{
 		string playing;
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public bool isPlaying => playing != null;
 		public AnimationState this[string name] => new AnimationState { name = name };
 		public bool Play() { return Play(clip?.name ?? "default"); }
@@ -273,7 +250,6 @@ namespace UnityEngine
 			EngineHost.After(EngineHost.AnimationFrames, () => { if (this == null || playing != animation) return; playing = null; if (message != null) gameObject.SendMessage(message, SendMessageOptions.DontRequireReceiver); });
 			return true;
 		}
-		public bool IsPlaying(string name) => playing == name;
 		public void Stop() { playing = null; }
 		public void Stop(string name) { if (playing == name) playing = null; }
 	}
@@ -283,7 +259,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, time;
 		public bool loop, mute, playOnAwake = true;
-		public Audio.AudioMixerGroup outputAudioMixerGroup;
 		bool playing;
 		public bool isPlaying => playing;
 		public void Play() { playing = clip != null; }
@@ -292,17 +267,13 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public void Stop() { playing = false; }
 		public void Pause() { playing = false; }
-		public void UnPause() { playing = clip != null; }
 	}
 	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public class Canvas : Behaviour
 	{
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public bool overrideSorting;
-		public RenderMode renderMode;
 		public Camera worldCamera;
 		public float planeDistance = 100, scaleFactor = 1;
 	}
@@ -337,7 +308,6 @@ namespace UnityEngine.Audio
 		readonly Dictionary<string, float> values = new Dictionary<string, float>();
 		public bool SetFloat(string name, float value) { values[name] = value; return true; }
 		public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value);
-		public AudioMixerGroup[] FindMatchingGroups(string path) => new AudioMixerGroup[0];
 	}
 	public class AudioMixerGroup : Object { public AudioMixer audioMixer; }
 }

@@ -19,5 +19,6 @@ namespace UnityEngine.Assertions
 
 namespace UnityEngine.SocialPlatforms
 {
+	// the scripts import the namespace and use nothing from it; a namespace of another assembly needs a type to exist
 	public interface ILocalUser { string userName { get; } }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null) { AddField(fieldName, Convert.ToBase64String(contents)); }
 		public byte[] data => new FormUrlEncodedContent(fields).ReadAsByteArrayAsync().Result;
 		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
 	}
@@ -60,7 +59,6 @@ namespace UnityEngine
 			catch (Exception e) { error = e.Message; }
 		}
 		public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
-		public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? "").Replace("+", " "));
 		public void Dispose() { }
 	}
 
@@ -91,7 +89,6 @@ namespace UnityEngine
 			Fill(o, 0);
 			return o;
 		}
-		public static void FromJsonOverwrite(string json, object target) { JsonConvert.PopulateObject(json, target, settings); Fill(target, 0); }
 		public static string ToJson(object obj) => ToJson(obj, false);
 		public static string ToJson(object obj, bool prettyPrint)
 		{
@@ -214,7 +211,6 @@ namespace UnityEngine.Networking
 		public string error { get; private set; }
 		public bool isDone { get; private set; }
 		public bool isNetworkError => error != null && responseCode == 0;
-		public bool isHttpError => responseCode >= 400;
 		[Obsolete] public bool isError => isNetworkError;
 		readonly Dictionary<string, string> headers = new Dictionary<string, string>();
 		internal HttpContent content;
@@ -226,8 +222,6 @@ namespace UnityEngine.Networking
 			new UnityWebRequest(uri, "POST") { downloadHandler = new DownloadHandlerBuffer(), content = new FormUrlEncodedContent(form.fields) };
 		public static UnityWebRequest Post(string uri, Dictionary<string, string> form) =>
 			new UnityWebRequest(uri, "POST") { downloadHandler = new DownloadHandlerBuffer(), content = new FormUrlEncodedContent(form) };
-		public void SetRequestHeader(string name, string value) { headers[name] = value; }
-		public string GetResponseHeader(string name) => null;
 
 		internal static (byte[] body, long code, string error) Fetch(string url, HttpContent content, int timeoutSeconds, Dictionary<string, string> headers = null)
 		{
@@ -257,7 +251,6 @@ namespace UnityEngine.Networking
 			return new UnityWebRequestAsyncOperation { webRequest = this };
 		}
 		[Obsolete] public AsyncOperation Send() => SendWebRequest();
-		public void Abort() { }
 		public void Dispose() { }
 	}
 }

@@ -135,7 +135,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime => EngineHost.FrameTime;
 		public static float fixedDeltaTime = 0.02f;
 		public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
-		public static float timeSinceLevelLoad => time - levelLoadTime;
 		public static int frameCount => Engine.frame;
 		internal static float levelLoadTime;
 		internal static void Advance() { time += deltaTime; unscaledTime += EngineHost.FrameTime; }
@@ -169,7 +168,6 @@ namespace UnityEngine
 		static readonly Dictionary<int, Vector2> last = new Dictionary<int, Vector2>();
 		static bool mouseHeld, mouseDown, mouseUp;
 		public static bool simulateMouseWithTouches = true;
-		public static bool multiTouchEnabled = true;
 		public static Vector3 mousePosition { get; private set; }
 		public static Touch[] touches => current.ToArray();
 		public static int touchCount => current.Length;
@@ -177,12 +175,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int b) => b == 0 && mouseHeld;
 		public static bool GetMouseButtonDown(int b) => b == 0 && mouseDown;
 		public static bool GetMouseButtonUp(int b) => b == 0 && mouseUp;
-		public static bool GetKey(KeyCode k) => keysHeld.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => keysDown.Contains(k);
-		public static bool GetKeyUp(KeyCode k) => keysUp.Contains(k);
-		public static bool anyKey => keysHeld.Count > 0 || mouseHeld;
-		public static bool anyKeyDown => keysDown.Count > 0 || mouseDown;
-		public static Vector3 acceleration => Vector3.zero;
 
 		internal static void Queue(Touch t) { queued.Add(t); }
 		internal static void QueueKey(KeyCode k, int frames) { queuedKeys[k] = frames; }
@@ -227,8 +220,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static ILogger logger { get; } = new Logger();
-		public static ILogger unityLogger => logger;
-		public static bool isDebugBuild => false;
 		static void Write(string kind, object message)
 		{
 			if (!logger.logEnabled && !EngineHost.LogAlways) return;
@@ -239,17 +230,13 @@ namespace UnityEngine
 		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
 		public static void LogWarning(object message) { Write("[warning] ", message); }
 		public static void LogWarning(object message, Object context) { Write("[warning] ", message); }
-		public static void LogWarningFormat(string format, params object[] args) { Write("[warning] ", string.Format(format, args)); }
 		public static void LogError(object message) { EngineHost.Errors.Add(message?.ToString()); Write("[error] ", message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception e) { EngineHost.Errors.Add(e.ToString()); if (EngineHost.LogToConsole) Console.WriteLine("[exception] " + e); }
 		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
 		public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void Break() { }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
@@ -259,7 +246,6 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform => EngineHost.Platform;
 		public static bool isEditor => EngineHost.IsEditor;
-		public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
 		public static bool isPlaying => true;
 		public static NetworkReachability internetReachability => EngineHost.Reachability;
 		public static string persistentDataPath { get { Directory.CreateDirectory(EngineHost.PersistentDataPath); return EngineHost.PersistentDataPath; } }
@@ -270,33 +256,22 @@ namespace UnityEngine
 		public static string companyName = "DefaultCompany";
 		public static string version = "1.0";
 		public static string identifier = "com.example.player";
-		public static string bundleIdentifier => identifier;
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
-		public static SystemLanguage systemLanguage => SystemLanguage.Japanese;
 		public static void Quit() { EngineHost.Quit(); }
 		public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }
 	}
 
-	public enum SystemLanguage { English = 10, Japanese = 22, Unknown = 43 }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 
 	public static class Screen
 	{
 		public static int width => EngineHost.ScreenWidth;
 		public static int height => EngineHost.ScreenHeight;
 		public static float dpi => 320f;
-		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
-		public static int sleepTimeout;
-		public static void SetResolution(int w, int h, bool full) { EngineHost.ScreenWidth = w; EngineHost.ScreenHeight = h; }
 	}
 
 	public static class SystemInfo
 	{
 		public static string operatingSystem => "Android OS 9 / API-28";
 		public static string deviceModel => "Android Phone";
-		public static string deviceUniqueIdentifier => "0000000000000000";
 	}
 
 	// ---- assets ----
@@ -318,12 +293,7 @@ namespace UnityEngine
 		public Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-		public byte[] EncodeToPNG() => new byte[0];
-		public bool LoadImage(byte[] data) => true;
 		public void Apply() { }
-		public void SetPixel(int x, int y, Color c) { }
-		public Color GetPixel(int x, int y) => Color.clear;
-		public void ReadPixels(Rect source, int x, int y) { }
 	}
 	public class Sprite : Object
 	{
@@ -372,7 +342,6 @@ namespace UnityEngine
 				return Directory.GetFiles(dir).Select(f => Load(Path.Combine(path, Path.GetFileNameWithoutExtension(f)).Replace('\\', '/'), typeof(T)) as T).Where(x => x != null).ToArray();
 			return new T[0];
 		}
-		public static void UnloadUnusedAssets() { }
 
 		static Object Find(string path, Type type)
 		{
@@ -424,13 +393,9 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Data[key] = value; }
 		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string defaultValue) => Data.TryGetValue(key, out var v) ? v : defaultValue;
-		public static void SetInt(string key, int value) { Data[key] = value.ToString(); }
-		public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
 		public static void SetFloat(string key, float value) { Data[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 		public static float GetFloat(string key, float defaultValue = 0f) => Data.TryGetValue(key, out var v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
-		public static bool HasKey(string key) => Data.ContainsKey(key);
 		public static void DeleteKey(string key) { Data.Remove(key); }
-		public static void DeleteAll() { Data.Clear(); }
 		public static void Save() { if (data != null) File.WriteAllText(FilePath, Newtonsoft.Json.JsonConvert.SerializeObject(data)); }
 	}
 
@@ -442,8 +407,6 @@ namespace UnityEngine
 		static readonly string[] builtin = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
 		static string Name(int layer) => layer < 8 ? builtin[layer] : layer - 8 < EngineHost.UserLayers.Count ? EngineHost.UserLayers[layer - 8] : "";
 		public static int NameToLayer(string name) { for (int i = 0; i < 32; i++) if (name != "" && Name(i) == name) return i; return -1; }
-		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? Name(layer) : "";
-		public static int GetMask(params string[] layers) => layers.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | (1 << i));
 	}
 
 	// ---- attributes ----
@@ -469,8 +432,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; }
 		public Scene(string name) { this.name = name; }
-		public bool isLoaded => name != null;
-		public int buildIndex => -1;
 	}
 	public enum LoadSceneMode { Single, Additive }
 
@@ -478,7 +439,6 @@ namespace UnityEngine.SceneManagement
 	{
 		internal static Scene active = new Scene("");
 		public static Scene GetActiveScene() => active;
-		public static int sceneCount => 1;
 		public static void LoadScene(string sceneName) { Engine.pendingScene = sceneName; }
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadScene(sceneName); }
 		public static AsyncOperation LoadSceneAsync(string sceneName)

@@ -16,7 +16,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		internal readonly List<Delegate> calls = new List<Delegate>();
-		public void RemoveAllListeners() { calls.Clear(); }
 		/// <summary>Instantiate: the copy gets its own event with the listeners (they stand for the asset's persistent calls),
 		/// each listener's target (a component or the fields of a closure) inside the copy remapped by remap.</summary>
 		internal UnityEventBase CopyFor(Func<object, object> remap)
@@ -41,8 +40,6 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction call) { calls.Add(call); }
 		public void RemoveListener(UnityAction call) { calls.Remove(call); }
-		public int GetPersistentEventCount() => 0;
-		public int ListenerCount => calls.Count;
 		public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
 	}
 	[Serializable]
@@ -68,7 +65,6 @@ namespace UnityEngine.EventSystems
 
 	public class UIBehaviour : MonoBehaviour
 	{
-		public virtual bool IsActive() => isActiveAndEnabled;
 	}
 
 	public class BaseEventData
@@ -76,10 +72,8 @@ namespace UnityEngine.EventSystems
 		public BaseEventData(EventSystem eventSystem) { }
 		public bool used { get; private set; }
 		public void Use() { used = true; }
-		public GameObject selectedObject { get; set; }
 	}
 
-	public struct RaycastResult { public GameObject gameObject; }
 
 	public class PointerEventData : BaseEventData
 	{
@@ -88,12 +82,7 @@ namespace UnityEngine.EventSystems
 		public Vector2 pressPosition { get; set; }
 		public Vector2 delta { get; set; }
 		public int pointerId { get; set; }
-		public int clickCount { get; set; } = 1;
 		public GameObject pointerPress { get; set; }
-		public GameObject pointerEnter { get; set; }
-		public GameObject pointerDrag { get; set; }
-		public RaycastResult pointerCurrentRaycast { get; set; }
-		public RaycastResult pointerPressRaycast { get; set; }
 		public InputButton button { get; set; }
 		public bool dragging { get; set; }
 		public enum InputButton { Left, Right, Middle }
@@ -107,8 +96,6 @@ namespace UnityEngine.EventSystems
 			get { if (cur == null) cur = new GameObject("EventSystem").AddComponent<EventSystem>(); return cur; }
 			set => cur = value;
 		}
-		public GameObject currentSelectedGameObject { get; private set; }
-		public void SetSelectedGameObject(GameObject go) { currentSelectedGameObject = go; }
 		public bool IsPointerOverGameObject() => false;
 		public bool IsPointerOverGameObject(int pointerId) => false;
 	}
@@ -121,9 +108,7 @@ namespace UnityEngine.EventSystems
 		public static EventFunction<IPointerUpHandler> pointerUpHandler => (h, d) => h.OnPointerUp((PointerEventData)d);
 		public static EventFunction<IPointerEnterHandler> pointerEnterHandler => (h, d) => h.OnPointerEnter((PointerEventData)d);
 		public static EventFunction<IPointerExitHandler> pointerExitHandler => (h, d) => h.OnPointerExit((PointerEventData)d);
-		public static EventFunction<IBeginDragHandler> beginDragHandler => (h, d) => h.OnBeginDrag((PointerEventData)d);
 		public static EventFunction<IDragHandler> dragHandler => (h, d) => h.OnDrag((PointerEventData)d);
-		public static EventFunction<IEndDragHandler> endDragHandler => (h, d) => h.OnEndDrag((PointerEventData)d);
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
 		{
 			if (target == null || !target.activeInHierarchy) return false;
@@ -140,7 +125,6 @@ namespace UnityEngine.EventSystems
 		[Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
 		[Serializable] public class Entry { public EventTriggerType eventID = EventTriggerType.PointerClick; public TriggerEvent callback = new TriggerEvent(); }
 		public List<Entry> triggers = new List<Entry>();
-		[Obsolete] public List<Entry> delegates { get => triggers; set => triggers = value; }
 		void Fire(EventTriggerType id, BaseEventData d) { foreach (var e in triggers.ToArray()) if (e.eventID == id) e.callback.Invoke(d); }
 		public virtual void OnPointerClick(PointerEventData d) { Fire(EventTriggerType.PointerClick, d); }
 		public virtual void OnPointerDown(PointerEventData d) { Fire(EventTriggerType.PointerDown, d); }
@@ -159,42 +143,26 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public Material material;
-		public bool raycastTarget = true;
 		public RectTransform rectTransform => transform as RectTransform ?? gameObject.AddComponent<RectTransform>();
-		public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>();
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color.a = alpha; }
-		public void CrossFadeColor(Color c, float duration, bool ignoreTimeScale, bool useAlpha) { color = c; }
-		public virtual void SetAllDirty() { }
-		public virtual void SetNativeSize() { }
 	}
 	public abstract class MaskableGraphic : Graphic { public bool maskable = true; }
 
-	public enum HorizontalWrapMode { Wrap, Overflow }
-	public enum VerticalWrapMode { Truncate, Overflow }
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
 		public Font font;
 		public int fontSize = 14;
 		public float lineSpacing = 1;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
-		public bool supportRichText = true, resizeTextForBestFit;
-		public HorizontalWrapMode horizontalOverflow;
-		public VerticalWrapMode verticalOverflow;
 		public float preferredWidth => text.Length * fontSize;
 		public float preferredHeight => (text.Count(c => c == '\n') + 1) * fontSize;
 	}
 	public class Image : MaskableGraphic
 	{
 		public enum Type { Simple, Sliced, Tiled, Filled }
-		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 		public Sprite sprite, overrideSprite;
 		public Type type;
-		public FillMethod fillMethod;
 		public float fillAmount = 1;
-		public int fillOrigin;
-		public bool fillClockwise = true, preserveAspect;
 	}
 	public class RawImage : MaskableGraphic { public Texture texture; public Rect uvRect = new Rect(0, 0, 1, 1); }
 
@@ -225,13 +193,11 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-		public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
 		[Serializable] public class SubmitEvent : UnityEvent<string> { }
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
 		string value = "";
 		public int characterLimit;
 		public ContentType contentType;
-		public LineType lineType;
 		public Text textComponent;
 		public Graphic placeholder;
 		public SubmitEvent onEndEdit = new SubmitEvent();
@@ -250,8 +216,6 @@ namespace UnityEngine.UI
 				onValueChanged.Invoke(v);
 			}
 		}
-		public void ActivateInputField() { isFocused = true; }
-		public void DeactivateInputField() { isFocused = false; }
 		public void Select() { isFocused = true; }
 	}
 
@@ -267,7 +231,6 @@ namespace UnityEngine.UI
 			get => v;
 			set { var n = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue); if (n == v) return; v = n; onValueChanged.Invoke(v); }
 		}
-		public float normalizedValue { get => Mathf.InverseLerp(minValue, maxValue, v); set => this.value = Mathf.Lerp(minValue, maxValue, value); }
 	}
 
 	public class Scrollbar : Selectable { public float value, size = 1; }
@@ -277,15 +240,11 @@ namespace UnityEngine.UI
 		[Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 		public RectTransform content, viewport;
 		public bool horizontal = true, vertical = true, inertia = true;
-		public float decelerationRate = 0.135f, scrollSensitivity = 1;
 		public Vector2 velocity;
 		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-		public Scrollbar horizontalScrollbar, verticalScrollbar;
 		Vector2 pos = new Vector2(0, 1);
 		public float horizontalNormalizedPosition { get => pos.x; set { pos.x = value; onValueChanged.Invoke(pos); } }
 		public float verticalNormalizedPosition { get => pos.y; set { pos.y = value; onValueChanged.Invoke(pos); } }
-		public Vector2 normalizedPosition { get => pos; set { pos = value; onValueChanged.Invoke(pos); } }
-		public void StopMovement() { velocity = Vector2.zero; }
 		public virtual void OnBeginDrag(PointerEventData d) { }
 		public virtual void OnDrag(PointerEventData d) { if (content != null) content.anchoredPosition += new Vector2(horizontal ? d.delta.x : 0, vertical ? d.delta.y : 0); }
 		public virtual void OnEndDrag(PointerEventData d) { }
@@ -293,10 +252,6 @@ namespace UnityEngine.UI
 
 	public class CanvasScaler : UIBehaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-		public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
-		public ScaleMode uiScaleMode;
-		public ScreenMatchMode screenMatchMode;
 		public Vector2 referenceResolution = new Vector2(750, 1334);
 		public float matchWidthOrHeight, scaleFactor = 1;
 	}
@@ -305,7 +260,6 @@ namespace UnityEngine.UI
 	public class LayoutElement : UIBehaviour
 	{
 		public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
-		public bool ignoreLayout;
 	}
 	public class LayoutGroup : UIBehaviour { public RectOffset padding = new RectOffset(); public TextAnchor childAlignment; }
 	public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing; public bool childForceExpandWidth = true, childForceExpandHeight = true; }
@@ -321,6 +275,5 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 	[Serializable] public class RectOffset { public int left, right, top, bottom; public RectOffset() { } public RectOffset(int l, int r, int t, int b) { left = l; right = r; top = t; bottom = b; } }
 }
