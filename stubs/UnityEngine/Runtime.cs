@@ -2,7 +2,8 @@
 // Application (the host plays an Android phone), Screen, SystemInfo, scenes, Resources, assets, PlayerPrefs, attributes.
 // Resources: Load reads Assets/Resources/<path>.<any ext> as a TextAsset; a path with no file loads a blank placeholder:
 // a Sprite/Texture2D/AudioClip/Font/... asset named after the last path segment, or a placeholder prefab GameObject
-// (an untyped Load of a path under an "Audio" folder is an AudioClip, as the asset there would be).
+// (an untyped Load of a path under an "Audio" folder is an AudioClip, as the asset there would be). LoadAll of a folder
+// gives its assets in name order; a sprite sheet's frames are the files of a folder named after the sheet.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -369,7 +370,7 @@ namespace UnityEngine
 		{
 			var dir = Path.Combine(EngineHost.ResourcesPath, path);
 			if (Directory.Exists(dir))
-				return Directory.GetFiles(dir).Select(f => Load(Path.Combine(path, Path.GetFileNameWithoutExtension(f)).Replace('\\', '/'), typeof(T)) as T).Where(x => x != null).ToArray();
+				return Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).Select(f => Load(Path.Combine(path, Path.GetFileNameWithoutExtension(f)).Replace('\\', '/'), typeof(T)) as T).Where(x => x != null).ToArray();
 			return new T[0];
 		}
 		public static void UnloadUnusedAssets() { }

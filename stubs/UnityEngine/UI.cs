@@ -17,6 +17,8 @@ namespace UnityEngine.Events
 	{
 		internal readonly List<Delegate> calls = new List<Delegate>();
 		public void RemoveAllListeners() { calls.Clear(); }
+		/// <summary>As Unity does, a listener whose target object was destroyed is not called.</summary>
+		internal static bool Live(Delegate d) => !(d.Target is UnityEngine.Object o) || o != null;
 		/// <summary>Instantiate: the copy gets its own event with the listeners (they stand for the asset's persistent calls),
 		/// each listener's target (a component or the fields of a closure) inside the copy remapped by remap.</summary>
 		internal UnityEventBase CopyFor(Func<object, object> remap)
@@ -43,14 +45,14 @@ namespace UnityEngine.Events
 		public void RemoveListener(UnityAction call) { calls.Remove(call); }
 		public int GetPersistentEventCount() => 0;
 		public int ListenerCount => calls.Count;
-		public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
+		public void Invoke() { foreach (UnityAction c in calls.ToArray()) if (Live(c)) c(); }
 	}
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
 		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-		public void Invoke(T0 arg) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg); }
+		public void Invoke(T0 arg) { foreach (UnityAction<T0> c in calls.ToArray()) if (Live(c)) c(arg); }
 	}
 }
 
