@@ -76,13 +76,6 @@ public static class PlayerHost
 			Wire("Canvas/UIManager/PresentBox", GameObject.Find("Canvas/UIManager/PresentBox").GetComponent<PresentBoxPopUp>().OnClickPresentButton);
 			Wire("Canvas/UIManager/LoginBonusButton", managers.GetComponent<LoginBonusManager>().OnClickLoginBonusButton);
 		}
-		if (scene == "ACTION")
-		{
-			// the rectangle ad sits in the game-over view, which opens at game over
-			var gameOver = managers.transform.Find("GameOverView");
-			managers.transform.Find("GameOverPopUpAdView").SetParent(gameOver, false);
-			gameOver.gameObject.SetActive(false);
-		}
 		if (scene == "FARM")
 		{
 			// ranking, profile and friends: the friend request badge opens its window; the ranking board opens the ranking
@@ -316,6 +309,7 @@ public static class PlayerHost
 		Wire("Canvas/PauseButton", gm.pause);
 		GameObject.Find("FooterMenu").AddComponent<ActionFotter>();
 		Child(GameObject.Find("FooterMenu"), "Yatai").AddComponent<ActionYatai>();
+		// the rectangle ad sits in the game-over view, which opens at game over
 		var over = Get<GameObject>(gm, "GameOverView");
 		Get<AdRectangle>(gm, "GameOverPopUpAdView").transform.SetParent(over.transform, false);
 		over.SetActive(false);
