@@ -75,18 +75,12 @@ public static class PlayerHost
 			Wire("Canvas/UIManager/MessageBox", GameObject.Find("Canvas/UIManager/MessageBox").GetComponent<MessageBoxPopUp>().showPopUp);
 			Wire("Canvas/UIManager/PresentBox", GameObject.Find("Canvas/UIManager/PresentBox").GetComponent<PresentBoxPopUp>().OnClickPresentButton);
 			Wire("Canvas/UIManager/LoginBonusButton", managers.GetComponent<LoginBonusManager>().OnClickLoginBonusButton);
-		}
-		if (scene == "FARM")
-		{
 			// ranking, profile and friends: the friend request badge opens its window; the ranking board opens the ranking
 			var requests = GameObject.Find("Canvas/UIManager/FriendRequest").GetComponent<FriendRequestPopUpView>();
 			Wire("Canvas/UIManager/FriendRequest", requests.OpenFriendList);
 			var board = Box("SceneObjects/RankingBoard", -2, -3.8f, 1.5f, 1.5f);
 			board.AddComponent<RankingBoard>();
 			UnityEngine.Object.DestroyImmediate(board.transform.Find("newMenuManager").gameObject);
-		}
-		if (scene == "FARM")
-		{
 			var cam = Camera.main;
 			cam.orthographicSize = 5;
 			foreach (var end in new[] { "CameraRightEnd", "CameraLeftEnd" }) new GameObject(end).transform.SetParent(cam.transform, false);
