@@ -1,4 +1,4 @@
-// Stand-in for the Java class jp.co.sysator.snsplugin.CallSNS (Android, not rebuilt): the Twitter share plugin; answers OnTwitterResult to the object SNSConnector a few frames later.
+// Stand-in for the SNS plugin's Java class CallSNS, under the Java name the scripts give (Android, not rebuilt): the Twitter share plugin; answers OnTwitterResult to the object SNSConnector a few frames later.
 using UnityEngine;
 using com.unity3d.player;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Java class jp.co.sysator.notification.TestClass (Android, not rebuilt): the local notification plugin; scheduled notifications are kept in Scheduled so that tests can read them back.
+// Stand-in for the notification plugin's Java class TestClass, under the Java name the scripts give (Android, not rebuilt): the local notification plugin; scheduled notifications are kept in Scheduled so that tests can read them back.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Java class jp.co.sysator.purchasetestunity.UnityPurchase (Android, not rebuilt): a billing stand-in; the store takes no payment, so a purchase fails, unless a test's own call sets TestPays.
+// Stand-in for the purchase plugin's Java class UnityPurchase, under the Java name the scripts give (Android, not rebuilt): a billing stand-in; the store takes no payment, so a purchase fails, unless a test's own call sets TestPays.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
