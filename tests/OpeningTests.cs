@@ -22,7 +22,7 @@ public class OpeningTests
 		Assert.InRange(scroll, 0.01f, 0.99f);
 		var kept = GameObject.Find("DontDestroyManager").GetComponent<DontDestroyManager>();
 		var header = kept.HeaderObject;
-		Assert.True(header.name == "Header", header.name + " " + string.Join(",", EngineHost.Errors));
+		Assert.Equal("Header", header.name);
 
 		int frames = StepUntilScene("TITLE", 3000);
 		Assert.Equal("TITLE", SceneManager.GetActiveScene().name);
