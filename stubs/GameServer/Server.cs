@@ -1,4 +1,4 @@
-// Stand-in for the game's server (not rebuilt): answers the form POSTs of src/APIData.cs on 127.0.0.1 with the JSON the scripts parse, keeping users, friends, presents, gifts, koban and scores in memory.
+// Stand-in for the game's server (not rebuilt): answers the form POSTs of src/APIData.cs on 127.0.0.1 with the JSON the scripts parse, keeping users, friends, presents, gifts, koban and scores in memory (and, when DataFile is set, in that file).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -23,6 +23,8 @@ namespace GameServer
 		public bool AcceptReceipts;
 		/// <summary>Server clock (login days, ranking weeks, present limits).</summary>
 		public Func<DateTime> Now = () => DateTime.Now;
+		/// <summary>The file that keeps the whole state across starts: read by Start, written after each change (null: memory only).</summary>
+		public string DataFile;
 		public string BaseUrl { get; private set; }
 
 		const string StoreUrl = "https://store.example/app";
@@ -52,13 +54,23 @@ namespace GameServer
 		readonly List<User> users = new List<User>();
 		readonly List<Present> presents = new List<Present>();
 		readonly HashSet<string> receipts = new HashSet<string>();
-		readonly DateTime started = DateTime.Now;
+		DateTime started = DateTime.Now;
 		int nextPresent = 1;
+		string saved;
 		HttpListener listener;
 
 		/// <summary>Listens on http://127.0.0.1:port/ (0 picks a free port); returns the port.</summary>
 		public int Start(int port)
 		{
+			if (DataFile != null && File.Exists(DataFile))
+			{
+				var o = Newtonsoft.Json.Linq.JObject.Parse(saved = File.ReadAllText(DataFile));
+				users.AddRange(o["users"].ToObject<List<User>>());
+				presents.AddRange(o["presents"].ToObject<List<Present>>());
+				receipts.UnionWith(o["receipts"].ToObject<string[]>());
+				nextPresent = (int)o["nextPresent"];
+				started = (DateTime)o["started"];
+			}
 			for (int tries = 0; ; tries++)
 			{
 				int p = port != 0 ? port : FreePort();
@@ -101,7 +113,11 @@ namespace GameServer
 				string body;
 				using (var r = new StreamReader(c.Request.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
 				string json;
-				lock (gate) json = JsonConvert.SerializeObject(Answer(HttpUtility.ParseQueryString(body)));
+				lock (gate)
+				{
+					json = JsonConvert.SerializeObject(Answer(HttpUtility.ParseQueryString(body)));
+					if (DataFile != null) Keep();
+				}
 				var b = Encoding.UTF8.GetBytes(json);
 				c.Response.ContentType = "application/json; charset=utf-8";
 				c.Response.ContentLength64 = b.Length;
@@ -109,6 +125,16 @@ namespace GameServer
 				c.Response.Close();
 			}
 			catch (Exception e) { Console.Error.WriteLine(e.Message); try { c.Response.Abort(); } catch { } }
+		}
+
+		/// <summary>Writes the state to DataFile when it changed (through a temporary file, so a killed server leaves the last whole state).</summary>
+		void Keep()
+		{
+			string state = JsonConvert.SerializeObject(new { users, presents, receipts, nextPresent, started });
+			if (state == saved) return;
+			File.WriteAllText(DataFile + ".tmp", state);
+			File.Move(DataFile + ".tmp", DataFile, true);
+			saved = state;
 		}
 
 		static Dictionary<string, object> Ok(Dictionary<string, object> d = null)
@@ -300,10 +326,14 @@ namespace GameServer
 
 	public static class Program
 	{
-		/// <summary>GameServer PORT [--maintenance] [--old-version]: prints the URL and serves until killed.</summary>
+		/// <summary>GameServer PORT [--maintenance] [--old-version] [--data FILE] [--days N]: prints the URL and serves until killed;
+		/// --data keeps the state in FILE, --days sets the server's clock N whole days ahead.</summary>
 		public static void Main(string[] args)
 		{
-			var s = new Server { Maintenance = args.Contains("--maintenance"), OldVersion = args.Contains("--old-version") };
+			int at = Array.IndexOf(args, "--days"), days = at >= 0 ? int.Parse(args[at + 1]) : 0;
+			at = Array.IndexOf(args, "--data");
+			var s = new Server { Maintenance = args.Contains("--maintenance"), OldVersion = args.Contains("--old-version"), DataFile = at >= 0 ? args[at + 1] : null,
+				Now = () => DateTime.Now.AddDays(days) };
 			s.Start(args.Length > 0 && int.TryParse(args[0], out int p) ? p : 0);
 			Console.WriteLine(s.BaseUrl);
 			new ManualResetEvent(false).WaitOne();
