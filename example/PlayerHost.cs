@@ -132,6 +132,7 @@ public static class PlayerHost
 		{
 			var opening = managers.GetComponent<OpeningManager>();
 			opening.UIHiddenFlag = true; // the story shows no header or footer
+			Child(opening.OpeningCanvas.gameObject, "SkipButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(opening.OpeningSkip);
 			for (int i = 0; i < 3; i++) opening.imageList.Add(new GameObject("OpeningImage" + i).AddComponent<CanvasGroup>());
 		}
 		if (scene == "CHARACTERS")

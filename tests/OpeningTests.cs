@@ -44,7 +44,7 @@ public class OpeningTests
 	{
 		Harness.Fresh();
 		Harness.Load("OPENING", 5);
-		Object.FindObjectOfType<OpeningManager>().OpeningSkip();
+		Assert.True(PlayerHost.Click("OpeningCanvas/SkipButton"));
 		Assert.InRange(StepUntilScene("TITLE", 3000), 1, 200);
 	}
 }
