@@ -475,6 +475,7 @@ public static class PlayerHost
 		{
 			var header = prefab.AddComponent<HeaderController>();
 			On(prefab, "KobanPlusButton", header.OnClickPlusButton);
+			On(header.IconImageObject, "", header.OpenMyProfile);
 			var menu = prefab.transform.Find("MenuButton").gameObject.AddComponent<NewMenuManager>();
 			UnityEngine.Object.DestroyImmediate(prefab.transform.Find("MenuButton/rankingPopup").gameObject); // the ranking opens as a popup of its own
 			On(prefab, "MenuButton", menu.MenuPopup);

@@ -66,8 +66,7 @@ public class ProfileTests
 		Harness.Fresh(withServer: true);
 		var jiro = Social.User("じろう");
 		var me = Social.Farm();
-		Social.Header().OpenMyProfile();
-		EngineHost.Step(30);
+		Social.Click("Header/IconImageObject");
 		Assert.Equal(new[] { "たろう", Social.Code(me), "たった今", "北海道 壱 初級", "0", "-" }, new[] { "userName", "userCodeText", "lastLogin", "reachedStage", "totalScore", "pointRank" }.Select(Shown));
 		Assert.False(Harness.Shown(P + "friendStateImage"));
 
@@ -176,8 +175,7 @@ public class ProfileTests
 	{
 		Harness.Fresh(withServer: true);
 		Social.Farm();
-		Social.Header().OpenMyProfile();
-		EngineHost.Step(30);
+		Social.Click("Header/IconImageObject");
 		void Name(string typed)
 		{
 			Social.Click(P + "EditNameButton");
