@@ -469,7 +469,6 @@ public static class PlayerHost
 			prefab.transform.Find("CloseButton").gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(popup.OnClickCloseButton);
 		}
 		if (path == "Common/SNS/SNSConnector") prefab.AddComponent<SNSConnector>();
-		if (path == "Scenes/Menu/Profile/FriendProfilePopupView") prefab.AddComponent<NewFriendProfileManager>();
 		// menus and popups: header, footer, menu, config, terms, help, about, news, presents, belongings
 		if (path == "Common/Prefab/Header")
 		{
