@@ -418,6 +418,7 @@ public static class PlayerHost
 	{
 		if (path == "Common/Popup/Button/RedButton" || path == "Common/Popup/Button/BlueButton")
 			prefab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(prefab.AddComponent<PopupButton>().TapButton);
+		if (path == "Common/Popup/PopUpView") On(prefab, "closeButtonView", prefab.AddComponent<PopUpMenu>().onClose); // the × closes the popup
 		SocialPrefabData(path, prefab);
 		if (path == "Scenes/Action_Select/Prefab/RegionCard" || path == "Scenes/Action_Select/Prefab/StageCard")
 		{
