@@ -75,6 +75,7 @@ public static class PlayerHost
 			Wire("Canvas/UIManager/MessageBox", GameObject.Find("Canvas/UIManager/MessageBox").GetComponent<MessageBoxPopUp>().showPopUp);
 			Wire("Canvas/UIManager/PresentBox", GameObject.Find("Canvas/UIManager/PresentBox").GetComponent<PresentBoxPopUp>().OnClickPresentButton);
 			Wire("Canvas/UIManager/LoginBonusButton", managers.GetComponent<LoginBonusManager>().OnClickLoginBonusButton);
+			GameObject.Find("Canvas/UIManager/NativeAdView").AddComponent<AdNativeWideUI>(); // the native ad: its title Text and the Image it fills
 			// ranking, profile and friends: the friend request badge opens its window; the ranking board opens the ranking
 			var requests = GameObject.Find("Canvas/UIManager/FriendRequest").GetComponent<FriendRequestPopUpView>();
 			Wire("Canvas/UIManager/FriendRequest", requests.OpenFriendList);

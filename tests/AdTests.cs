@@ -91,11 +91,11 @@ public class AdTests
 	}
 
 	[Fact]
-	public void NativeWideAdShowsTheAdsTitleAndImage()
+	public void NativeWideAdOnTheFarmShowsTheAdsTitleAndImage()
 	{
-		Harness.Fresh();
-		var view = GameObject.Find("Canvas/NativeAdView").AddComponent<AdNativeWideUI>();
-		EngineHost.Step(5);
+		Player();
+		Farm();
+		var view = UnityEngine.Object.FindObjectOfType<AdNativeWideUI>();
 		Assert.Equal("[PR]Ad", view.GUIAdTitle.GetComponent<Text>().text);
 		Assert.Equal("AdImage", view.GUIAdImage.GetComponent<Image>().sprite.texture.name);
 	}
