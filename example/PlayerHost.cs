@@ -61,6 +61,13 @@ public static class PlayerHost
 			Wire("Canvas/Debug/Config", debug.GetComponent<ConfigTest>().OnClickDebugConfigButton);
 			Wire("Canvas/Debug/ToTitle", debug.GetComponent<DebugButton>().toTitle);
 			Wire("Canvas/Debug/TutorialPopUp", debug.GetComponent<DebugButton>().TutorialPopUp);
+			Wire("Canvas/Debug/MaintenanceOn", debug.GetComponent<DebugButton>().MaintenanceOn);
+			Wire("Canvas/Debug/MaintenanceOff", debug.GetComponent<DebugButton>().MaintenanceOff);
+			Wire("Canvas/Debug/Finger", debug.GetComponent<DebugButton>().Finger);
+			Wire("Canvas/Debug/DestroyFinger", debug.GetComponent<DebugButton>().DestroyFinger);
+			Wire("Canvas/Debug/TutorialFukidashiPopUp", debug.GetComponent<DebugButton>().TutorialFukidashiPopUp);
+			Wire("Canvas/Debug/RecetTutorialStep", debug.GetComponent<DebugButton>().RecetTutorialStep);
+			Wire("Canvas/Debug/EndTutorialStep", debug.GetComponent<DebugButton>().EndTutorialStep);
 			var spirits = GameObject.Find("Canvas/Debug/SpiritChange");
 			Wire("Canvas/Debug/SpiritChange", spirits.AddComponent<Debug_SpiritChangeButton>().OnclickSpiritChangeButton);
 		}
