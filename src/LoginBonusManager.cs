@@ -295,6 +295,7 @@ public class LoginBonusManager : MonoBehaviour
         // each showing.
         if (data.login_days != 0)
         {
+            dayNum = data.login_days; // the replay (OnClickLoginBonusButton) shows the day shown here
             // Day 1 starts a new cycle, so the stored list of earlier rewards is cleared first.
             if (data.login_days == 1)
             {

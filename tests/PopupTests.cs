@@ -229,7 +229,13 @@ public class LoginBonusTests
 			Harness.Load("FARM", 250);
 			Assert.Equal(day == 8 ? 1 : day, Saved().loginBonusList.Count);
 			if (day == 2) Assert.True(Stamped(1) && Stamped(2) && !Stamped(3));
-			if (day == 2) Assert.Same(ItemDataMaster.SearchItem("IBE00002").getIcon(), GameObject.Find(Popup + "2/ItemImage").GetComponent<Image>().sprite);
+			if (day != 2) continue;
+			Assert.Same(ItemDataMaster.SearchItem("IBE00002").getIcon(), GameObject.Find(Popup + "2/ItemImage").GetComponent<Image>().sprite);
+			// the button replays day 2, day 1's stamp too
+			Menus.Tap("LoginBonusPopUp(Clone)/BackPanel/CloseButton");
+			Menus.Tap("Canvas/UIManager/LoginBonusButton");
+			EngineHost.Step(250);
+			Assert.True(Stamped(1) && Stamped(2) && !Stamped(3));
 		}
 		Assert.True(Stamped(1) && !Stamped(2));
 		Harness.Load("FARM", 250);
