@@ -1092,6 +1092,7 @@ public class ActionGameManager : SceneCommon
             LocalSaveManager.GetData<LocalSaveUser>().ItemAmount[itemKv.Key] += itemKv.Value;
             stageClearView.addItem(itemKv.Key, itemKv.Value);
         }
+        HeaderController.UpdateBeanAmount();
 
         // レシピ
         string recipeId = actionStageData.rewardInfo.recipe;
