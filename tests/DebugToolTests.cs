@@ -58,6 +58,13 @@ public class DebugToolTests
 		Reload();
 		Assert.Equal(57, LocalSaveManager.GetData<LocalSaveStage>().ScoreData.Count);
 
+		// the finger cursor, which the screen does not list
+		Assert.True(PlayerHost.Click("Canvas/Debug/Finger"));
+		Assert.NotNull(EngineHost.Find("Finger_UIVersion_Two(Clone)"));
+		Assert.True(PlayerHost.Click("Canvas/Debug/DestroyFinger"));
+		EngineHost.Step();
+		Assert.Null(EngineHost.Find("Finger_UIVersion_Two(Clone)"));
+
 		PlayerHost.Click("Canvas/Debug/ToTitle");
 		EngineHost.Step(30);
 		Assert.Equal("TITLE", SceneManager.GetActiveScene().name);
