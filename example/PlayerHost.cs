@@ -61,6 +61,13 @@ public static class PlayerHost
 			Wire("Canvas/Debug/Config", debug.GetComponent<ConfigTest>().OnClickDebugConfigButton);
 			Wire("Canvas/Debug/ToTitle", debug.GetComponent<DebugButton>().toTitle);
 			Wire("Canvas/Debug/TutorialPopUp", debug.GetComponent<DebugButton>().TutorialPopUp);
+			Wire("Canvas/Debug/MaintenanceOn", debug.GetComponent<DebugButton>().MaintenanceOn);
+			Wire("Canvas/Debug/MaintenanceOff", debug.GetComponent<DebugButton>().MaintenanceOff);
+			Wire("Canvas/Debug/Finger", debug.GetComponent<DebugButton>().Finger);
+			Wire("Canvas/Debug/DestroyFinger", debug.GetComponent<DebugButton>().DestroyFinger);
+			Wire("Canvas/Debug/TutorialFukidashiPopUp", debug.GetComponent<DebugButton>().TutorialFukidashiPopUp);
+			Wire("Canvas/Debug/RecetTutorialStep", debug.GetComponent<DebugButton>().RecetTutorialStep);
+			Wire("Canvas/Debug/EndTutorialStep", debug.GetComponent<DebugButton>().EndTutorialStep);
 			var spirits = GameObject.Find("Canvas/Debug/SpiritChange");
 			Wire("Canvas/Debug/SpiritChange", spirits.AddComponent<Debug_SpiritChangeButton>().OnclickSpiritChangeButton);
 		}
@@ -75,6 +82,7 @@ public static class PlayerHost
 			Wire("Canvas/UIManager/MessageBox", GameObject.Find("Canvas/UIManager/MessageBox").GetComponent<MessageBoxPopUp>().showPopUp);
 			Wire("Canvas/UIManager/PresentBox", GameObject.Find("Canvas/UIManager/PresentBox").GetComponent<PresentBoxPopUp>().OnClickPresentButton);
 			Wire("Canvas/UIManager/LoginBonusButton", managers.GetComponent<LoginBonusManager>().OnClickLoginBonusButton);
+			GameObject.Find("Canvas/UIManager/NativeAdView").AddComponent<AdNativeWideUI>(); // the native ad: its title Text and the Image it fills
 			// ranking, profile and friends: the friend request badge opens its window; the ranking board opens the ranking
 			var requests = GameObject.Find("Canvas/UIManager/FriendRequest").GetComponent<FriendRequestPopUpView>();
 			Wire("Canvas/UIManager/FriendRequest", requests.OpenFriendList);
@@ -132,6 +140,7 @@ public static class PlayerHost
 		{
 			var opening = managers.GetComponent<OpeningManager>();
 			opening.UIHiddenFlag = true; // the story shows no header or footer
+			Child(opening.OpeningCanvas.gameObject, "SkipButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(opening.OpeningSkip);
 			for (int i = 0; i < 3; i++) opening.imageList.Add(new GameObject("OpeningImage" + i).AddComponent<CanvasGroup>());
 		}
 		if (scene == "CHARACTERS")
@@ -306,6 +315,7 @@ public static class PlayerHost
 		// the rectangle ad sits in the game-over view, which opens at game over
 		var over = Get<GameObject>(gm, "GameOverView");
 		Get<AdRectangle>(gm, "GameOverPopUpAdView").transform.SetParent(over.transform, false);
+		Get<AdRectangle>(gm, "GameOverPopUpAdView").adImageView.transform.position = new Vector3(75, 934); // its top left: 38,200 dp, so the 300x250 dp ad is on screen
 		over.SetActive(false);
 		Child(over, "ContinueButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gm.Continue);
 		Child(over, "RetireButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gm.Change);
@@ -417,6 +427,7 @@ public static class PlayerHost
 	{
 		if (path == "Common/Popup/Button/RedButton" || path == "Common/Popup/Button/BlueButton")
 			prefab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(prefab.AddComponent<PopupButton>().TapButton);
+		if (path == "Common/Popup/PopUpView") On(prefab, "closeButtonView", prefab.AddComponent<PopUpMenu>().onClose); // the × closes the popup
 		SocialPrefabData(path, prefab);
 		if (path == "Scenes/Action_Select/Prefab/RegionCard" || path == "Scenes/Action_Select/Prefab/StageCard")
 		{
@@ -468,12 +479,12 @@ public static class PlayerHost
 			prefab.transform.Find("CloseButton").gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(popup.OnClickCloseButton);
 		}
 		if (path == "Common/SNS/SNSConnector") prefab.AddComponent<SNSConnector>();
-		if (path == "Scenes/Menu/Profile/FriendProfilePopupView") prefab.AddComponent<NewFriendProfileManager>();
 		// menus and popups: header, footer, menu, config, terms, help, about, news, presents, belongings
 		if (path == "Common/Prefab/Header")
 		{
 			var header = prefab.AddComponent<HeaderController>();
 			On(prefab, "KobanPlusButton", header.OnClickPlusButton);
+			On(header.IconImageObject, "", header.OpenMyProfile);
 			var menu = prefab.transform.Find("MenuButton").gameObject.AddComponent<NewMenuManager>();
 			UnityEngine.Object.DestroyImmediate(prefab.transform.Find("MenuButton/rankingPopup").gameObject); // the ranking opens as a popup of its own
 			On(prefab, "MenuButton", menu.MenuPopup);
