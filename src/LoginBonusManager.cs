@@ -295,7 +295,6 @@ public class LoginBonusManager : MonoBehaviour
         // each showing.
         if (data.login_days != 0)
         {
-            dayNum = data.login_days; // the replay (OnClickLoginBonusButton) shows the day shown here
             // Day 1 starts a new cycle, so the stored list of earlier rewards is cleared first.
             if (data.login_days == 1)
             {
@@ -317,6 +316,8 @@ public class LoginBonusManager : MonoBehaviour
             }
 
         }
+        // The replay (OnClickLoginBonusButton) shows the last day shown: one saved bonus a day of this cycle.
+        dayNum = LocalSaveManager.GetData<LocalSavePresent>().loginBonusList.Count;
     }
     #endregion
 

@@ -231,8 +231,9 @@ public class LoginBonusTests
 			if (day == 2) Assert.True(Stamped(1) && Stamped(2) && !Stamped(3));
 			if (day != 2) continue;
 			Assert.Same(ItemDataMaster.SearchItem("IBE00002").getIcon(), GameObject.Find(Popup + "2/ItemImage").GetComponent<Image>().sprite);
-			// the button replays day 2, day 1's stamp too
+			// back on the farm the same day, the button replays day 2, day 1's stamp too
 			Menus.Tap("LoginBonusPopUp(Clone)/BackPanel/CloseButton");
+			Harness.Load("FARM", 250);
 			Menus.Tap("Canvas/UIManager/LoginBonusButton");
 			EngineHost.Step(250);
 			Assert.True(Stamped(1) && Stamped(2) && !Stamped(3));
