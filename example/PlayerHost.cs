@@ -192,7 +192,7 @@ public static class PlayerHost
 	{
 		var party = GameObject.Find("Canvas/PartyPopup");
 		var beans = Child(party, "BeanCounter").AddComponent<BeanCounter>();
-		Set(beans, "startGuard", Child(party, "Start/Guard"));
+		Set(beans, "startGuard", Panel(Child(party, "Start/Guard")));	// drawn over Start, it takes the finger while beans are short
 		var teams = Child(party, "TeamList");
 		teams.AddComponent<RectTransform>().sizeDelta = new Vector2(3000, 400);
 		var list = teams.AddComponent<TeamList>();
@@ -314,6 +314,20 @@ public static class PlayerHost
 		UnityEngine.Object.DestroyImmediate(gm.ClearFarmBackButton);
 		gm.ClearFarmBackButton = Child(clear, "FarmBackButton");
 		gm.ClearFarmBackButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gm.Change);
+		// one canvas draws the battle's buttons (footer menu, pause, speed, spirit skill), over them the can't-tap panel, then the
+		// game-over and clear views
+		foreach (var g in new[] { GameObject.Find("FooterMenu"), GameObject.Find("Canvas") }) g.transform.SetParent(gm.transform, false);
+		foreach (var g in new[] { Panel(Get<GameObject>(gm, "CantTapView")), over, clear }) g.transform.SetAsLastSibling();
+	}
+
+	/// <summary>A panel that blocks raycasts: an Image stretched over its parent.</summary>
+	static GameObject Panel(GameObject go)
+	{
+		var r = go.AddComponent<RectTransform>();
+		r.anchorMin = Vector2.zero;
+		r.anchorMax = Vector2.one;
+		go.AddComponent<UnityEngine.UI.Image>();
+		return go;
 	}
 
 	static ActionCharacterBoss Goal(string path, Type type)
@@ -362,10 +376,21 @@ public static class PlayerHost
 		return go;
 	}
 
+	/// <summary>The object at the path (as GameObject.Find names it); PATH#N: the N-th shown object there (1: the first).</summary>
+	static GameObject Find(string path)
+	{
+		int at = path.LastIndexOf('#');
+		if (at < 0 || !int.TryParse(path.Substring(at + 1), out int n)) return EngineHost.Find(path);
+		Func<Transform, string> pathOf = null;
+		pathOf = t => t == null ? "" : pathOf(t.parent) + "/" + t.name;
+		return EngineHost.Objects.Where(g => g.activeInHierarchy && pathOf(g.transform).EndsWith("/" + path.Substring(0, at).TrimStart('/'))).ElementAtOrDefault(n - 1);
+	}
+
 	/// <summary>Puts a finger down on the object at the path (down) or lifts it (up): its pointer-down or pointer-up handlers.</summary>
 	public static bool Press(string path, bool down)
 	{
-		var go = EngineHost.Find(path);
+		var go = Find(path);
+		if (go != null) go = EngineHost.Hit(go);
 		var d = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerPress = go };
 		return go != null && (down ? UnityEngine.EventSystems.ExecuteEvents.Execute(go, d, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler)
 			: UnityEngine.EventSystems.ExecuteEvents.Execute(go, d, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler));
@@ -375,7 +400,7 @@ public static class PlayerHost
 	/// shows that text, as a finger on the phone would. False when nothing there takes the press.</summary>
 	public static bool Click(string pathOrLabel)
 	{
-		var go = EngineHost.Find(pathOrLabel);
+		var go = Find(pathOrLabel);
 		if (go == null)
 		{
 			foreach (var g in EngineHost.Objects)
@@ -393,8 +418,9 @@ public static class PlayerHost
 	/// the touches, and the pointer events the EventSystem sends the object (enter, down, drag per step, up, click, exit).</summary>
 	public static bool Press(object pathOrObject, Vector2 from, Vector2 to, int steps = 20)
 	{
-		var go = pathOrObject as GameObject ?? EngineHost.Find((string)pathOrObject);
+		var go = pathOrObject as GameObject ?? Find((string)pathOrObject);
 		if (go == null) return false;
+		go = EngineHost.Hit(go);
 		var d = new PointerEventData(EventSystem.current) { position = from, pressPosition = from };
 		bool any = ExecuteEvents.Execute(go, d, ExecuteEvents.pointerEnterHandler);
 		EngineHost.Touch(from.x, from.y, TouchPhase.Began); EngineHost.Step();
@@ -407,7 +433,7 @@ public static class PlayerHost
 		}
 		EngineHost.Touch(to.x, to.y, TouchPhase.Ended); EngineHost.Step();
 		any |= ExecuteEvents.Execute(go, d, ExecuteEvents.pointerUpHandler);
-		ExecuteEvents.Execute(go, d, ExecuteEvents.pointerClickHandler);
+		any |= ExecuteEvents.Execute(go, d, ExecuteEvents.pointerClickHandler);
 		ExecuteEvents.Execute(go, d, ExecuteEvents.pointerExitHandler);
 		return any;
 	}

@@ -1,6 +1,7 @@
 // The start: plays the Unity player's part on an Android phone. Loads OPENING (or the scene named on the command line)
 // and steps frames until Application.Quit or the frame limit. Between frames it reads lines from standard input:
-//   click PATH      press the Button or pointer handler on that object (or the button labelled PATH)
+//   click PATH      press the Button or pointer handler on that object (or the button labelled PATH); PATH#N: the N-th
+//                   shown object of that path (1: the first), e.g. the third dish button FooterMenu/buttonArea/FoodsButton(Clone)#3
 //   tap X Y         a touch at screen pixel X, Y
 //   press PATH X Y [X2 Y2]  a finger on that object at X, Y (moved to X2, Y2), as its EventTrigger gets it
 //   type PATH TEXT  fill the InputField on that object
@@ -9,7 +10,8 @@
 //                   first on the UI object at PATH if given (a seed button, then over the plots)
 //   wait N          step N frames
 //   key K           press the key K (a KeyCode name) for a few frames
-//   screen          print the active scene, the open popups, the texts shown, the ads on screen and the notifications set
+//   screen          print the active scene, the open popups, the texts shown, the ads on screen, the notifications set,
+//                   the URL last opened, the music playing (or none) and the shown world objects that take taps (their pixel)
 //   pause / resume  the home button and the return to the game; quit: the game is closed (then screen)
 using System;
 using System.IO;
@@ -94,5 +96,13 @@ public static class Program
 		}
 		foreach (var v in IMobileSDK.Native.AOT.IMobileSdkAdsUnityPlugin.Views.Where(v => v.visible)) Console.WriteLine($"> ad: {v.spotId} at {v.left},{v.top} dp");
 		foreach (var n in jp.co.sysator.notification.TestClass.Scheduled) Console.WriteLine($"> notification at {n.fireAt:HH:mm:ss}: {n.title} / {n.text}");
+		if (EngineHost.OpenedUrls.Count > 0) Console.WriteLine("> url: " + EngineHost.OpenedUrls.Last());
+		var music = UnityEngine.Object.FindObjectsOfType<BGMManager>().Select(b => b.audioSource).FirstOrDefault(a => a != null && a.isPlaying);
+		Console.WriteLine("> music: " + (music != null ? music.clip.name : "none"));
+		foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && !c.isTrigger && Camera.main != null))
+		{
+			var p = Camera.main.WorldToScreenPoint(c.bounds.center);
+			if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) Console.WriteLine($"> tap target: {PathOf(c.transform)} at {p.x:0},{p.y:0}");
+		}
 	}
 }

@@ -95,6 +95,9 @@ public class ActionTests
 		PlayerHost.Press(teams, new Vector2(720, 300), new Vector2(20, 300));
 		Assert.Equal("-5", Text("Canvas/PartyPopup/BeanCounter/azukiAfterAmount"));
 		Assert.True(Active("Canvas/PartyPopup/Start/Guard"));	// short of azuki
+		Assert.False(PlayerHost.Click("Canvas/PartyPopup/Start"));	// the Guard over Start takes the finger
+		EngineHost.Step(60);
+		Assert.Equal("ACTION_SELECT", SceneManager.GetActiveScene().name);
 		PlayerHost.Press(teams, new Vector2(20, 300), new Vector2(720, 300));
 		Assert.False(Active("Canvas/PartyPopup/Start/Guard"));
 		Assert.Equal("ノヅチ", Text("Canvas/PartyPopup/Spirit/seireiName"));

@@ -94,6 +94,7 @@ namespace UnityEngine
 		/// object (pointer down on its handlers before the first frame, pointer up after the last), as a press that slides off it.</summary>
 		public static void Drag(Vector2 from, Vector2 to, int steps = 5, GameObject pressed = null)
 		{
+			if (pressed != null) pressed = Hit(pressed);
 			var d = pressed == null ? null : new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = from, pressPosition = from, pointerPress = pressed };
 			Touch(from.x, from.y, TouchPhase.Began);
 			if (d != null) EventSystems.ExecuteEvents.Execute(pressed, d, EventSystems.ExecuteEvents.pointerDownHandler);
@@ -112,9 +113,27 @@ namespace UnityEngine
 			bool p = PlaceholderScene; PlaceholderScene = false;
 			try { return Engine.FindPath(path); } finally { PlaceholderScene = p; }
 		}
-		/// <summary>Presses the object as a finger would: pointer down, up and click on its handlers.</summary>
+		/// <summary>What a finger on go lands on, as the event system's raycast finds the topmost graphic: a shown panel drawn
+		/// after go (later in the hierarchy, roots in scene order) whose Graphic blocks raycasts (no CanvasGroup above with
+		/// blocksRaycasts off) and whose RectTransform is stretched over its parent (anchors 0 to 1) covers what lies in that
+		/// parent; else go.</summary>
+		public static GameObject Hit(GameObject go)
+		{
+			var drawn = new List<GameObject>();
+			foreach (var root in Engine.objects.Where(g => !g.destroyed && g.transform.parent == null).ToArray()) Engine.Walk(root, drawn.Add);
+			for (int i = drawn.Count - 1; i > drawn.IndexOf(go); i--)
+			{
+				var c = drawn[i];
+				if (!c.activeInHierarchy || !(c.transform is RectTransform r) || r.anchorMin != Vector2.zero || r.anchorMax != Vector2.one) continue;
+				if (!c.GetComponents<UI.Graphic>().Any(g => g.enabled) || c.GetComponentsInParent<CanvasGroup>().Any(g => !g.blocksRaycasts)) continue;
+				if (r.parent == null || go.GetComponentsInParent<Transform>().Contains(r.parent)) return c;
+			}
+			return go;
+		}
+		/// <summary>Presses the object as a finger would: pointer down, up and click on its handlers (those of what covers it).</summary>
 		public static bool Click(GameObject go)
 		{
+			go = Hit(go);
 			var d = new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : Vector2.zero, pointerPress = go };
 			d.pressPosition = d.position;
 			bool any = EventSystems.ExecuteEvents.Execute(go, d, EventSystems.ExecuteEvents.pointerDownHandler);

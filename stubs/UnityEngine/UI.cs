@@ -115,7 +115,8 @@ namespace UnityEngine.EventSystems
 		{
 			if (target == null || !target.activeInHierarchy) return false;
 			var handlers = target.components.OfType<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
-			foreach (var h in handlers) functor(h, eventData);
+			// as Unity does, a handler's exception is logged and the other handlers still run
+			foreach (var h in handlers) try { functor(h, eventData); } catch (Exception e) { Debug.LogException(e); }
 			return handlers.Count > 0;
 		}
 	}
