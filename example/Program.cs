@@ -72,6 +72,7 @@ public static class Program
 				case "wait": EngineHost.Step(int.Parse(parts[1])); break;
 				case "key": EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), parts[1])); EngineHost.Step(5); break;
 				case "screen": PrintScreen(); break;
+				case "dbg": foreach (var g in EngineHost.Objects.Where(g => g.activeInHierarchy && g.GetComponents<Collider2D>().Length > 0)) Console.WriteLine("> dbg " + PathOf(g.transform) + " " + g.transform.position); break;
 				case "pause": EngineHost.Pause(true); break;
 				case "resume": EngineHost.Pause(false); EngineHost.Step(); break;
 				case "quit": EngineHost.Quit(); PrintScreen(); break;
@@ -99,8 +100,10 @@ public static class Program
 		if (EngineHost.OpenedUrls.Count > 0) Console.WriteLine("> url: " + EngineHost.OpenedUrls.Last());
 		var music = UnityEngine.Object.FindObjectsOfType<BGMManager>().Select(b => b.audioSource).FirstOrDefault(a => a != null && a.isPlaying);
 		Console.WriteLine("> music: " + (music != null ? music.clip.name : "none"));
-		foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && !c.isTrigger && Camera.main != null))
+		foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && Camera.main != null))
 		{
+			var up = c.transform.parent?.GetComponents<Collider2D>().FirstOrDefault(u => u.enabled);
+			if (up != null && up.bounds.center == c.bounds.center) continue;	// a part of the target above it
 			var p = Camera.main.WorldToScreenPoint(c.bounds.center);
 			if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) Console.WriteLine($"> tap target: {PathOf(c.transform)} at {p.x:0},{p.y:0}");
 		}
