@@ -72,7 +72,6 @@ public static class Program
 				case "wait": EngineHost.Step(int.Parse(parts[1])); break;
 				case "key": EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), parts[1])); EngineHost.Step(5); break;
 				case "screen": PrintScreen(); break;
-				case "dbg": foreach (var g in EngineHost.Objects.Where(g => g.activeInHierarchy && g.GetComponents<Collider2D>().Length > 0)) Console.WriteLine("> dbg " + PathOf(g.transform) + " " + g.transform.position); break;
 				case "pause": EngineHost.Pause(true); break;
 				case "resume": EngineHost.Pause(false); EngineHost.Step(); break;
 				case "quit": EngineHost.Quit(); PrintScreen(); break;
