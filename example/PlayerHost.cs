@@ -314,8 +314,8 @@ public static class PlayerHost
 		UnityEngine.Object.DestroyImmediate(gm.ClearFarmBackButton);
 		gm.ClearFarmBackButton = Child(clear, "FarmBackButton");
 		gm.ClearFarmBackButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gm.Change);
-		// one canvas draws the battle's buttons (footer menu, pause, speed, spirit skill), over them the can't-tap panel, then the
-		// game-over and clear views
+		// the battle's UI is drawn in this order: its buttons (footer menu, pause, speed, spirit skill), over them the can't-tap
+		// panel, then the game-over and clear views
 		foreach (var g in new[] { GameObject.Find("FooterMenu"), GameObject.Find("Canvas") }) g.transform.SetParent(gm.transform, false);
 		foreach (var g in new[] { Panel(Get<GameObject>(gm, "CantTapView")), over, clear }) g.transform.SetAsLastSibling();
 	}
