@@ -579,6 +579,7 @@ public static class PlayerHost
 			prefab.transform.Find("UnreadIcon"); // shown until the news is read
 		}
 		if (path == "Scenes/Farm/Present/PresentPopUpView") On(prefab, "Mask/ContentPanel/CloseButton", prefab.AddComponent<PresentBoxPopUpGenerator>().OnClickCloseButton);
+		if (path == "Scenes/Farm/LoginBonus/LoginBonusPopUp") for (int d = 1; d <= 7; d++) Child(prefab, "BackPanel/Item/Day" + d + "/AlreadyMark").AddComponent<UnityEngine.UI.Image>(); // the day's stamp
 		if (path == "Scenes/Farm/Present/PresentBar") On(prefab, "", prefab.AddComponent<PresentBar>().OnClick);
 		// farm plots and spirits: colliders for taps (a plot 1.4 x 1 before the farm's scale-down; a spirit and its speech bubble)
 		if (path == "Scenes/Farm/Prefabs/FarmButton0_0" || path == "Scenes/Farm/Prefabs/WasteLand")

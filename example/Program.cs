@@ -10,7 +10,7 @@
 //                   first on the UI object at PATH if given (a seed button, then over the plots)
 //   wait N          step N frames
 //   key K           press the key K (a KeyCode name) for a few frames
-//   screen          print the active scene, the open popups, the texts shown, the ads on screen, the notifications set,
+//   screen          print the active scene, the open popups and their images, the texts shown, the ads on screen, the notifications set,
 //                   the URL last opened, the music playing (or none) and the shown world objects that take taps (their pixel)
 //   pause / resume  the home button and the return to the game; quit: the game is closed (then screen)
 using System;
@@ -88,7 +88,10 @@ public static class Program
 	{
 		Console.WriteLine("> scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		foreach (var g in EngineHost.Objects.Where(g => g.activeInHierarchy && g.transform.parent == null && g.name.IndexOf("popup", StringComparison.OrdinalIgnoreCase) >= 0))
+		{
 			Console.WriteLine("> popup: " + PathOf(g.transform));
+			foreach (var i in g.GetComponentsInChildren<Image>().Where(i => i.gameObject.activeInHierarchy)) Console.WriteLine("> image: " + PathOf(i.transform) + (i.sprite != null ? " = " + i.sprite.name : ""));
+		}
 		foreach (var g in EngineHost.Objects.Where(g => g.activeInHierarchy))
 		{
 			var text = g.GetComponents<Text>().FirstOrDefault()?.text ?? g.GetComponents<TextMesh>().FirstOrDefault()?.text;
