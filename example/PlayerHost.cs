@@ -391,9 +391,7 @@ public static class PlayerHost
 	{
 		int at = path.LastIndexOf('#');
 		if (at < 0 || !int.TryParse(path.Substring(at + 1), out int n)) return EngineHost.Find(path);
-		Func<Transform, string> pathOf = null;
-		pathOf = t => t == null ? "" : pathOf(t.parent) + "/" + t.name;
-		return EngineHost.Objects.Where(g => g.activeInHierarchy && pathOf(g.transform).EndsWith("/" + path.Substring(0, at).TrimStart('/'))).ElementAtOrDefault(n - 1);
+		return EngineHost.FindAll(path.Substring(0, at)).Where(g => g.activeInHierarchy).ElementAtOrDefault(n - 1);
 	}
 
 	/// <summary>Puts a finger down on the object at the path (down) or lifts it (up): its pointer-down or pointer-up handlers.</summary>

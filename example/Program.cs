@@ -102,11 +102,12 @@ public static class Program
 		if (EngineHost.OpenedUrls.Count > 0) Console.WriteLine("> url: " + EngineHost.OpenedUrls.Last());
 		var music = UnityEngine.Object.FindObjectsOfType<BGMManager>().Select(b => b.audioSource).FirstOrDefault(a => a != null && a.isPlaying);
 		Console.WriteLine("> music: " + (music != null ? music.clip.name : "none"));
-		foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && Camera.main != null))
+		var cam = Camera.main;
+		foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && cam != null))
 		{
 			var up = c.transform.parent?.GetComponents<Collider2D>().FirstOrDefault(u => u.enabled);
 			if (up != null && up.bounds.center == c.bounds.center) continue;	// a part of the target above it
-			var p = Camera.main.WorldToScreenPoint(c.bounds.center);
+			var p = cam.WorldToScreenPoint(c.bounds.center);
 			if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) Console.WriteLine($"> tap target: {PathOf(c.transform)} at {p.x:0},{p.y:0}");
 		}
 	}

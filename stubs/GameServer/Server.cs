@@ -330,9 +330,9 @@ namespace GameServer
 		/// --data keeps the state in FILE, --days sets the server's clock N whole days ahead.</summary>
 		public static void Main(string[] args)
 		{
-			int at = Array.IndexOf(args, "--days"), days = at >= 0 ? int.Parse(args[at + 1]) : 0;
-			at = Array.IndexOf(args, "--data");
-			var s = new Server { Maintenance = args.Contains("--maintenance"), OldVersion = args.Contains("--old-version"), DataFile = at >= 0 ? args[at + 1] : null,
+			string Option(string name) { int at = Array.IndexOf(args, name); return at >= 0 ? args[at + 1] : null; }
+			int days = int.Parse(Option("--days") ?? "0");
+			var s = new Server { Maintenance = args.Contains("--maintenance"), OldVersion = args.Contains("--old-version"), DataFile = Option("--data"),
 				Now = () => DateTime.Now.AddDays(days) };
 			s.Start(args.Length > 0 && int.TryParse(args[0], out int p) ? p : 0);
 			Console.WriteLine(s.BaseUrl);

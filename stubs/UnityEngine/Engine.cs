@@ -243,7 +243,7 @@ namespace UnityEngine
 			return !rooted || t == null;
 		}
 
-		static List<GameObject> Matches(string[] parts, bool rooted) =>
+		internal static List<GameObject> Matches(string[] parts, bool rooted) =>
 			objects.Where(g => !g.destroyed && g.name == parts[parts.Length - 1] && PathMatches(g, parts, rooted)).ToList();
 
 		internal static GameObject FindPath(string path)

@@ -113,6 +113,12 @@ namespace UnityEngine
 			bool p = PlaceholderScene; PlaceholderScene = false;
 			try { return Engine.FindPath(path); } finally { PlaceholderScene = p; }
 		}
+		/// <summary>Every live object at the path, matched as GameObject.Find matches it, in scene order.</summary>
+		public static List<GameObject> FindAll(string path)
+		{
+			var parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+			return parts.Length == 0 ? new List<GameObject>() : Engine.Matches(parts, path.StartsWith("/"));
+		}
 		/// <summary>What a finger on go lands on, as the event system's raycast finds the topmost graphic: a shown panel drawn
 		/// after go (later in the hierarchy, roots in scene order) whose Graphic blocks raycasts (no CanvasGroup above with
 		/// blocksRaycasts off) and whose RectTransform is stretched over its parent (anchors 0 to 1) covers what lies in that
