@@ -77,7 +77,9 @@ public static class PlayerHost
 			var bird = GameObject.Find("SceneObjects/SNSCharacter");
 			bird.transform.position = new Vector3(2, -3.8f, 0);
 			bird.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
-			bird.AddComponent<SNSCharacter>().SNSPopUpPrefab.name = "SNSPopUp";
+			var sns = bird.AddComponent<SNSCharacter>().SNSPopUpPrefab;
+			sns.name = "SNSPopUp";
+			Backdrop(sns);
 			// the farm's news box, present box and login bonus buttons
 			Wire("Canvas/UIManager/MessageBox", GameObject.Find("Canvas/UIManager/MessageBox").GetComponent<MessageBoxPopUp>().showPopUp);
 			Wire("Canvas/UIManager/PresentBox", GameObject.Find("Canvas/UIManager/PresentBox").GetComponent<PresentBoxPopUp>().OnClickPresentButton);
@@ -180,10 +182,14 @@ public static class PlayerHost
 		if (scene == "SHOP")
 		{
 			// a shop page holds two shelves; an item shows its name on its button
-			var page = managers.GetComponent<ShopManager>().CategoryObjectPrefab.AddComponent<ShopCategoryGroup>();
+			var shop = managers.GetComponent<ShopManager>();
+			var page = shop.CategoryObjectPrefab.AddComponent<ShopCategoryGroup>();
 			page.tanaObjects = new[] { page.transform.Find("Tana0").gameObject, page.transform.Find("Tana1").gameObject };
 			var item = page.itemPrefab.AddComponent<ShopItem>();
 			item.itemName.transform.SetParent(item.itemButton.transform, false);
+			// the buy popup's panel is a prefab asset, a template shown nowhere; its copy in the popup shows
+			UnityEngine.Object.DestroyImmediate(shop.buyPopupPrefab);
+			shop.buyPopupPrefab = Resources.Load<GameObject>("Scenes/Shop/BuyPopup");
 		}
 	}
 
@@ -394,30 +400,33 @@ public static class PlayerHost
 		return EngineHost.FindAll(path.Substring(0, at)).Where(g => g.activeInHierarchy).ElementAtOrDefault(n - 1);
 	}
 
-	/// <summary>Puts a finger down on the object at the path (down) or lifts it (up): its pointer-down or pointer-up handlers.</summary>
+	/// <summary>Puts a finger down on the object at the path (down) or lifts it (up): its pointer-down or pointer-up handlers.
+	/// What covers the object takes the finger's down; the lift goes to the object the finger went down on.</summary>
 	public static bool Press(string path, bool down)
 	{
 		var go = Find(path);
-		if (go != null) go = EngineHost.Hit(go);
+		if (go != null && down) go = EngineHost.Hit(go);
 		var d = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerPress = go };
 		return go != null && (down ? UnityEngine.EventSystems.ExecuteEvents.Execute(go, d, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler)
 			: UnityEngine.EventSystems.ExecuteEvents.Execute(go, d, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler));
 	}
 
 	/// <summary>Presses the object at the path (as GameObject.Find names it) or, failing that, the button whose label
-	/// shows that text, as a finger on the phone would. False when nothing there takes the press.</summary>
+	/// shows that text (of several, one that nothing covers), as a finger on the phone would. False when nothing there takes the press.</summary>
 	public static bool Click(string pathOrLabel)
 	{
 		var go = Find(pathOrLabel);
 		if (go == null)
 		{
+			var buttons = new List<GameObject>();
 			foreach (var g in EngineHost.Objects)
 			{
 				if (!g.activeInHierarchy || g.GetComponents<UnityEngine.UI.Text>().FirstOrDefault()?.text != pathOrLabel) continue;
-				for (var t = g.transform; t != null && go == null; t = t.parent)
-					if (t.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>().Length > 0) go = t.gameObject;
-				if (go != null) break;
+				var t = g.transform;
+				while (t != null && t.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>().Length == 0) t = t.parent;
+				if (t != null) buttons.Add(t.gameObject);
 			}
+			go = buttons.FirstOrDefault(b => EngineHost.Hit(b) == b) ?? buttons.FirstOrDefault();
 		}
 		return go != null && EngineHost.Click(go);
 	}
@@ -452,6 +461,9 @@ public static class PlayerHost
 		if (path == "Common/Popup/Button/RedButton" || path == "Common/Popup/Button/BlueButton")
 			prefab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(prefab.AddComponent<PopupButton>().TapButton);
 		if (path == "Common/Popup/PopUpView") On(prefab, "closeButtonView", prefab.AddComponent<PopUpMenu>().onClose); // the × closes the popup
+		if (path == "Common/Popup/PopupGrayBack") Panel(prefab); // a CommonPopup's backdrop: it takes the finger from all that lies under the popup
+		if (Popups.Contains(path)) Backdrop(prefab);
+		if (path == "Common/Tutorial/Finger_UIVersion_Two") Child(prefab, "FingerPanel").AddComponent<RectTransform>(); // a UI panel, placed where the finger points
 		SocialPrefabData(path, prefab);
 		if (path == "Scenes/Action_Select/Prefab/RegionCard" || path == "Scenes/Action_Select/Prefab/StageCard")
 		{
@@ -591,6 +603,13 @@ public static class PlayerHost
 			bubble.AddComponent<BoxCollider2D>();
 		}
 	}
+
+	/// <summary>The popups opened over a scene that lay no gray back of their own (those that do are CommonPopups).</summary>
+	static readonly string[] Popups = { "Scenes/Menu/Ranking/RankingPopupView", "Scenes/Menu/Profile/FriendProfilePopupView", "Scenes/Farm/LoginBonus/LoginBonusPopUp",
+		"Scenes/Farm/FriendRequest/FriendRequestPopUpView", "Scenes/Shop/NewPurchaseShopPopUpView", "Scenes/Characters/SkillDescriptionPopUp", "Scenes/Title/MaintenancePopUp", "Scenes/Title/VersionPopUp" };
+
+	/// <summary>A backdrop under the popup's contents, stretched over the popup: over a scene it takes the finger from all under it.</summary>
+	static void Backdrop(GameObject popup) => Panel(Child(popup, "Backdrop")).transform.SetAsFirstSibling();
 
 	/// <summary>Prefab data of the ranking, profile and friend popups.</summary>
 	static void SocialPrefabData(string path, GameObject prefab)

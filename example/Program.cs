@@ -103,6 +103,11 @@ public static class Program
 		var music = UnityEngine.Object.FindObjectsOfType<BGMManager>().Select(b => b.audioSource).FirstOrDefault(a => a != null && a.isPlaying);
 		Console.WriteLine("> music: " + (music != null ? music.clip.name : "none"));
 		var cam = Camera.main;
+		foreach (var f in EngineHost.Objects.Where(g => g.activeInHierarchy && g.transform.parent == null && g.name.StartsWith("Finger") && cam != null))
+		{
+			var p = cam.WorldToScreenPoint((f.name.StartsWith("Finger_UIVersion") ? f.transform.Find("FingerPanel") : f.transform).position);
+			Console.WriteLine($"> finger: {PathOf(f.transform)} at {p.x:0},{p.y:0}");	// the tutorial's pointer
+		}
 		foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && cam != null))
 		{
 			var up = c.transform.parent?.GetComponents<Collider2D>().FirstOrDefault(u => u.enabled);

@@ -6,10 +6,11 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 port=${PORT:-8642}
 data=${PLAYER_DATA:-${TMPDIR:-/tmp}/player}
-mkdir -p "$(dirname "$data")"
+server_data=${GAME_SERVER_DATA:-$(dirname "$data")/game-server.json}
+mkdir -p "$(dirname "$data")" "$(dirname "$server_data")"
 dotnet build example/Player.csproj -v q -nologo >/dev/null
 dotnet build stubs/GameServer/GameServer.csproj -v q -nologo >/dev/null
-dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "$port" --data "${GAME_SERVER_DATA:-$(dirname "$data")/game-server.json}" \
+dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "$port" --data "$server_data" \
 	--days "${GAME_SERVER_DAYS:-0}" >/dev/null &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT

@@ -205,6 +205,12 @@ public class ActionTests
 		Assert.True(PlayerHost.Click("Canvas/PauseButton"));
 		EngineHost.Step(10);
 		Assert.Equal("一時停止中です。", PopupText());
+		// the popup's backdrop takes the finger: no dish is sent, no second pause popup opens
+		int sent = gm.foodList.Count;
+		SendDishes();
+		PlayerHost.Click("Canvas/PauseButton");
+		EngineHost.Step(10);
+		Assert.Equal((sent, 1), (gm.foodList.Count, UnityEngine.Object.FindObjectsOfType<PopUpMenu>().Length));
 		var (timer, y) = (Text("SceneObjects/Managers/SceneManager/timerView"), food.position.y);
 		EngineHost.Step(60);
 		Assert.Equal((timer, y), (Text("SceneObjects/Managers/SceneManager/timerView"), food.position.y));
@@ -284,7 +290,7 @@ public class ActionTests
 		Assert.NotNull(LocalSaveManager.GetData<LocalSaveRecipe>().GetRecipeBase("CFR00401"));
 		Assert.NotNull(LocalSaveManager.GetData<LocalSaveSpirit>().GetSpiritBase("CSP00005"));
 		Assert.True(PlayerHost.Click("はい"));
-		EngineHost.Step(10);
+		EngineHost.Step(20);
 		Assert.Equal("210", Text("SceneObjects/Managers/SceneManager/StageClearView/scoreTextView"));
 		var items = GameObject.Find("SceneObjects/Managers/SceneManager/StageClearView/itemListView").GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
 		Assert.Contains("鍬×1", items);
@@ -302,7 +308,7 @@ public class ActionTests
 		var gm = Battle("AST10010", "CSP00009", "CFR00101", "CFR00201", "CFR00301");
 		FightToTheEnd(gm);
 		Assert.True(PlayerHost.Click("はい"));	// the new spirit
-		EngineHost.Step(10);
+		EngineHost.Step(20);
 		Assert.True(PlayerHost.Click("SceneObjects/Managers/SceneManager/StageClearView/FarmBackButton"));
 		EngineHost.Step(60);
 		Assert.Equal("ENDING", SceneManager.GetActiveScene().name);
@@ -344,6 +350,8 @@ public class ActionTests
 		Assert.Equal("小判が足りません。", PopupText());	// the second
 		Assert.True(PlayerHost.Click("小判ショップ"));
 		EngineHost.Step(30);
+		Assert.True(PlayerHost.Click("NewPurchaseShopPopUpView(Clone)/CloseButton"));
+		EngineHost.Step();
 		Assert.True(PlayerHost.Click("SceneObjects/Managers/SceneManager/GameOverView/RetireButton"));
 		EngineHost.Step(60);
 		Assert.Equal("FARM", SceneManager.GetActiveScene().name);

@@ -43,6 +43,8 @@ public class DebugToolTests
 		PlayerHost.Click("Canvas/Debug/Config");
 		EngineHost.Step(5);
 		Assert.NotNull(Object.FindObjectOfType<ConfigPopUp>());
+		PlayerHost.Click("ConfigPopUpView(Clone)/Mask/ContentPanel/CancelButton");
+		EngineHost.Step(30);
 
 		// key B adds the test gifts once per press, however long the key is held
 		EngineHost.Key(KeyCode.B, frames: 4);
@@ -58,9 +60,9 @@ public class DebugToolTests
 		Reload();
 		Assert.Equal(57, LocalSaveManager.GetData<LocalSaveStage>().ScoreData.Count);
 
-		// the finger cursor, which the screen does not list
+		// the finger cursor, where the debug button points it (world units)
 		Assert.True(PlayerHost.Click("Canvas/Debug/Finger"));
-		Assert.NotNull(EngineHost.Find("Finger_UIVersion_Two(Clone)"));
+		Assert.Equal(new Vector3(0, -3, 0), EngineHost.Find("Finger_UIVersion_Two(Clone)/FingerPanel").transform.position);
 		Assert.True(PlayerHost.Click("Canvas/Debug/DestroyFinger"));
 		EngineHost.Step();
 		Assert.Null(EngineHost.Find("Finger_UIVersion_Two(Clone)"));

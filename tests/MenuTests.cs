@@ -66,7 +66,7 @@ public class MenuTests
 	{
 		Harness.Fresh(withServer: true);
 		Harness.NewUser("たろう");
-		Harness.Load("FARM", 30);
+		Farm.Enter();
 		Assert.True(PlayerHost.Click("Header/MenuButton"));
 		Assert.True(PlayerHost.Click("Footer/toCharactersButton"));
 		EngineHost.Step(60);

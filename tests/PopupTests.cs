@@ -121,7 +121,7 @@ public class PresentTests
 		// one: a spirit present is granted on the phone
 		Assert.True(EngineHost.Click(spirit.gameObject));
 		EngineHost.Step(30);
-		Menus.Tap("はい");
+		Menus.Tap("はい"); Menus.Tap("とじる");
 		Assert.Equal(2007, Amount("IBE00003"));
 		Assert.Equal("2007", Menus.Text("Header/coffeeAmountTextObject"));
 		Assert.Equal(2, Bars().Count);
@@ -149,11 +149,11 @@ public class PresentTests
 		Menus.Tap("Canvas/UIManager/PresentBox");
 		Assert.True(EngineHost.Click(Bars().Single(b => Bar(b, "PresentAmount") == "×50").gameObject));
 		EngineHost.Step(30);
-		Menus.Tap("はい");
+		Menus.Tap("はい"); Menus.Tap("とじる");
 		Assert.Equal(new[] { 80, 1 }, LocalSaveManager.GetData<LocalSavePresent>().localPresentList.Select(p => p.item_count));
 		Assert.True(EngineHost.Click(Bars().Single(b => Bar(b, "PresentKind") == "はなこさんから").gameObject));
 		EngineHost.Step(30);
-		Menus.Tap("はい");
+		Menus.Tap("はい"); Menus.Tap("とじる");
 		Assert.Equal(3, Amount("IGU00002"));
 		Assert.DoesNotContain("IGU00002", OnServer());
 		// the spirit's short-lived present runs out: the box is built anew from what is left

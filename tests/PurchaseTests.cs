@@ -92,8 +92,8 @@ public class PurchaseTests : System.IDisposable
 
 		Leave("GPA.2");
 		OpenKobanShop();
-		TapProduct(0, "以前に購入したアイテムを取得しました。");
-		Assert.Contains("アイテムの購入が\n完了しました。", ShopTests.Popups());
+		TapProduct(0, "アイテムの購入が\n完了しました。");
+		Assert.Contains("以前に購入したアイテムを取得しました。", ShopTests.Popups());
 		Assert.True(PlayerHost.Click("閉じる"));
 		EngineHost.Step(40);
 		Assert.Equal(10, Charged());

@@ -60,6 +60,7 @@ public class RankingTests
 
 		Click(View + "HelpButton");
 		Assert.Contains("ランキングについて", Text("MessageDetailPopUpView/Mask/ContentPanel/Message/MessageDetailView/Content/MessageDetailText"));
+		Click("MessageDetailPopUpView/closeButtonView");
 		Click(View + "CloseButton");
 		Assert.False(Harness.Shown("RankingPopupView(Clone)"));
 	}

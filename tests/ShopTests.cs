@@ -49,6 +49,7 @@ public class ShopTests
 		EngineHost.Step(20);
 
 		Assert.Contains("購入しました。", Popups());
+		Assert.Single(Object.FindObjectsOfType<Text>().Where(t => t.text == "ぜんざい"));	// the shelf's; the buy popup's template shows nowhere
 		LocalSaveManager.Reset();
 		LocalSaveManager.Load();
 		Assert.Equal(0, LocalSaveManager.GetData<LocalSaveUser>().FreeKoban);

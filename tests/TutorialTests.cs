@@ -69,7 +69,7 @@ public class TutorialTests
 		Harness.Fresh(withServer: true);
 		Harness.NewUser("しんじん");
 		Random.InitState(1);
-		Harness.Load("FARM", 300);
+		Farm.Enter();
 		Assert.Equal(new[] { "ようこそ！まずは畑の使い方を説明します。", "豆を植える" }, Read(2));
 		Assert.Equal(TutorialStep.Farm_Action_PlantBean, TutorialManager.GetTutorialStep());
 		Assert.True(Finger);
@@ -122,6 +122,7 @@ public class TutorialTests
 		Assert.True(PlayerHost.Click("はい"));	// the new spirit
 		Assert.Equal(new[] { "クリアおめでとう！", "報酬を手に入れました。" }, Read(2));
 		Assert.Equal(TutorialStep.Farm_Explain_StrengthSeed, Saved);
+		EngineHost.Step(20);
 		Assert.True(PlayerHost.Click("SceneObjects/Managers/SceneManager/StageClearView/FarmBackButton"));
 		EngineHost.Step(300);
 
@@ -159,6 +160,7 @@ public class TutorialTests
 		PlayerHost.Press("Canvas/PowerUp/BeanButtons/DaizuButton", false);
 		Assert.True(PlayerHost.Click("OK"));
 		Assert.Equal(new[] { "バトルの精霊", "畑の精霊", "精霊をどんどん育てましょう。" }, Read(3));
+		EngineHost.Step(20);
 		Go("toFarmButton");
 		Assert.Equal(("FARM", TutorialStep.Farm_Explain_FarmObject), (Scene, Saved));
 		Assert.Equal(new[] { "畑にあるものを紹介します。", "小屋", "行商猫", "屋台", "SNS鳥", "掲示板", "精霊", "説明は以上です。楽しんでね！" }, Read(8));
@@ -171,7 +173,7 @@ public class TutorialTests
 	{
 		Harness.Fresh(withServer: true);
 		Harness.NewUser("しんじん");
-		Harness.Load("FARM", 300);
+		Farm.Enter();
 		Read(2);
 		foreach (var b in new[] { "toRecipeButton", "toShopButton", "toStageSelectButton", "toCharactersButton" }) Go(b, 60);
 		// only the plot the finger points at opens the seeds (the finger moves on to the seed); the hut does not lead to the recipes

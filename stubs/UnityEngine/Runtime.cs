@@ -122,7 +122,7 @@ namespace UnityEngine
 		/// <summary>What a finger on go lands on, as the event system's raycast finds the topmost graphic: a shown panel drawn
 		/// after go (later in the hierarchy, roots in scene order) whose Graphic blocks raycasts (no CanvasGroup above with
 		/// blocksRaycasts off) and whose RectTransform is stretched over its parent (anchors 0 to 1) covers what lies in that
-		/// parent; else go.</summary>
+		/// parent, or the whole screen when that parent is a root (a popup's backdrop); else go.</summary>
 		public static GameObject Hit(GameObject go)
 		{
 			var drawn = new List<GameObject>();
@@ -132,7 +132,7 @@ namespace UnityEngine
 				var c = drawn[i];
 				if (!c.activeInHierarchy || !(c.transform is RectTransform r) || r.anchorMin != Vector2.zero || r.anchorMax != Vector2.one) continue;
 				if (!c.GetComponents<UI.Graphic>().Any(g => g.enabled) || c.GetComponentsInParent<CanvasGroup>().Any(g => !g.blocksRaycasts)) continue;
-				if (r.parent == null || go.GetComponentsInParent<Transform>().Contains(r.parent)) return c;
+				if (r.parent?.parent == null || go.GetComponentsInParent<Transform>().Contains(r.parent)) return c;
 			}
 			return go;
 		}
