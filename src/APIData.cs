@@ -47,8 +47,7 @@ public abstract class APIData
 			dic["auth_code"] = authCode;
 			Debug.Log("API通信用データAuth_Code：Keys:" + dic.Keys + " Values:" + dic.Values);
 
-			// GetVersion always takes the Android path, so on other platforms the JNI calls run
-			// too.
+			// GetVersion takes the Android path only on Android.
 			string VersionId = GetVersion();
 			dic["version_id"] = VersionId;
 			Debug.Log("バージョン：" + VersionId);
@@ -154,9 +153,8 @@ public abstract class APIData
 		bool timeoutFlag = false;
 		//リクエストを送ってからタイムアウト判定を行う。通常トラフィック遅延などでRequest送信に100ミリ秒くらい時間が掛かる事がある
 		var coroutine = IsTimeOut(request, TimeOutCallback, () => timeoutFlag = true);
-		// IsTimeOut is advanced only once, so its whole wait loop runs within this single step, in
-		// the same frame.
-		yield return coroutine.MoveNext();
+		// IsTimeOut is run as a nested coroutine, checking once per frame.
+		yield return coroutine;
 
 		if (timeoutFlag)
 		{
@@ -188,7 +186,7 @@ public abstract class APIData
 	}
 
 	/// <summary>
-	/// Loops on isDone without yielding and gives up after 10 real seconds, calling both actions in
+	/// Waits on isDone once per frame and gives up after 10 real seconds, calling both actions in
 	/// turn.
 	/// </summary>
 	private IEnumerator IsTimeOut(UnityWebRequest sendData, UnityAction TimeOutAction, UnityAction TimeoutResultAction)
@@ -206,6 +204,7 @@ public abstract class APIData
 				TimeoutResultAction();
 				yield break;
 			}
+			yield return null;
 		}
 
 		Debug.Log("IsTimeOut 成功:" + diffTime);
@@ -229,7 +228,7 @@ public abstract class APIData
 	{
 		string version = string.Empty;
 
-		version = GetAppVersionName_Android();
+		version = Application.platform == RuntimePlatform.Android ? GetAppVersionName_Android() : Application.version;
 
 		return version;
 	}

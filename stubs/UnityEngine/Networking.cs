@@ -1,6 +1,6 @@
 // Stand-in for Unity's web requests (UnityWebRequest, WWWForm, DownloadHandlerBuffer, WWW), JsonUtility and the
 // AndroidJavaClass/AndroidJavaObject bridge.
-// Web requests are real HTTP, sent when the request is sent (they are done before the next frame). EngineHost.Redirects
+// Web requests are real HTTP, sent when the request is sent (done from the next frame on). EngineHost.Redirects
 // maps an address that the scripts name to another (the server stand-in on 127.0.0.1). WWW also reads file URLs and paths.
 // JsonUtility follows Unity's rules through Newtonsoft.Json: public and [SerializeField] fields only, nested serializable
 // objects, lists and arrays never null, missing strings "".
@@ -209,7 +209,9 @@ namespace UnityEngine.Networking
 		public int timeout { get; set; }
 		public long responseCode { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get; private set; }
+		int sentFrame = -1;
+		/// <summary>As on a phone, a request is never done in the frame it was sent in.</summary>
+		public bool isDone => sentFrame >= 0 && Engine.frame > sentFrame;
 		public bool isNetworkError => error != null && responseCode == 0;
 		[Obsolete] public bool isError => isNetworkError;
 		readonly Dictionary<string, string> headers = new Dictionary<string, string>();
@@ -247,7 +249,7 @@ namespace UnityEngine.Networking
 			var r = Fetch(url, body, timeout, headers);
 			responseCode = r.code; error = r.error;
 			if (downloadHandler != null) { downloadHandler.body = r.body; downloadHandler.isDone = true; }
-			isDone = true;
+			sentFrame = Engine.frame;
 			return new UnityWebRequestAsyncOperation { webRequest = this };
 		}
 		[Obsolete] public AsyncOperation Send() => SendWebRequest();
