@@ -624,9 +624,9 @@ public class ActionGameManager : SceneCommon
         }
 
         float startValue = hitPointBar.value;
-        // The bar tweens from its current shown value, so hits that land during a tween are
-        // measured from a value partway through the slide.
-        iTween.ValueTo(hitPointBar.gameObject, iTween.Hash("from", startValue, "to", startValue - damage, "time", 0.8, "islocal", true, "easeType", iTween.EaseType.linear, "onupdatetarget", this.gameObject, "onupdate", "OnMoveHPBar"));
+        // The bar tweens from its current shown value to the real hit points, so hits that land
+        // during a tween still end on the right value.
+        iTween.ValueTo(hitPointBar.gameObject, iTween.Hash("from", startValue, "to", hitPoint, "time", 0.8, "islocal", true, "easeType", iTween.EaseType.linear, "onupdatetarget", this.gameObject, "onupdate", "OnMoveHPBar"));
     }
     public void OnMoveHPBar(float value)
     {
