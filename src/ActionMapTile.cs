@@ -100,9 +100,9 @@ public class ActionMapTile : MonoBehaviour
 					this.loadType = "load_left";
 				}
 	    		
-	    		float sizeX = this.spRenderer.bounds.size.x;					//xの大きさ
-	    		float sizeY = this.spRenderer.bounds.size.y;					//yの大きさ
-	    		// Dividing by the sprite's current bounds makes the tile tileSize world units
+	    		float sizeX = this.spRenderer.bounds.size.x / this.transform.localScale.x;					//xの大きさ
+	    		float sizeY = this.spRenderer.bounds.size.y / this.transform.localScale.y;					//yの大きさ
+	    		// Dividing by the sprite's unscaled bounds makes the tile tileSize world units
 	    		// wide, e.g. bounds 2.5 and tileSize 2 gives scale 0.8.
 	    		float normalizeX = scale / sizeX;						//size = 1に正規化
 	    		float normalizeY = scale / sizeY;						//size = 1に正規化
