@@ -79,9 +79,10 @@ public class BeanMotion : MonoBehaviour
 
         for ( int i = 0 ; i <= moveLong ; i++ )
         {
-            // The gap between the current and first-read end point x is added each frame so the
+            // The gap between the current and last-read end point x is added each frame so the
             // flight shifts along with horizontal camera movement.
             cameraChangePos     = endPointObject.transform.position.x - BeanEndPoint.x;
+            BeanEndPoint.x      = endPointObject.transform.position.x;
             transform.position  = new Vector3( transform.position.x + deltaVelocity.x + cameraChangePos , transform.position.y + yMoveSpeed , transform.position.z );
             yMoveSpeed          = yMoveSpeed + deltaVelocity.y * 500;
 
