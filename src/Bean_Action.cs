@@ -57,7 +57,7 @@ public class Bean_Action : BaseAnimation
         {
             // The object is hidden rather than letting the scale go below zero, where the sprite
             // would flip.
-            if (transform.localScale.x - speed < 0)
+            if (transform.localScale.x - speed < 0 || transform.localScale.y - (speed * 1.5f) < 0)
             {
                 gameObject.SetActive(false);
                 yield break;
