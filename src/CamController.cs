@@ -379,6 +379,7 @@ public class CamController : MonoBehaviour {
             // The Began branch converts twice, since GetTouchPos already returns world
             // coordinates.
             startPos = Camera.main.ScreenToWorldPoint(GetTouchPos());
+            endPos = startPos;
             mouseUpFlag = false;
             frameCount = 0;
         }
@@ -421,7 +422,7 @@ public class CamController : MonoBehaviour {
                 transform.localPosition = cameraPos;
             }
             // 右端にきた時
-            else if (swipeRange * 0.5f > leftEndX - cameraSpaceMin)
+            else if (swipeRange * 0.5f < cameraSpaceMin - leftEndX)
             {
                 cameraPos.x = cameraSpaceMin + (rightEndX - leftEndX) / 2;
                 transform.localPosition = cameraPos;
