@@ -889,7 +889,7 @@ public class CardController : MonoBehaviour {
 			}
 
 			//余りの部分は表示
-			for (; index < max; index++) 
+			for (index++; index < max; index++) 
 			{
 				miasmaList.GetChild (index).gameObject.SetActive (true);
 			}
