@@ -210,8 +210,8 @@ public class FarmChara_Motion : BaseFarmObject
         }
         else if (isAddPresentChara)
         {
-            m_walkVector = Random.Range(0, 4);
-            // Range 0 to 3 gives states 10 to 13, which overlap the watering states. The base loop
+            m_walkVector = Random.Range(0, 2);
+            // Range 0 to 1 gives states 10 and 11, which share values with the watering states. The base loop
             // has no case for them and destroys the spirit.
             SetState((int)FarmCharaState.ADD_PRESENT_LEFT + m_walkVector);
             m_sprStdRoot.AnimationPlay((int)FarmCharaState.ADD_PRESENT_LEFT + m_walkVector, 0, 0, 1.0f, Script_SpriteStudio_Root.PlayStyle.NO_CHANGE, "", int.MinValue, "", int.MaxValue);
