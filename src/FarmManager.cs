@@ -115,9 +115,9 @@ public class FarmManager : SceneCommon {
 
         // タッチした位置のColliderを取得する
         Collider2D col = Physics2D.OverlapPoint(touchPosition);
-        // A finished plot under the finger switches straight to harvest mode, even without a tap
-        // starting on it.
-        if (col != null)
+        // A finished plot under the finger switches straight to harvest mode once a field tap has
+        // been accepted.
+        if (col != null && m_plantHarvestKey && touchPhase != GodPhase.None)
         {
             if(col.gameObject.GetComponent<BaseFarmObject>() != null){
 			    if (col.gameObject.GetComponent<BaseFarmObject>().getFieldType() == Field_Define.FIELD_TYPE.FIELD_FARM)
@@ -474,11 +474,6 @@ public class FarmManager : SceneCommon {
     void KeepSwipe()
     {
 		if (isKeepSwipe) {
-
-			// Resetting the last cell every frame means the same plot can be planted or harvested
-			// again on every moving frame while the finger stays on it.
-			m_farmData.lastTouchFieldPos[0] = -1;
-			m_farmData.lastTouchFieldPos[1] = -1;
 			
 			if (Application.isEditor) {
 				// プレイするときの処理
@@ -563,6 +558,8 @@ public class FarmManager : SceneCommon {
         // タッチフィールド位置、範囲を初期化
         m_farmData.touchFieldPos[0] = -1;
         m_farmData.touchFieldPos[1] = -1;
+        m_farmData.lastTouchFieldPos[0] = -1;
+        m_farmData.lastTouchFieldPos[1] = -1;
 
         // 状態フラグを植えるモードに変更
         m_farmData.isPlanting = true;
@@ -584,6 +581,8 @@ public class FarmManager : SceneCommon {
         // タッチフィールド位置、範囲を初期化
         m_farmData.touchFieldPos[0] = -1;
         m_farmData.touchFieldPos[1] = -1;
+        m_farmData.lastTouchFieldPos[0] = -1;
+        m_farmData.lastTouchFieldPos[1] = -1;
 
         // 状態フラグを収穫モードに変更
         m_farmData.isPlanting = false;
