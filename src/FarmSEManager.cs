@@ -76,6 +76,8 @@ public class FarmSEManager : MonoBehaviour
             }
             
             flyingBeanAudioData     = new AudioData(AudioDefine.dicSeToName[AudioDefine.SE_KIND.FARM_FLYING_BEAN]);
+            sowingStartAudioData    = new AudioData(AudioDefine.dicSeToName[AudioDefine.SE_KIND.FARM_SOWING_START]);
+            beanSelectButtonAudioData = new AudioData(AudioDefine.dicSeToName[AudioDefine.SE_KIND.FARM_BEAN_SELECT_BUTTON]);
             if (null == flyingBeanAudioData.m_clip)
             {
                 Debug.Log("オーディオクリップの取得に失敗しました。");
