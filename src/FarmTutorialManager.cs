@@ -549,7 +549,7 @@ public class FarmTutorialManager : MonoBehaviour
     
     private void HarvestAction()
     {
-        if (this.harvestStep == HarvestStep.None)
+        if (this.harvestStep == HarvestStep.None || this.harvestStep == HarvestStep.Finish)
         {
             this.harvestStep = HarvestStep.Harvesting;
         }
