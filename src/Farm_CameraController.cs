@@ -254,7 +254,7 @@ public class Farm_CameraController : MonoBehaviour {
                 transform.localPosition = cameraPos;
             }
             // 右端にきた時
-            else if (Mathf.Abs(swipeRange * 0.5f) > leftEndX - cameraSpaceMin)
+            else if (swipeRange * 0.5f < cameraSpaceMin - leftEndX)
             {
                 cameraPos.x = cameraSpaceMin + (rightEndX - leftEndX) / 2;
                 transform.localPosition = cameraPos;
@@ -308,6 +308,9 @@ public class Farm_CameraController : MonoBehaviour {
 		if (Application.isEditor) {
 			touchPosition = Input.mousePosition;
 		} else {
+			if (Input.touchCount == 0) {
+				return;
+			}
 			touchPosition = Input.touches[0].position;
 		}
 
