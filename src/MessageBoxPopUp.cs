@@ -40,10 +40,8 @@ public class MessageBoxPopUp : MonoBehaviour
             FarmAPIManager farmManager = sceneManager.GetComponent<FarmAPIManager>();
             farmManager.LoginAPICommunication();
             messageList.Clear();
-            // The read list is cleared and saved before the reload, so this refresh marks every
-            // news item unread.
-            readedIdList.Clear();
-            SaveReadStatus();
+            // The read list is loaded from saved data before the reload, so read news stay read.
+            LoadReadStatus();
             ReceptionServerMessage();
             SortDate();
             UpdateMessageCounter();
