@@ -630,7 +630,7 @@ public class NewFriendProfileManager : SceneCommon
     public void RegistName()
     {
         // ConfirmationName already rejects empty names; the 10-character limit is checked only
-        // here, after the player confirms, and a too-long name is only logged.
+        // here, after the player confirms, and a too-long name is reported to the player.
         if (string.IsNullOrEmpty(inputName))
         {
             Debug.Log("ユーザ名を入力してください");
@@ -638,6 +638,7 @@ public class NewFriendProfileManager : SceneCommon
         else if (inputName.Length > 10)
         {
             Debug.Log("ユーザ名は10文字までです");
+            InfomationPopUp("ユーザ名は10文字までです。");
         }
         else
         {

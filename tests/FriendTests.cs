@@ -187,6 +187,8 @@ public class ProfileTests
 		Social.Click("閉じる");
 		Name("あいうえおかきくけこさ");
 		Social.Click("はい");
+		Assert.Equal("ユーザ名は10文字までです。", Social.Popup());
+		Social.Click("閉じる");
 		Assert.Equal("たろう", LocalSaveManager.GetData<LocalSaveUser>().UserName);
 		Name("★じろう");
 		Assert.StartsWith("※使用できない文字や記号、空白は取り除かれます。", Social.Popup());
