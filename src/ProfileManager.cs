@@ -123,8 +123,8 @@ public class ProfileManager : SceneCommon {
 			//フレンドのステータスに対応して表示を変更す
 			ProfilePopupManager.FriendState status = (ProfilePopupManager.FriendState)System.Enum.ToObject(typeof(ProfilePopupManager.FriendState), 3);
 
-			// Listeners are added and never removed, so each later state change stacks another
-			// handler on the same button.
+			// Listeners are added here without clearing earlier ones; each later state change
+			// clears the button's handlers first.
 			switch (status)
 			{
 				case ProfilePopupManager.FriendState.NOT_FRIEND :
@@ -232,6 +232,7 @@ public class ProfileManager : SceneCommon {
         {
             Debug.Log("友達申請しました。");
             friendState.text = "友達申請解除";
+            FriendButton.onClick.RemoveAllListeners();
             FriendButton.onClick.AddListener(CancelRequestFriend);
         }
         else
@@ -265,6 +266,7 @@ public class ProfileManager : SceneCommon {
         {
             Debug.Log("フレンドを追加しました。");
             friendState.text = "フレンド解除";
+            FriendButton.onClick.RemoveAllListeners();
             FriendButton.onClick.AddListener(BreachFriend);
         }
         else
@@ -298,6 +300,7 @@ public class ProfileManager : SceneCommon {
         {
             Debug.Log("フレンドを拒否しました。");
             friendState.text = "フレンド申請";
+            FriendButton.onClick.RemoveAllListeners();
             FriendButton.onClick.AddListener(RequestFriend);
         }
         else
@@ -331,6 +334,7 @@ public class ProfileManager : SceneCommon {
         {
             Debug.Log("フレンドを解除しました。");
             friendState.text = "フレンド申請";
+            FriendButton.onClick.RemoveAllListeners();
             FriendButton.onClick.AddListener(RequestFriend);
         }
         else
@@ -364,6 +368,7 @@ public class ProfileManager : SceneCommon {
         {
             Debug.Log("フレンド申請をキャンセルしました。");
             friendState.text = "フレンド申請";
+            FriendButton.onClick.RemoveAllListeners();
             FriendButton.onClick.AddListener(RequestFriend);
         }
         else

@@ -18,6 +18,7 @@ namespace UnityEngine.Events
 		internal readonly List<Delegate> calls = new List<Delegate>();
 		/// <summary>As Unity does, a listener whose target object was destroyed is not called.</summary>
 		internal static bool Live(Delegate d) => !(d.Target is UnityEngine.Object o) || o != null;
+		public void RemoveAllListeners() { calls.Clear(); }
 		/// <summary>Instantiate: the copy gets its own event with the listeners (they stand for the asset's persistent calls),
 		/// each listener's target (a component or the fields of a closure) inside the copy remapped by remap.</summary>
 		internal UnityEventBase CopyFor(Func<object, object> remap)
