@@ -55,7 +55,9 @@ public class RecipeList : MonoBehaviour {
 		}
 
 	    if (isTouched) {
-			if (touchUp()) {
+			if (!Application.isEditor && Input.touchCount == 0) {
+				isTouched = false;
+			} else if (touchUp()) {
 				isTouched = false;
 				selectItem();
 			} else {
