@@ -10,6 +10,7 @@ public class RecipeTeamList : MonoBehaviour{
 	private const float LIMIT_DISTANCE = 15f;	// フリック判定距離
 	private RecipeManager manager;
 	private Vector3 originalPos;	// タッチ開始位置
+	private Vector3 tapStartPos;	// タップ開始位置
 	private bool isTouched;			// タッチフラグ
 	private BoxCollider2D myCollider;
 	private GameObject teamsObject;	// チームたちの親オブジェクト宣言
@@ -89,6 +90,7 @@ public class RecipeTeamList : MonoBehaviour{
 				isStop = false;
 				isTouched = true;
 				originalPos = touchPos ();
+				tapStartPos = originalPos;
 				tapStartTime = Time.time;
 			}
 		}
@@ -132,6 +134,7 @@ public class RecipeTeamList : MonoBehaviour{
 			team.SetBeansCost(recipe);
 			team.SetTotalBeansCost();
 		}
+		this.teams [this.selectIdx].SetTotalBeansCost ();
 	}
 
 	// スクロールチーム処理
@@ -223,7 +226,7 @@ public class RecipeTeamList : MonoBehaviour{
 	private void selectItem() {
 		
 		// 一定時間以内に指を話している場合は、実行する。
-		if (Time.time - tapStartTime < LIMIT_TIME && Vector3.Distance (touchPos (), originalPos) < LIMIT_DISTANCE) {
+		if (Time.time - tapStartTime < LIMIT_TIME && Vector3.Distance (touchPos (), tapStartPos) < LIMIT_DISTANCE) {
 			Vector2 hit_point = Camera.main.ScreenToWorldPoint (touchPos ());
 			manager.removeFromTeam ( teams[selectIdx].tap (hit_point) );
 		}

@@ -87,6 +87,10 @@ public class RecipeTests
 		Tap(-1.8f, -3f);
 		Assert.Equal(("10", "0"), (Text("Canvas/TeamEdit/TotalBeans/DaizuValue"), Text("Canvas/TeamEdit/TotalBeans/AzukiValue")));
 		Assert.Equal(new[] { "CFR00101", null, null, null }, LocalSaveManager.GetData<LocalSaveTeam>().TeamList[1].RecipeIDList);
+		// a quick flick that starts on a team's recipe only moves the list
+		EngineHost.Drag(Camera.main.WorldToScreenPoint(new Vector3(-1.8f, -3f)), Camera.main.WorldToScreenPoint(new Vector3(-2.8f, -3f)));
+		EngineHost.Step(40);
+		Assert.Equal(new[] { "CFR00101", null, null, null }, LocalSaveManager.GetData<LocalSaveTeam>().TeamList[1].RecipeIDList);
 	}
 
 	[Fact]
