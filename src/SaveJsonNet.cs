@@ -16,6 +16,10 @@ public class SaveJsonNet  {
     {
         SaveData = new Dictionary<string, string>();
         SavePath = Application.persistentDataPath + "/" + Application.companyName + "." + Application.productName + ".savedatatest.json";
+        if (File.Exists(SavePath))
+        {
+            SaveData = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(SavePath, System.Text.Encoding.GetEncoding("utf-8"))) ?? new Dictionary<string, string>();
+        }
     }
 
     /// <summary>
