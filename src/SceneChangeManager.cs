@@ -144,7 +144,7 @@ public class SceneChangeManager : MonoBehaviour {
 		yield return null;
 
 		// 次シーン(現在シーンなのに注意)のシーン情報を取得
-		SceneCommon nextSC = GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<SceneCommon>();
+		SceneCommon nextSC = FindSceneCommon();
 
 		// アドレスが次シーンとなるまで待機する
 		// ++++++++++++ただ、万が一次シーンが見つからないときに無限ループすることを防ぐ
@@ -153,7 +153,7 @@ public class SceneChangeManager : MonoBehaviour {
 		while (nextSC == null)
 		{
 			// 次シーン情報を取得を再試行する。
-			nextSC = GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<SceneCommon>();
+			nextSC = FindSceneCommon();
 			// ブレイクカウント
 			breakCounter++;
 			// 次シーンの発見をあきらめるまでの処理
@@ -206,4 +206,12 @@ public class SceneChangeManager : MonoBehaviour {
 		yield break;
 	}
 	// ここまで次シーンにいるときの動作を記述
+
+	private static SceneCommon FindSceneCommon(){
+		GameObject managerObject = GameObject.Find("SceneObjects/Managers/SceneManager");
+		if (managerObject == null){
+			return null;
+		}
+		return managerObject.GetComponent<SceneCommon>();
+	}
 }
