@@ -93,7 +93,7 @@ public class Swipe : MonoBehaviour {
 
                 // Rotation in degrees since the last frame about the axis, from the difference of
                 // the two angles.
-                angle = ((Mathf.Atan2(beforePos.y, beforePos.x) - Mathf.Atan2(newPos.y, newPos.x)) * Mathf.Rad2Deg); 
+                angle = Mathf.DeltaAngle(Mathf.Atan2(newPos.y, newPos.x) * Mathf.Rad2Deg, Mathf.Atan2(beforePos.y, beforePos.x) * Mathf.Rad2Deg);
                 axisScript.AxisRotate(new Vector3(0, 0, -angle));
 
                 beforePos = newPos;
