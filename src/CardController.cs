@@ -800,7 +800,7 @@ public class CardController : MonoBehaviour {
 
 		// The boss only shows when the difficulty being viewed is the one being played; otherwise
 		// index is set past the end so no boss is shown.
-		if (( int )currentDiff == ( int )currentModeIndex) 
+		if (( int )currentDiff == currentModeIndex) 
 		{
 			for (index = 0; index < MaxRegion; index++) 
 			{
@@ -864,19 +864,19 @@ public class CardController : MonoBehaviour {
                 return;
             }
         }
-        else if (( int )currentDiff < ( int )currentModeIndex) 
+        else if (( int )currentDiff < currentModeIndex) 
 		{
 			SetAllMiasma(miasmaList, false);
 			return;
 		}
 
-		if (( int )currentDiff > ( int )currentModeIndex) 
+		if (( int )currentDiff > currentModeIndex) 
 		{
 			SetAllMiasma(miasmaList, true);
 		}
 		else
 		{
-			TreeRegion[] regionList = ActionDataMaster.data.stageTree[(int)( int )currentModeIndex].regionList;
+			TreeRegion[] regionList = ActionDataMaster.data.stageTree[currentModeIndex].regionList;
 
 			int index;
 			//挑戦中のRegionまでは非表示
@@ -923,19 +923,19 @@ public class CardController : MonoBehaviour {
 				return;
 			}
 		}
-		else if (( int )currentDiff < ( int )currentModeIndex) 
+		else if (( int )currentDiff < currentModeIndex) 
 		{
 			SetAllArrowActive (arrowList, true); //すべてアクティブに
 			return;
 		}
 
-		if (( int )currentDiff > ( int )currentModeIndex) 
+		if (( int )currentDiff > currentModeIndex) 
 		{
 			SetAllArrowActive (arrowList, false); //すべて非アクティブに
 		}
 		else
 		{
-			TreeRegion[] regionList = ActionDataMaster.data.stageTree[(int)( int )currentModeIndex].regionList;
+			TreeRegion[] regionList = ActionDataMaster.data.stageTree[currentModeIndex].regionList;
 
 			int index;
 			//挑戦中のRegionまで表示させる
