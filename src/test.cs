@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// Empty component whose Start does nothing.
 /// </summary>
-public class test : MonoBehaviour {
+public partial class test : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {

@@ -4,7 +4,7 @@ using GameDefine;
 /// <summary>
 /// Empty behaviour; it does nothing each frame.
 /// </summary>
-public class Test : MonoBehaviour {
+public partial class test : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
