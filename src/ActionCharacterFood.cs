@@ -32,8 +32,8 @@ public class ActionCharacterFood : ActionMoveCharacter
 
 		float width = this.Images[0].sprite.bounds.size.x;
 		float height = this.Images[0].sprite.bounds.size.y;
-		float x = (float)1f / width;
-		float y = (float)1f / height;
+		float x = 1f / width;
+		float y = 1f / height;
 		RecipeImage.transform.localScale = new Vector3(x, x, 1.0f);
 
 		battleEffect = transform.FindChild ("KemuriEffect").GetComponent<ParticleSystem> ();

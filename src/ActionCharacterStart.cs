@@ -13,8 +13,8 @@ public class ActionCharacterStart : ActionCharacter
 		float height = this.spRenderer.bounds.size.y;
 		// The size fits scale units. The position is raised half of scale so the bottom edge rests
 		// on the tile.
-		float x = (float)scale / width;
-		float y = (float)scale / height;
+		float x = scale / width;
+		float y = scale / height;
 		this.transform.localScale = new Vector3(x, y, 1.0f);
 		//スプライトの下側がマップにかかる位置にモンスターを配置
 		Vector3 newPos = tile.transform.localPosition;

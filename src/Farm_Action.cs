@@ -30,7 +30,7 @@ public class Farm_Action : BaseFarmObject {
 	public double m_allPlantTime = 0;
 
 	// それぞれの生長段階に入ったら取る値を記録して. 
-	private int[] harvestValue = new int[( int ) Beans_Define.HARVEST_KIND_MAX];
+	private int[] harvestValue = new int[Beans_Define.HARVEST_KIND_MAX];
 
 	private string[] m_beanPrefabPath = {
 		"Scenes/Farm/Prefabs/SoyBean",
@@ -195,7 +195,7 @@ public class Farm_Action : BaseFarmObject {
 
 			// 取る収穫物を記録
 			m_allPlantTime = Beans_Define.GROW_TIME[(int)plantLong];
-			for ( int i = 0; i < ( int ) Beans_Define.HARVEST_KIND_MAX; ++i )
+			for ( int i = 0; i < Beans_Define.HARVEST_KIND_MAX; ++i )
 				harvestValue[i] = 0;
 
 			growPhase = Beans_Define.GROW_PHASE.GROW_START;
@@ -255,7 +255,7 @@ public class Farm_Action : BaseFarmObject {
 	public bool SetHarvestResult ( ) {
 		try {
 			// 初期化.
-			for ( int i = 0; i < ( int ) Beans_Define.HARVEST_KIND_MAX; ++i )
+			for ( int i = 0; i < Beans_Define.HARVEST_KIND_MAX; ++i )
 				harvestValue[i] = 0;
 
 			if ( m_farmData.seedKind == Beans_Define.SEED_KIND.NONE )

@@ -77,8 +77,8 @@ public class FieldManager : MonoBehaviour {
 			farmManager = GameObject.Find("SceneObjects/Managers/SceneManager").GetComponent<FarmManager>();
 
 			//植え付けエフェクトの読み込み
-			plantEffectPrefab = (GameObject)Resources.Load<GameObject>(plantEffectPrefabPath);
-			releaseEffectPrefab = (GameObject)Resources.Load<GameObject>(releaseEffectPrefabPath);
+			plantEffectPrefab = Resources.Load<GameObject>(plantEffectPrefabPath);
+			releaseEffectPrefab = Resources.Load<GameObject>(releaseEffectPrefabPath);
 
 			//畑のデータのセーブから畑の生成を行う
 			LoadField();
