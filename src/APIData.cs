@@ -226,11 +226,7 @@ public abstract class APIData
 	/// <returns></returns>
 	private string GetVersion()
 	{
-		string version = string.Empty;
-
-		version = Application.platform == RuntimePlatform.Android ? GetAppVersionName_Android() : Application.version;
-
-		return version;
+		return Application.platform == RuntimePlatform.Android ? GetAppVersionName_Android() : Application.version;
 	}
 
 	/// <summary>

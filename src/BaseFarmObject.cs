@@ -36,11 +36,7 @@ public class BaseFarmObject : MonoBehaviour
 	{
 		// Only the reference is kept, so later changes to m_baseData also change the caller's
 		// object.
-		BaseFarmObject_Data a = new BaseFarmObject_Data();
-
-        m_baseData = new BaseFarmObject_Data();
-		a = baseObj;
-		m_baseData = a;
+        m_baseData = baseObj;
 
         // The ID packs column and row as y + 4 * x, so 9 gives fieldX 2 and fieldY 1; the 4 must
         // match the grid's second dimension and the factor in setFieldPos.

@@ -445,11 +445,10 @@ public class Farm_Action : BaseFarmObject {
 	}
 
 	/// <summary>
-	/// The passed object replaces m_farmData itself; the new Farm_Data created first is discarded.
+	/// The passed object replaces m_farmData itself.
 	/// timeStampString must be parseable, or Parse throws.
 	/// </summary>
 	public void setFarmData ( Farm_Data fData ) {
-		m_farmData = new Farm_Data( );
 		m_farmData = fData;
 		m_timeStamp = System.DateTime.Parse( fData.timeStampString );
 	}
