@@ -38,10 +38,10 @@ public class BaseFarmObject : MonoBehaviour
 		// object.
         m_baseData = baseObj;
 
-        // The ID packs column and row as y + 4 * x, so 9 gives fieldX 2 and fieldY 1; the 4 must
-        // match the grid's second dimension and the factor in setFieldPos.
-        fieldX = m_baseData.fieldPosID / 4;
-        fieldY = m_baseData.fieldPosID % 4;
+        // The ID packs column and row as y + 4 * x, so 9 gives fieldX 2 and fieldY 1; the 4 is
+        // the grid's second dimension, FIELD_MAX_Y, as in setFieldPos.
+        fieldX = m_baseData.fieldPosID / Field_Define.FIELD_MAX_Y;
+        fieldY = m_baseData.fieldPosID % Field_Define.FIELD_MAX_Y;
 	}
 
     // 情報を取得するようのメソッド
@@ -126,7 +126,7 @@ public class BaseFarmObject : MonoBehaviour
         fieldY = y;
 
         // Inverse of the split in setBaseData; x 2, y 1 gives ID 9.
-        m_baseData.fieldPosID = fieldY + ( 4 * fieldX );
+        m_baseData.fieldPosID = fieldY + ( Field_Define.FIELD_MAX_Y * fieldX );
 
         Debug.Log("set : " + x.ToString() + ", " + y.ToString());
     }

@@ -130,7 +130,7 @@ public class FarmChara_Motion_Movie : FarmChara_Motion
         string itemId = CommonConstants.GameConstantsIdItemBonusAdMovie[UnityEngine.Random.Range(0, CommonConstants.GameConstantsIdItemBonusAdMovie.Length)];
         string itemName = ItemDataMaster.SearchItem(itemId).ItemName;
 
-        int amount = 500;    // アイテムボーナス動画で増える個数
+        int amount = CommonConstants.GameConstantsAmountBonusAdMovie;    // アイテムボーナス動画で増える個数
 
         bool getItemFlag = ItemManager.ItemControll(itemId, amount);
 

@@ -341,7 +341,7 @@ public class FieldManager : MonoBehaviour {
     // Fixed at 0. C# integer division truncates toward zero, so ((0 / 100) - 1) / 2 is 0 and the
     // stage term adds nothing.
     int stage = 0;
-    int minLine = 2;
+    int minLine = Field_Define.defaultReleaseLine;
     // Stored in the field as a side effect, so every call refreshes releaseAddLine from the local
     // save.
     releaseAddLine = LocalSaveManager.GetData<LocalSaveUser>().ReleaseFieldLine;
@@ -756,7 +756,7 @@ public class FieldManager : MonoBehaviour {
             {
               // Currency path: nothing changes locally until the server reply reaches
               // CallbackElapseSingle.
-              UpdateKobanAmount(5,CallbackElapseSingle);
+              UpdateKobanAmount(CommonConstants.effectIdGrowUpSingle,CallbackElapseSingle);
             }
             else
             {
@@ -811,7 +811,7 @@ public class FieldManager : MonoBehaviour {
       //短縮コバンを使用してみる
       if(itemId == "IdItemGrowUpAllKoban")
       {
-        UpdateKobanAmount(6,CallbackElapseAll);
+        UpdateKobanAmount(CommonConstants.effectIdGrowUpAll,CallbackElapseAll);
       }
       else
       {
