@@ -1099,9 +1099,9 @@ public class FieldManager : MonoBehaviour {
           	farm.growPhase != Beans_Define.GROW_PHASE.GROW_NONE)
           {
             //時間を減らす
-            string year = farm.getFarmData().timeStampString;
+            string timeStamp = farm.getFarmData().timeStampString;
 
-            DateTime date = DateTime.Parse(year);
+            DateTime date = DateTime.Parse(timeStamp);
             date = date.AddSeconds(-second);
 
             farm.getFarmData().timeStampString = date.ToString();

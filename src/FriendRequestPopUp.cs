@@ -32,12 +32,12 @@ public class FriendRequestPopUp : VirticalPopUp
 		foreach( UserClassAPIData request in requests )
 		{
 			//FriendRequestPanel を生成.
-			GameObject rankingPanel = Instantiate(Resources.Load<GameObject>("Scenes/Friend/FriendRequestPanel"));
+			GameObject requestPanel = Instantiate(Resources.Load<GameObject>("Scenes/Friend/FriendRequestPanel"));
 			// The scale is copied from the popup before parenting so rows match the popup's
 			// current scale.
-			rankingPanel.transform.localScale = this.transform.localScale;
-			rankingPanel.transform.SetParent(content.transform);
-			rankingPanel.GetComponent<FriendRequestPanel>().setData(request);
+			requestPanel.transform.localScale = this.transform.localScale;
+			requestPanel.transform.SetParent(content.transform);
+			requestPanel.GetComponent<FriendRequestPanel>().setData(request);
 		}
 
 		//スクロールバー用のオブジェクトを生成

@@ -20,16 +20,16 @@ public class LoginFirstTermsPopUpGenerator : VirticalPopUp
         PopUpMenu.POPUP_NUM++;
 
         //スイッチ
-        GameObject tt = Instantiate<GameObject>(Resources.Load<GameObject>("Scenes/Title/FirstLoginTermsPopUpView"));
+        GameObject view = Instantiate<GameObject>(Resources.Load<GameObject>("Scenes/Title/FirstLoginTermsPopUpView"));
         // Renamed without the "(Clone)" suffix.
-        tt.name = "FirstLoginTermsPopUpView";
-        LoginFirstTermsPopUpGenerator popupCanvas = tt.GetComponent<LoginFirstTermsPopUpGenerator>();
+        view.name = "FirstLoginTermsPopUpView";
+        LoginFirstTermsPopUpGenerator popupCanvas = view.GetComponent<LoginFirstTermsPopUpGenerator>();
 
         PopUpConfig conf = new PopUpConfig ("利用規約",null);
 
         popupCanvas.Init(conf);
 
-        return tt;
+        return view;
 
     }
 

@@ -685,8 +685,8 @@ public class NewFriendProfileManager : SceneCommon
         //ローカル戻り値
         string tMessage;
 
-        GameObject inputName = GameObject.Find("EditPopupGreetingMessage(Clone)");
-        m_editInputField = inputName.transform.FindChild("InputField").GetComponent<UnityEngine.UI.InputField>();
+        GameObject inputGreetingGameObj = GameObject.Find("EditPopupGreetingMessage(Clone)");
+        m_editInputField = inputGreetingGameObj.transform.FindChild("InputField").GetComponent<UnityEngine.UI.InputField>();
 
         bool forbiddenFlag = false;
 

@@ -118,8 +118,8 @@ public class NotificationController : MonoBehaviour
     {
         try
         {
-            Save_FarmField studentsPreference = new Save_FarmField();
-            DateTime times = studentsPreference.Load_PlantEndTime();
+            Save_FarmField savedata = new Save_FarmField();
+            DateTime times = savedata.Load_PlantEndTime();
             return times;
         }
         catch

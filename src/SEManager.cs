@@ -190,9 +190,9 @@ public class SEManager : MonoBehaviour
 		}
 		
 		// 効果音データ作成
-		var audioSource = new AudioData(AudioDefine.dicSeToName[key]);
+		var audioData = new AudioData(AudioDefine.dicSeToName[key]);
 		// 効果音プールに追加
-		this.sePool.Add(key, audioSource);
+		this.sePool.Add(key, audioData);
 
 	}
 	

@@ -258,10 +258,10 @@ public class TitleManager : SceneCommon
     public void Login()
     {
 		// ユーザーデータが正常にあることを確認
-		Regex r1 = new Regex("^[0-9A-Z]{10}$");
-		Regex r2 = new Regex("^[0-9a-zA-Z]{16}$");
-		if (!r1.IsMatch(LocalSaveManager.GetData<LocalSaveUser>().UserCode)
-			|| !r2.IsMatch(LocalSaveManager.GetData<LocalSaveUser>().AuthCode))
+		Regex userCodeRegex = new Regex("^[0-9A-Z]{10}$");
+		Regex authCodeRegex = new Regex("^[0-9a-zA-Z]{16}$");
+		if (!userCodeRegex.IsMatch(LocalSaveManager.GetData<LocalSaveUser>().UserCode)
+			|| !authCodeRegex.IsMatch(LocalSaveManager.GetData<LocalSaveUser>().AuthCode))
 		{
 			PopUpConfig popUpConfig = new PopUpConfig("ユーザーデータが取得できません。ゲームを再起動してください。", null);
 			popUpConfig.addButton(new PopupButtonConfig("閉じる", null));
