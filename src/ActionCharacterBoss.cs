@@ -33,8 +33,8 @@ public class ActionCharacterBoss : ActionCharacter
 		this.spRenderer.sprite = Resources.Load<Sprite>(texture);
 		float width = this.spRenderer.bounds.size.x;
 		float height = this.spRenderer.bounds.size.y;
-		float x = (float)scale / width;
-		float y = (float)scale / height;
+		float x = scale / width;
+		float y = scale / height;
 		//スプライトの上側がマップにかかる位置にモンスターを配置
 		Vector3 newPos = tile.transform.position;
 		newPos.z = -2.0f;

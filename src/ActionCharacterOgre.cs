@@ -84,8 +84,8 @@ public class ActionCharacterOgre : ActionMoveCharacter
 		float width = this.Images[0].sprite.bounds.size.x;
 		float height = this.Images[0].sprite.bounds.size.y;
 		// Scales both frames so the first sprite is 1.5 world units wide and tall.
-		float x = (float)1.5f / width;
-		float y = (float)1.5f / height;
+		float x = 1.5f / width;
+		float y = 1.5f / height;
 		Images [0].transform.localScale = new Vector3(x, y, 1.0f);
 		Images [1].transform.localScale = new Vector3(x, y, 1.0f);
 	}

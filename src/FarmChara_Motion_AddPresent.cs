@@ -187,7 +187,7 @@ public class FarmChara_Motion_AddPresent : FarmChara_Motion
 
         //ーーー レベルの条件によって増やす判定を決める------------------
         //レベルに該当するリストから均等にピックする
-        int num = (int)UnityEngine.Random.Range(0, items.Count);
+        int num = UnityEngine.Random.Range(0, items.Count);
 
         rtnItem.item_id = items[num].item_id;
         rtnItem.item_count = items[num].item_count;
