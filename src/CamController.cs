@@ -237,7 +237,7 @@ public class CamController : MonoBehaviour {
     //通常時の画面内のスライド処理
     void NormalCamControl()
     {
-        float _var = 0.0f;
+        float speed = 0.0f;
         switch (m_camData.touchPhase[0])
         {
             case TouchPhase.Began:
@@ -260,8 +260,8 @@ public class CamController : MonoBehaviour {
                 {
                     // The delta is a fraction of the screen width; movements within ±0.0005 are
                     // treated as jitter and never mark the touch as a drag.
-                    _var = Input.touches[0].deltaPosition.x / Screen.width;
-                    if (_var > 0.0005f || _var < -0.0005f)
+                    speed = Input.touches[0].deltaPosition.x / Screen.width;
+                    if (speed > 0.0005f || speed < -0.0005f)
                     {
                         m_camData.isDragged = true;
                         UpdateDrag();
@@ -294,13 +294,13 @@ public class CamController : MonoBehaviour {
         Debug.Log("UpdateDrag");
         // The delta is in world units. The camera moves opposite to the finger, so the content
         // follows it, and it stays put if either end would leave the limits.
-        float _var = m_camData.touchPos[0].x - m_camData.lastTouchPos[0].x;
-        if (cameraRightEnd.transform.position.x - _var < cameraSpaceMax)
+        float distance = m_camData.touchPos[0].x - m_camData.lastTouchPos[0].x;
+        if (cameraRightEnd.transform.position.x - distance < cameraSpaceMax)
         {
-            if (cameraLeftEnd.transform.position.x - _var > cameraSpaceMin)
+            if (cameraLeftEnd.transform.position.x - distance > cameraSpaceMin)
             {
                 transform.position = new Vector3(
-                    transform.position.x - _var,
+                    transform.position.x - distance,
                     transform.position.y,
                     transform.position.z
                     );

@@ -12,9 +12,9 @@ public class CommonPopup : CommonBehaviour
 
     private void OnEnable()
     {
-        GameObject ggb = Resources.Load<GameObject>("Common/Popup/PopupGrayBack");
+        GameObject grayBackPrefab = Resources.Load<GameObject>("Common/Popup/PopupGrayBack");
 
-        this.GrayBackView = Instantiate(ggb, this.transform, false) as GameObject;
+        this.GrayBackView = Instantiate(grayBackPrefab, this.transform, false) as GameObject;
 
         GrayBackView.transform.SetSiblingIndex(0);
     }

@@ -93,15 +93,15 @@ public class FarmCharaManager : MonoBehaviour {
 	//プレハブを追加
 	void AddSpirit(int spiritNum){
 		// z is set to y - 2.45, so characters lower on the screen are drawn in front.
-		float randomScaleY = Random.Range(MIN_POSITION.y, MAX_POSITION.y);
-		float randomScaleX = Random.Range(MIN_POSITION.x, MAX_POSITION.x);
+		float randomPosY = Random.Range(MIN_POSITION.y, MAX_POSITION.y);
+		float randomPosX = Random.Range(MIN_POSITION.x, MAX_POSITION.x);
 
 		GameObject prefab = Resources.Load<GameObject>(characterPrefabPath[spiritNum]);
 
 		GameObject obj = Instantiate(prefab);
 
 		//座標を変える
-		obj.transform.FindChild(spiritObjectChildPath).position = new Vector3(randomScaleX, randomScaleY, randomScaleY - 2.45f);
+		obj.transform.FindChild(spiritObjectChildPath).position = new Vector3(randomPosX, randomPosY, randomPosY - 2.45f);
 		//親を指定
 		obj.transform.SetParent(GameObject.Find("SceneObjects").transform);
 		//名前を設定

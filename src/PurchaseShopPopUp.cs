@@ -11,8 +11,8 @@ public class PurchaseShopPopUp : PopUpMenu{
 	public static void ShowPopUp(){
 		POPUP_NUM++;
 
-		GameObject tt = Instantiate<GameObject>(Resources.Load<GameObject>("Scenes/Shop/PurchaseShopPopUpView"));
-		PurchaseShopPopUp popupCanvas = tt.GetComponent<PurchaseShopPopUp>();
+		GameObject view = Instantiate<GameObject>(Resources.Load<GameObject>("Scenes/Shop/PurchaseShopPopUpView"));
+		PurchaseShopPopUp popupCanvas = view.GetComponent<PurchaseShopPopUp>();
 
 		UnityAction action = null;
 		PopUpConfig conf = new PopUpConfig ("小判ショップ",action);
