@@ -192,7 +192,7 @@ public class FarmChara_Motion : BaseFarmObject
         }
         else if (randomValue < STATE_SELECT_PERCENTAGE[0] + STATE_SELECT_PERCENTAGE[1])
         {
-            m_walkVector = Random.Range(0, 4);
+            m_walkVector = Random.Range(0, m_vectorMax);
             SetState((int)FarmCharaState.WALK_FRONT + m_walkVector);
             m_sprStdRoot.AnimationPlay((int)FarmCharaState.WALK_FRONT + m_walkVector, 0, 0, 1.0f, Script_SpriteStudio_Root.PlayStyle.NO_CHANGE, "", int.MinValue, "", int.MaxValue);
         }

@@ -201,9 +201,9 @@ public class FarmChara_Motion_Watering : FarmChara_Motion
         List<int[]> farmNum = new List<int[]>();
         
         // Scans a fixed 12 by 4 grid. GetOpenedField must be at least that size.
-        for(int x = 0; x < 12; x++)
+        for(int x = 0; x < Field_Define.FIELD_MAX_X; x++)
         {
-            for(int y = 0; y < 4; y++)
+            for(int y = 0; y < Field_Define.FIELD_MAX_Y; y++)
             {
                 if(openedField[x, y] == Field_Define.FIELD_TYPE.FIELD_FARM)
                 {

@@ -7,10 +7,10 @@ using UnityEngine;
 public class FieldManagerData
 {
 	// グリッド情報（フィールドタイプ）
-	public  Field_Define.FIELD_TYPE[ , ] fieldTypeList = new Field_Define.FIELD_TYPE[ 12 , 4 ];
+	public  Field_Define.FIELD_TYPE[ , ] fieldTypeList = new Field_Define.FIELD_TYPE[ Field_Define.FIELD_MAX_X , Field_Define.FIELD_MAX_Y ];
 
 	// グリッド情報（FarmObject情報）
-	public BaseFarmObject[ , ] baseFarmObjectList = new BaseFarmObject[ 12 , 4 ];
+	public BaseFarmObject[ , ] baseFarmObjectList = new BaseFarmObject[ Field_Define.FIELD_MAX_X , Field_Define.FIELD_MAX_Y ];
 
 
 	// 時計座標

@@ -253,7 +253,7 @@ public class SNSCharacter : BaseFarmObject
                 // シェア情報正常な場合
                 string itemName = ItemDataMaster.SearchItem(item_id).ItemName;     // 豆を取得
                 // The bonus is a fixed 1000 of whichever item was picked.
-                int shareItemNum = 1000;
+                int shareItemNum = CommonConstants.GameConstantsAmountItemSNSShareBonus;
 
                 // When ItemControll returns false, the player gets nothing but is told the item is
                 // at its maximum.
@@ -326,9 +326,9 @@ public class SNSCharacter : BaseFarmObject
         // share always earns the bonus.
         TimeSpan span = now - lastShare;
 
-        // 24 * 60 = 1440 minutes; the check uses local time, so changing the device clock moves
-        // the window.
-        if (span.TotalMinutes >= 24 * 60)
+        // The interval is a day in minutes; the check uses local time, so changing the device
+        // clock moves the window.
+        if (span.TotalMinutes >= CommonConstants.GameConstantsIntervalSNSCharacterShare)
         {
             Debug.Log("前回のSNSシェアからの経過時間:" + span.TotalMinutes + "分のため、ボーナスがもらえる状態になりました。");
             canGetBonus = true;
