@@ -42,9 +42,9 @@ public class FriendRequestPopUpView : MonoBehaviour
         RequestApiData request = new RequestApiData();
         request.setUserCode("USERCODE00");
 
-        var ss = GameObject.Find("SceneObjects/Managers/SceneManager");
+        var manager = GameObject.Find("SceneObjects/Managers/SceneManager");
 
-        ss.GetComponent<SceneCommon>().PostWebRequest<RequestApiData.Response>(request, callback);
+        manager.GetComponent<SceneCommon>().PostWebRequest<RequestApiData.Response>(request, callback);
 
     }
 
