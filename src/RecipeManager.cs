@@ -127,7 +127,7 @@ public class RecipeManager : SceneCommon
 		Vector3 backScale = back.transform.localScale;
 		// Widens the background by the camera aspect times 16/9; height and depth keep their
 		// scale.
-		float add_x = ((float)Camera.main.aspect * (float)16 / (float)9);
+		float add_x = (Camera.main.aspect * (float)16 / (float)9);
 		back.transform.localScale = new Vector3(backScale.x * add_x, backScale.y, backScale.z);
 
         // 保存した値を更新

@@ -171,11 +171,7 @@ public class Save_FarmField {
 			switch (baseObj.fieldType)
 			{
 				case Field_Define.FIELD_TYPE.FIELD_FARM:
-					Farm_Data fData = new Farm_Data();
-					// Only this dictionary lookup sets the result; the new Farm_Data from the line
-					// above is thrown away.
-					fData = LocalSaveManager.GetData<LocalSaveField>().farmDataList[string.Format("FARM_DATA_" + num)];
-					return fData;
+					return LocalSaveManager.GetData<LocalSaveField>().farmDataList[string.Format("FARM_DATA_" + num)];
 				case Field_Define.FIELD_TYPE.FIELD_WASTE_LAND:
 					break;
 				default:
