@@ -21,9 +21,9 @@ public class RecipeTests
 		EngineHost.Step(2);
 	}
 
-	static void Drag(float x1, float x2, float y)
+	static void Drag(float x1, float x2, float y, int steps = 20)
 	{
-		EngineHost.Drag(Camera.main.WorldToScreenPoint(new Vector3(x1, y)), Camera.main.WorldToScreenPoint(new Vector3(x2, y)), 20);
+		EngineHost.Drag(Camera.main.WorldToScreenPoint(new Vector3(x1, y)), Camera.main.WorldToScreenPoint(new Vector3(x2, y)), steps);
 		EngineHost.Step(40);
 	}
 
@@ -88,8 +88,7 @@ public class RecipeTests
 		Assert.Equal(("10", "0"), (Text("Canvas/TeamEdit/TotalBeans/DaizuValue"), Text("Canvas/TeamEdit/TotalBeans/AzukiValue")));
 		Assert.Equal(new[] { "CFR00101", null, null, null }, LocalSaveManager.GetData<LocalSaveTeam>().TeamList[1].RecipeIDList);
 		// a quick flick that starts on a team's recipe only moves the list
-		EngineHost.Drag(Camera.main.WorldToScreenPoint(new Vector3(-1.8f, -3f)), Camera.main.WorldToScreenPoint(new Vector3(-2.8f, -3f)));
-		EngineHost.Step(40);
+		Drag(-1.8f, -2.8f, -3f, 5);
 		Assert.Equal(new[] { "CFR00101", null, null, null }, LocalSaveManager.GetData<LocalSaveTeam>().TeamList[1].RecipeIDList);
 	}
 
