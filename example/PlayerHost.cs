@@ -320,8 +320,9 @@ public static class PlayerHost
 		Child(GameObject.Find("FooterMenu"), "Yatai").AddComponent<ActionYatai>();
 		// the rectangle ad sits in the game-over view, which opens at game over
 		var over = Get<GameObject>(gm, "GameOverView");
-		Get<AdRectangle>(gm, "GameOverPopUpAdView").transform.SetParent(over.transform, false);
-		Get<AdRectangle>(gm, "GameOverPopUpAdView").adImageView.transform.position = new Vector3(75, 934); // its top left: 38,200 dp, so the 300x250 dp ad is on screen
+		var ad = Get<AdRectangle>(gm, "GameOverPopUpAdView");
+		ad.transform.SetParent(over.transform, false);
+		ad.adImageView.transform.position = new Vector3(75, 934); // its top left: 38,200 dp, so the 300x250 dp ad is on screen
 		over.SetActive(false);
 		Child(over, "ContinueButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gm.Continue);
 		Child(over, "RetireButton").AddComponent<UnityEngine.UI.Button>().onClick.AddListener(gm.Change);
