@@ -233,12 +233,14 @@ public class ActionCharacter : CommonBehaviour
 	void OnTriggerEnter2D(Collider2D col) {
 		if (enemyTagList.Contains (col.gameObject.tag)) {
 			ActionCharacter ogre = col.gameObject.GetComponent<ActionCharacter> (); 
-			// Only a walking character enters battle; contact while in battle or stopped just
-			// leaves the list unchanged.
+			// A walking character enters battle; one already in battle adds the newcomer to its
+			// foes, so it fights on once the first falls. Contact while stopped is ignored.
 			if (ogre != null && phase == PHASE.MOVE) {
 				// Starts the timer full so the first blow lands on the first stay event.
 				nextAtackTimer = nextAtack;
 				setPhase (PHASE.BATTLESTART);
+				enemyList.Add (ogre);
+			} else if (ogre != null && (phase == PHASE.BATTLESTART || phase == PHASE.BATTLE)) {
 				enemyList.Add (ogre);
 			}
 		}

@@ -265,13 +265,13 @@ public class ActionTests
 	}
 
 	/// <summary>Dishes down the lane that leads to the boss, at double speed, until the battle ends; then the clear.</summary>
-	static void FightToTheEnd(ActionGameManager gm)
+	static void FightToTheEnd(ActionGameManager gm, Action everyStep = null)
 	{
 		EngineHost.Step(110);
 		TapTile(gm, 0, 4);
 		PlayerHost.Click("SceneObjects/Managers/SceneManager/ChangeSpeedView");
 		PlayerHost.Click("SceneObjects/Managers/SceneManager/ChangeSpeedView");
-		for (int i = 0; i < 400 && gm.phase == ActionGameManager.PHASE.ACTIVE; i++) { EngineHost.Step(15); SendDishes(); }
+		for (int i = 0; i < 400 && gm.phase == ActionGameManager.PHASE.ACTIVE; i++) { EngineHost.Step(15); SendDishes(); everyStep?.Invoke(); }
 		EngineHost.Step(30);
 	}
 
@@ -362,7 +362,9 @@ public class ActionTests
 	{
 		Player(user => { user.StageId = "AST01005"; Cleared("AST01001"); Own("CSP00005"); });
 		var gm = Battle("AST01001", "CSP00005", "CFR00101", "CFR00201");
-		FightToTheEnd(gm);
+		int leftStanding = 0;	// dishes at the boss that it no longer fights
+		FightToTheEnd(gm, () => leftStanding += gm.bossObject.phase == ActionCharacter.PHASE.MOVE && gm.foodList.Any(f => f.GetLife() > 0 && f.enemyList.Contains(gm.bossObject)) ? 1 : 0);
+		Assert.Equal(0, leftStanding);
 		Assert.True(Active("SceneObjects/Managers/SceneManager/StageClearView"));	// no new spirit to tell of
 		Assert.Equal("110", Text("SceneObjects/Managers/SceneManager/StageClearView/scoreTextView"));
 		Assert.Equal("なし", Text("SceneObjects/Managers/SceneManager/StageClearView/spiritView/Name"));
