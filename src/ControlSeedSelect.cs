@@ -48,10 +48,10 @@ public class ControlSeedSelect : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Runs before selectPopUp is looked up, so the close branch skips the animation and only
-        // hides panels and clears the sub-window flag.
-        ChangeStatus(BeanSelectStatus.CLOSE);
+        // selectPopUp is looked up first, so the close branch runs its animation, which hides the
+        // panels, and clears the sub-window flag.
         selectPopUp = GameObject.Find(m_selectPopup);
+        ChangeStatus(BeanSelectStatus.CLOSE);
     }
 
     /// <summary>

@@ -111,6 +111,7 @@ public class FarmTests
 	public void J10_SeedPopupChoosesSeedAndTimeTheSwipePlantsAndStrengthSeedsAreSpent()
 	{
 		Farm.Open();
+		Assert.False(Farm.SeedPopupOpen);
 		Farm.Tap(Farm.Plot(5, 0));
 		Assert.True(Farm.SeedPopupOpen);
 		for (int i = 0; i < 2; i++) PlayerHost.Click(Farm.Seeds + "SelectBean/TimeChange");
