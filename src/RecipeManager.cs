@@ -973,8 +973,8 @@ public class RecipeManager : SceneCommon
 
                     TutorialManager.DestroyFinger();
 
-                    // Checks for the level-up popup after a delay. If it is still open, the step
-                    // and flag stay unchanged.
+                    // Checks for the level-up popup after a delay. If it is still open, the flag
+                    // is set back so the check runs again.
                     CallWaitForSeconds(2.5f, () =>
                     {
                         Chk_CloseLvlUpPopUp();
@@ -1015,8 +1015,8 @@ public class RecipeManager : SceneCommon
         tutoPopup = GameObject.Find("PopUpView(Clone)");
 
         // Advances only once the level-up popup is gone, and resets the flag so the next step's
-        // one-time block can run.
-        if (tutoPopup != null) { return; }
+        // one-time block can run (or, while the popup is open, so this check runs again).
+        if (tutoPopup != null) { tutorial_SceneChangeFlg = true; return; }
 
         TutorialManager.NextStep(false);
         tutorial_SceneChangeFlg = true;

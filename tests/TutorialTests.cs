@@ -146,7 +146,7 @@ public class TutorialTests
 		Assert.True(PlayerHost.Click("Canvas/PowerUp/BeanButtons/Panel/BronzeButton/BronzeButton"));
 		Assert.Equal("強化豆を使いましょう。", Read().Single());
 		Assert.True(PlayerHost.Click("Canvas/PowerUp/DecisionButton"));
-		EngineHost.Step(30);
+		EngineHost.Step(200);	// the level-up popup is read for longer than the tutorial's 2.5 s check
 		Assert.True(PlayerHost.Click("OK"));
 		Assert.Equal("精霊ボタンを押しましょう。", Read().Single());
 		Assert.Equal(2, LocalSaveManager.GetData<LocalSaveRecipe>().ResipeStatusList["CFR00101"].RecipeLevel);
