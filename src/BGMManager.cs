@@ -41,12 +41,10 @@ public class BGMManager : MonoBehaviour {
 			audioSource.Stop();
 		}
 
-		// The stored value is inverted, so a saved 0.2 plays at 0.8; clamped to 0–1.
+		// The stored value is played as it is, clamped to 0–1.
 		float volume = PlayerPrefs.GetFloat("Setting_BGMVolume",0.5f);
 
 		//ボリューム調整
-		volume = 1f - volume;
-
 		if(volume > 1f){
 			volume = 1f;
 		}
@@ -76,7 +74,7 @@ public class BGMManager : MonoBehaviour {
 	IEnumerator FadeoutBGM(){
 		
 		// Same default as PlayBGM, so the fade starts from the playing volume.
-		float startVolume = 1f - PlayerPrefs.GetFloat("Setting_BGMVolume",0.5f);
+		float startVolume = PlayerPrefs.GetFloat("Setting_BGMVolume",0.5f);
 		
 		//ボリューム調整
 		if(startVolume > 1f){

@@ -71,9 +71,7 @@ public class SEManager : MonoBehaviour
 			a.Stop();
 			//ボリューム調整
 			float fVol = PlayerPrefs.GetFloat( "Setting_SEVolume", 0.5f );
-			// The saved value is inverted, so a stored 0.2 plays at 0.8 and the default 0.5 plays
-			// at 0.5; the clamp below keeps the result in 0..1.
-			fVol = 1.0f - fVol;
+			// The saved value is played as it is; the clamp below keeps it in 0..1.
 			if( fVol > 1.0f )
 			{
 				fVol = 1.0f;
@@ -104,7 +102,6 @@ public class SEManager : MonoBehaviour
 			a.Stop();
 			//ボリューム調整
 			float fVol = PlayerPrefs.GetFloat( "Setting_SEVolume", 0.5f );
-			fVol = 1.0f - fVol;
 			if( fVol > 1.0f )
 			{
 				fVol = 1.0f;
@@ -161,7 +158,6 @@ public class SEManager : MonoBehaviour
 
 			//ボリューム調整
 			float fVol = PlayerPrefs.GetFloat( "Setting_SEVolume", 0.5f );
-			fVol = 1.0f - fVol;
 			if( fVol > 1.0f )
 			{
 				fVol = 1.0f;

@@ -183,6 +183,9 @@ public class LegacyPartsTests
 
 		audio.SetBGM(Scene_Define.SCENE_NAME.FARM);
 		Assert.True(audio.transform.Find("BGMManager").GetComponent<BGMManager>().audioSource.isPlaying);
+		audio.ChangeVolume(true);
+		audio.SetBGM(Scene_Define.SCENE_NAME.FARM);
+		Assert.Equal(0.6f, audio.transform.Find("BGMManager").GetComponent<BGMManager>().audioSource.volume, 3);	// louder
 		audio.StopBGM(AudioDefine.AUDIO_STOP_KIND.SUDDEN);
 		Assert.False(audio.isPlayingBGM);
 
