@@ -30,8 +30,8 @@ public class NewRankingManager : SceneCommon {
     private RankingClassAPIData[] myRankingData;
     private RankingClassAPIData[] friendRankingData;
 
-    private GameObject[] rankingItem; //ソートに使う配列
-    private GameObject[] frienRrankingItem; //フレンドランキング用の
+    private GameObject[] rankingItem = new GameObject[0]; //ソートに使う配列
+    private GameObject[] frienRrankingItem = new GameObject[0]; //フレンドランキング用の
 
     [SerializeField]
     private RectTransform rankingPiriodPotition;
@@ -92,8 +92,8 @@ public class NewRankingManager : SceneCommon {
     }
 
     /// <summary>
-    /// Both arrays are filled only in callback, so this must not run before the ranking response
-    /// has arrived.
+    /// Both arrays are filled only in callback; before the ranking response has arrived they are
+    /// empty and nothing is destroyed.
     /// </summary>
     void DestroyItem() {
         //フレンドランキングのアイテムを削除
@@ -121,10 +121,11 @@ public class NewRankingManager : SceneCommon {
     public void callback(RankingAPIData.Response response)
     {
         Debug.Log("コールバック関数！！ランキング");
-        // A failed result is only logged, and the code below still reads the three arrays.
+        // A failed result is logged and builds no rows.
         if (!response.bl_result)//データが読み込めなかったとき
         {
             Debug.Log(response.error_cd);
+            return;
         }
         //各ランキングデータをセットする
         topRankingData = response.ranking_higher;
@@ -164,13 +165,15 @@ public class NewRankingManager : SceneCommon {
                 break;
             }
         }
-        // Reads the period from the first top-list entry, so this needs at least one top row.
-        System.DateTime from = System.DateTime.Parse(response.ranking_higher[0].period_from);
-        System.DateTime to = System.DateTime.Parse(response.ranking_higher[0].period_to);
-        if(!System.DateTime.TryParse(response.ranking_higher[0].period_from, out from)  && !System.DateTime.TryParse(response.ranking_higher[0].period_from, out to) ){
-            Debug.Log("開催日時の型変換に失敗しました");
-        }else{
-            rankingPiriodText.text = "開催期間 " + from.ToString("MM月dd日") + "～" + to.ToString("MM月dd日") + "まで";
+        // Reads the period from the first top-list entry; an empty top list shows no period.
+        if (response.ranking_higher.Length > 0) {
+            System.DateTime from = System.DateTime.Parse(response.ranking_higher[0].period_from);
+            System.DateTime to = System.DateTime.Parse(response.ranking_higher[0].period_to);
+            if(!System.DateTime.TryParse(response.ranking_higher[0].period_from, out from)  && !System.DateTime.TryParse(response.ranking_higher[0].period_from, out to) ){
+                Debug.Log("開催日時の型変換に失敗しました");
+            }else{
+                rankingPiriodText.text = "開催期間 " + from.ToString("MM月dd日") + "～" + to.ToString("MM月dd日") + "まで";
+            }
         }
 
 
@@ -218,8 +221,9 @@ public class NewRankingManager : SceneCommon {
         }
 
         int length = tempList.Length; //添え字ランキンググループの長さ
-        // Clears the red highlight left on the player's row by an earlier MY_RANKING view.
-        if (ownIndex != -1)//自分の行の色を白に戻します
+        // Clears the red highlight left on the player's row by an earlier MY_RANKING view; an
+        // empty list (as at a period's start) has no row.
+        if (ownIndex < rankingItem.Length)//自分の行の色を白に戻します
         {
             rankingItem[ownIndex].transform.Find("Background").GetComponent<Image>().color = Color.white;
         }
@@ -320,7 +324,7 @@ public class NewRankingManager : SceneCommon {
         }
 
         //自分自身のランキングを赤くする
-        if(rankingType == RankingType.MY_RANKING){
+        if(rankingType == RankingType.MY_RANKING && ownIndex < rankingItem.Length){
             // ownIndex indexes myRankingData, and the around list uses the shared rows, so the
             // same index picks the player's row.
             rankingItem[ownIndex].transform.Find("Background").GetComponent<Image>().color = Color.red;

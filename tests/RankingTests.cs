@@ -100,6 +100,28 @@ public class RankingTests
 	}
 
 	[Fact]
+	public void RankingPopupClosesBeforeItsAnswerAndBearsAFailedAnswerOrAnEmptyList()
+	{
+		var server = Harness.Fresh(withServer: true);
+		Farm();
+		var at = Camera.main.WorldToScreenPoint(GameObject.Find("SceneObjects/RankingBoard").transform.position);
+		EngineHost.Tap(at.x, at.y);
+		EngineHost.Step(1);
+		Click(View + "CloseButton");	// before the answer
+		Assert.False(Harness.Shown("RankingPopupView(Clone)"));
+
+		server.OldVersion = true;
+		OpenRanking();
+		server.OldVersion = false;
+		var ranking = UnityEngine.Object.FindObjectOfType<NewRankingManager>();
+		var empty = new RankingClassAPIData[0];
+		ranking.callback(new RankingAPIData.Response { bl_result = true, ranking_higher = empty, ranking_user_around = empty, ranking_friend = empty });	// a period's start
+		ranking.SetMyRanking();	// its tab, under the version popup
+		EngineHost.Step(30);
+		Assert.Empty(EngineHost.Errors.Where(e => e.Contains("NewRankingManager")));
+	}
+
+	[Fact]
 	public void RewardPopupShowsLastWeeksScoreRanksAndEarnedRewards()
 	{
 		var server = Harness.Fresh(withServer: true);
