@@ -182,10 +182,11 @@ public class LegacyPartsTests
 		Assert.Equal(0.7f, air.GetComponent<SpriteRenderer>().color.a, 3);
 
 		audio.SetBGM(Scene_Define.SCENE_NAME.FARM);
-		Assert.True(audio.transform.Find("BGMManager").GetComponent<BGMManager>().audioSource.isPlaying);
+		var music = audio.transform.Find("BGMManager").GetComponent<BGMManager>().audioSource;
+		Assert.True(music.isPlaying);
 		audio.ChangeVolume(true);
 		audio.SetBGM(Scene_Define.SCENE_NAME.FARM);
-		Assert.Equal(0.6f, audio.transform.Find("BGMManager").GetComponent<BGMManager>().audioSource.volume, 3);	// louder
+		Assert.Equal(0.6f, music.volume, 3);	// louder
 		audio.StopBGM(AudioDefine.AUDIO_STOP_KIND.SUDDEN);
 		Assert.False(audio.isPlayingBGM);
 

@@ -15,11 +15,11 @@ public class RankingTests
 	static string GiftShown(string name) => Friend(name).transform.Find("Gift").GetComponent<Image>().sprite.name;
 	static int Gifts(Newtonsoft.Json.Linq.JObject user) => As(user, "4")["present_list"].Count(p => (string)p["item_id"] == "IGU00001");
 
-	public static void OpenRanking()
+	public static void OpenRanking(int frames = 30)
 	{
 		var at = Camera.main.WorldToScreenPoint(GameObject.Find("SceneObjects/RankingBoard").transform.position);
 		EngineHost.Tap(at.x, at.y);
-		EngineHost.Step(30);
+		EngineHost.Step(frames);
 	}
 
 	[Fact]
@@ -104,9 +104,7 @@ public class RankingTests
 	{
 		var server = Harness.Fresh(withServer: true);
 		Farm();
-		var at = Camera.main.WorldToScreenPoint(GameObject.Find("SceneObjects/RankingBoard").transform.position);
-		EngineHost.Tap(at.x, at.y);
-		EngineHost.Step(1);
+		OpenRanking(1);
 		Click(View + "CloseButton");	// before the answer
 		Assert.False(Harness.Shown("RankingPopupView(Clone)"));
 
